@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Dash skill with no behaviour yet.
+/// </summary>
+public class RMSkill_Dash : RMSkill
+{
+	void Start()
+	{
+		
+	}
+	
+	void Update()
+	{
+		
+	}
+}

@@ -1,0 +1,105 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Trigger on an NPC-type body that fires a contact event when another runner's FrontCollider
+/// touches it; the owner itself, stunned, attacking and dead runners are ignored.
+/// </summary>
+public class ReactCollider : MonoBehaviour
+{
+	public ObstaclesType obsType;
+	public RunPlayer _owner;
+	private RunPlayer find;
+	void OnTriggerEnter(Collider other)
+	{
+		if(!InGameManager.instance.bGameStart || InGameManager.instance.IsGamePaused())
+			return;
+
+		ColliderMessage _msg = new ColliderMessage();
+		_msg.colType = ColliderType.Contact;
+		_msg.message = 0;
+		_msg.type = obsType;
+		_msg.colObject = gameObject;
+
+		FrontCollider otherCol = other.GetComponent<FrontCollider>();
+		if(otherCol != null)
+		{
+			if(obsType == ObstaclesType.NPC)
+			{
+				RunPlayer otherPlayer = otherCol.Player.GetComponent<RunPlayer>();
+				if( otherPlayer != null && otherPlayer.id != _owner.id && !otherPlayer.bStun)
+				{
+					if( otherPlayer.animator.isState( RunPlayerAnimation.attackState ) || otherPlayer._isDie )
+						return;
+						
+					// Remembered so OnTriggerStay does not fire a second event for the same runner
+					// right after entry.
+					find = otherPlayer;
+					_msg._id = otherPlayer.id;
+	
+					if( other.CompareTag( "Player" ) )
+					{
+						ObstacleEvent.Instance.ObstacleEventFirePC( "PLAYER", _msg );
+					}
+					else if( other.CompareTag( "NPC" ) )
+					{
+						ObstacleEvent.Instance.ObstacleEventFireNPC( "NONPLAYER", _msg );
+					}
+				}
+			}
+		}
+	}
+
+	void OnTriggerStay(Collider other)
+	{
+		if( !InGameManager.instance.bGameStart || InGameManager.instance.IsGamePaused() )
+			return;
+		
+		FrontCollider otherCol = other.GetComponent<FrontCollider>();
+		if( otherCol != null )
+		{
+			if( obsType == ObstaclesType.NPC )
+			{
+				RunPlayer otherPlayer = otherCol.Player.GetComponent<RunPlayer>();
+				// Stay fires every physics step; this guard plus the one-second reset below limits
+				// events to about one per runner per second.
+				if( find == otherPlayer ) return;
+				find = otherPlayer;
+				StartCoroutine(FindCharacter());
+				
+				if( otherPlayer != null && otherPlayer.id != _owner.id && !otherPlayer.bStun)
+				{
+					if( otherPlayer.animator.isState( RunPlayerAnimation.attackState ) || otherPlayer._isDie )
+						return;
+				
+					ColliderMessage _msg = new ColliderMessage();
+					_msg.colType = ColliderType.Contact;
+					_msg.message = 0;
+					_msg.type = obsType;
+					_msg.colObject = gameObject;
+					_msg._id = otherPlayer.id;
+				
+					if( other.CompareTag( "Player" ) )
+					{
+						ObstacleEvent.Instance.ObstacleEventFirePC( "PLAYER", _msg );
+					}
+					else if( other.CompareTag( "NPC" ) )
+					{
+						ObstacleEvent.Instance.ObstacleEventFireNPC( "NONPLAYER", _msg );
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Clears the remembered runner after one second so a runner still in contact can trigger
+	/// again.
+	/// </summary>
+	private IEnumerator FindCharacter()
+	{
+		yield return new WaitForSeconds( 1.0f );
+		find = null;
+	}
+
+}
