@@ -226,7 +226,7 @@ public class AchievementMgr : SceneBase
         foreach (MTB_ACHIEVEMENT_MST meta_achieve in MetaData.instance.mMetaContentsData.meta_ach_mst_list)
         {
             // 삭제된 업적이라면 스킵한다.
-            if (meta_achieve.achievement_state == eACHIEVEMENT_STATE.DELETED )
+            if (meta_achieve.achievement_state == eACHIEVEMENT_VIEW_TYPE.DELETED )
             {
                 continue;
             }

@@ -1,0 +1,643 @@
+// Stand-in for the game engine's object model (UnityEngine.Object, GameObject, Component, Behaviour,
+// MonoBehaviour): plain objects kept by the Runtime below, messages invoked by name as the engine does.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+
+	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
+	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+
+	public class Object
+	{
+		static int s_NextId;
+
+		internal bool m_Destroyed;
+
+		readonly int m_InstanceID = ++s_NextId;
+
+		internal string m_Name = "";
+
+		public string name
+		{
+			get { return this is Component c && c.m_GameObject != null ? c.m_GameObject.m_Name : m_Name; }
+			set
+			{
+				if (this is Component c && c.m_GameObject != null)
+					c.m_GameObject.m_Name = value;
+				else
+					m_Name = value;
+			}
+		}
+
+		public HideFlags hideFlags { get; set; }
+
+		public int GetInstanceID()
+		{
+			return m_InstanceID;
+		}
+
+		static bool IsNull(Object o)
+		{
+			return (object)o == null || o.m_Destroyed;
+		}
+
+		public static bool operator ==(Object a, Object b)
+		{
+			if (IsNull(a) || IsNull(b))
+				return IsNull(a) && IsNull(b);
+			return ReferenceEquals(a, b);
+		}
+
+		public static bool operator !=(Object a, Object b)
+		{
+			return !(a == b);
+		}
+
+		public static implicit operator bool(Object o)
+		{
+			return !IsNull(o);
+		}
+
+		public override bool Equals(object other)
+		{
+			if (other == null)
+				return IsNull(this);
+			return ReferenceEquals(this, other);
+		}
+
+		public override int GetHashCode()
+		{
+			return m_InstanceID;
+		}
+
+		public override string ToString()
+		{
+			return name + " (" + GetType().FullName + ")";
+		}
+
+		public static void Destroy(Object obj)
+		{
+			Destroy(obj, 0f);
+		}
+
+		public static void Destroy(Object obj, float t)
+		{
+			if (IsNull(obj))
+				return;
+			Runtime.QueueDestroy(obj, t);
+		}
+
+		public static void DestroyImmediate(Object obj)
+		{
+			DestroyImmediate(obj, false);
+		}
+
+		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+		{
+			if (!IsNull(obj))
+				Runtime.DestroyNow(obj);
+		}
+
+		public static void DestroyObject(Object obj)
+		{
+			Destroy(obj, 0f);
+		}
+
+		public static void DestroyObject(Object obj, float t)
+		{
+			Destroy(obj, t);
+		}
+
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+			if (go != null)
+				go.transform.root.gameObject.m_DontDestroy = true;
+		}
+
+		public static Object Instantiate(Object original)
+		{
+			return Cloner.Clone(original, null);
+		}
+
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			Object copy = Cloner.Clone(original, null);
+			Transform t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
+			if (t != null)
+			{
+				t.position = position;
+				t.rotation = rotation;
+			}
+			return copy;
+		}
+
+		public static Object Instantiate(Object original, Transform parent)
+		{
+			return Cloner.Clone(original, parent);
+		}
+
+		public static T Instantiate<T>(T original) where T : Object
+		{
+			return (T)Instantiate((Object)original);
+		}
+
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		{
+			return (T)Instantiate((Object)original, position, rotation);
+		}
+
+		public static T Instantiate<T>(T original, Transform parent) where T : Object
+		{
+			return (T)Instantiate((Object)original, parent);
+		}
+
+		public static Object FindObjectOfType(Type type)
+		{
+			foreach (Object o in Runtime.FindAll(type))
+				return o;
+			return null;
+		}
+
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			return (T)FindObjectOfType(typeof(T));
+		}
+
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			return Runtime.FindAll(type).ToArray();
+		}
+
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			return Runtime.FindAll(typeof(T)).ConvertAll(o => (T)o).ToArray();
+		}
+	}
+
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> m_Components = new List<Component>();
+
+		internal bool m_ActiveSelf = true;
+
+		internal bool m_DontDestroy;
+
+		// A prefab or other asset: not in the scene, gets no messages until instantiated.
+		internal bool m_IsAsset;
+
+		public string tag { get; set; } = "Untagged";
+
+		public int layer { get; set; }
+
+		public bool isStatic { get; set; }
+
+		public GameObject() : this("New Game Object")
+		{
+		}
+
+		public GameObject(string name) : this(name, new Type[0])
+		{
+		}
+
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			m_Components.Add(new Transform { m_GameObject = this });
+			Runtime.AddGameObject(this);
+			foreach (Type type in components)
+				AddComponent(type);
+		}
+
+		internal GameObject(string name, bool asset)
+		{
+			this.name = name;
+			m_IsAsset = asset;
+			m_Components.Add(new Transform { m_GameObject = this });
+			if (!asset)
+				Runtime.AddGameObject(this);
+		}
+
+		public Transform transform
+		{
+			get { return (Transform)m_Components[0]; }
+		}
+
+		public GameObject gameObject
+		{
+			get { return this; }
+		}
+
+		public bool activeSelf
+		{
+			get { return m_ActiveSelf; }
+		}
+
+		public bool activeInHierarchy
+		{
+			get
+			{
+				if (m_Destroyed || m_IsAsset || !m_ActiveSelf)
+					return false;
+				Transform parent = transform.parent;
+				return parent == null || parent.gameObject.activeInHierarchy;
+			}
+		}
+
+		public bool active
+		{
+			get { return activeInHierarchy; }
+			set { SetActive(value); }
+		}
+
+		public void SetActive(bool value)
+		{
+			if (m_ActiveSelf == value)
+				return;
+			bool was = activeInHierarchy;
+			m_ActiveSelf = value;
+			bool now = activeInHierarchy;
+			if (was != now)
+				Runtime.ActivationChanged(this, now);
+		}
+
+		public void SetActiveRecursively(bool state)
+		{
+			foreach (Transform t in transform.GetComponentsInChildren<Transform>(true))
+				t.gameObject.SetActive(state);
+		}
+
+		public bool CompareTag(string tag)
+		{
+			return this.tag == tag;
+		}
+
+		public Component AddComponent(Type componentType)
+		{
+			Component c = (Component)Activator.CreateInstance(componentType, true);
+			c.m_GameObject = this;
+			m_Components.Add(c);
+			Runtime.ComponentAdded(c);
+			return c;
+		}
+
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)AddComponent(typeof(T));
+		}
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in m_Components)
+				if (!c.m_Destroyed && type.IsInstanceOfType(c))
+					return c;
+			return null;
+		}
+
+		public T GetComponent<T>()
+		{
+			return (T)(object)GetComponent(typeof(T));
+		}
+
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in m_Components)
+				if (!c.m_Destroyed && c.GetType().Name == type)
+					return c;
+			return null;
+		}
+
+		public Component[] GetComponents(Type type)
+		{
+			return m_Components.FindAll(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray();
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c);
+		}
+
+		public Component GetComponentInChildren(Type type)
+		{
+			return transform.GetComponentInChildren(type);
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			return transform.GetComponentInChildren<T>();
+		}
+
+		public T GetComponentInChildren<T>(bool includeInactive)
+		{
+			return transform.GetComponentInChildren<T>(includeInactive);
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			return transform.GetComponentsInChildren<T>(false);
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			return transform.GetComponentsInChildren<T>(includeInactive);
+		}
+
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		{
+			return transform.GetComponentsInChildren(type, includeInactive);
+		}
+
+		public T GetComponentInParent<T>()
+		{
+			return transform.GetComponentInParent<T>();
+		}
+
+		public void SendMessage(string methodName)
+		{
+			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+		}
+
+		public void SendMessage(string methodName, object value)
+		{
+			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+		}
+
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			SendMessage(methodName, null, options);
+		}
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			Messages.Send(this, methodName, value, true);
+		}
+
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+				Messages.Send(t.gameObject, methodName, value, true);
+		}
+
+		public void SendMessageUpwards(string methodName, SendMessageOptions options)
+		{
+			SendMessageUpwards(methodName, null, options);
+		}
+
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			foreach (Transform t in transform.GetComponentsInChildren<Transform>(false))
+				Messages.Send(t.gameObject, methodName, parameter, true);
+		}
+
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
+		{
+			BroadcastMessage(methodName, null, options);
+		}
+
+		public static GameObject Find(string name)
+		{
+			return Runtime.Find(name);
+		}
+
+		public static GameObject FindWithTag(string tag)
+		{
+			return FindGameObjectWithTag(tag);
+		}
+
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			GameObject[] all = FindGameObjectsWithTag(tag);
+			return all.Length > 0 ? all[0] : null;
+		}
+
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			return Runtime.AllGameObjects(false).FindAll(g => g.tag == tag).ToArray();
+		}
+
+		public static GameObject CreatePrimitive(PrimitiveType type)
+		{
+			GameObject go = new GameObject(type.ToString());
+			go.AddComponent<MeshFilter>();
+			go.AddComponent<MeshRenderer>();
+			if (type == PrimitiveType.Sphere)
+				go.AddComponent<SphereCollider>();
+			else if (type == PrimitiveType.Capsule)
+				go.AddComponent<CapsuleCollider>();
+			else
+				go.AddComponent<BoxCollider>();
+			return go;
+		}
+
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+
+		public Collider collider { get { return GetComponent<Collider>(); } }
+
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+
+		public Animation animation { get { return GetComponent<Animation>(); } }
+
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+
+		public Camera camera { get { return GetComponent<Camera>(); } }
+
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+	}
+
+	public class Component : Object
+	{
+		internal GameObject m_GameObject;
+
+		public GameObject gameObject
+		{
+			get { return m_GameObject; }
+		}
+
+		public Transform transform
+		{
+			get { return m_GameObject.transform; }
+		}
+
+		public string tag
+		{
+			get { return m_GameObject.tag; }
+			set { m_GameObject.tag = value; }
+		}
+
+		public bool CompareTag(string tag)
+		{
+			return m_GameObject.tag == tag;
+		}
+
+		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
+
+		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+
+		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
+
+		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
+
+		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
+
+		public Component GetComponentInChildren(Type type) { return transform.GetComponentInChildren(type); }
+
+		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(false); }
+
+		public T GetComponentInChildren<T>(bool includeInactive) { return transform.GetComponentInChildren<T>(includeInactive); }
+
+		public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(false); }
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
+
+		public Component[] GetComponentsInChildren(Type type) { return transform.GetComponentsInChildren(type, false); }
+
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return transform.GetComponentsInChildren(type, includeInactive); }
+
+		public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
+
+		public T[] GetComponentsInParent<T>() { return transform.GetComponentsInParent<T>(); }
+
+		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
+
+		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
+
+		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
+
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessageUpwards(methodName, value, options); }
+
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
+
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+
+		public Collider collider { get { return GetComponent<Collider>(); } }
+
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+
+		public Animation animation { get { return GetComponent<Animation>(); } }
+
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+
+		public Camera camera { get { return GetComponent<Camera>(); } }
+
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool m_Enabled = true;
+
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set
+			{
+				if (m_Enabled == value)
+					return;
+				m_Enabled = value;
+				if (m_GameObject != null && m_GameObject.activeInHierarchy)
+					Runtime.EnabledChanged(this, value);
+			}
+		}
+
+		public bool isActiveAndEnabled
+		{
+			get { return m_Enabled && m_GameObject.activeInHierarchy; }
+		}
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool m_Awoken;
+
+		internal bool m_Started;
+
+		public bool useGUILayout { get; set; }
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return Runtime.StartCoroutine(this, routine);
+		}
+
+		public Coroutine StartCoroutine(string methodName)
+		{
+			return StartCoroutine(methodName, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			MethodInfo m = Messages.Find(GetType(), methodName);
+			object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
+			Coroutine c = Runtime.StartCoroutine(this, (IEnumerator)m.Invoke(this, args));
+			c.m_MethodName = methodName;
+			return c;
+		}
+
+		public Coroutine StartCoroutine_Auto(IEnumerator routine)
+		{
+			return StartCoroutine(routine);
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Runtime.StopCoroutines(this, c => c.m_Routine == routine);
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			Runtime.StopCoroutines(this, c => c == routine);
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			Runtime.StopCoroutines(this, c => c.m_MethodName == methodName);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Runtime.StopCoroutines(this, c => true);
+		}
+
+		public void Invoke(string methodName, float time)
+		{
+			Runtime.AddInvoke(this, methodName, time, -1f);
+		}
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			Runtime.AddInvoke(this, methodName, time, repeatRate);
+		}
+
+		public void CancelInvoke()
+		{
+			Runtime.CancelInvoke(this, null);
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			Runtime.CancelInvoke(this, methodName);
+		}
+
+		public bool IsInvoking()
+		{
+			return Runtime.IsInvoking(this, null);
+		}
+
+		public bool IsInvoking(string methodName)
+		{
+			return Runtime.IsInvoking(this, methodName);
+		}
+
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
+	}
+}

@@ -1,0 +1,536 @@
+// Stand-in for the game engine's physics: colliders as world-space boxes (spheres and capsules by their
+// bounding boxes), rigidbodies that carry velocity and gravity, ray and line casts against the boxes,
+// and OnTriggerEnter/Stay/Exit and OnCollisionEnter/Exit when a rigidbody's collider meets another.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		// The project's layers, by the numbers its scenes would give them.
+		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Ground", "Player", "NPC", "Prab", "Section", "Lod", "Noway" };
+
+		public int value;
+
+		public static int NameToLayer(string name)
+		{
+			return Array.IndexOf(s_Names, name);
+		}
+
+		public static string LayerToName(int layer)
+		{
+			return layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
+		}
+
+		public static int GetMask(params string[] names)
+		{
+			int mask = 0;
+			foreach (string n in names)
+				if (NameToLayer(n) >= 0)
+					mask |= 1 << NameToLayer(n);
+			return mask;
+		}
+
+		public static implicit operator int(LayerMask m) { return m.value; }
+
+		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+	}
+
+	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+
+	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+
+	public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
+
+	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
+
+	public class PhysicMaterial : Object
+	{
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+
+		public bool isTrigger { get; set; }
+
+		public PhysicMaterial material { get; set; }
+
+		public PhysicMaterial sharedMaterial { get; set; }
+
+		public Rigidbody attachedRigidbody
+		{
+			get { return transform.GetComponentInParent<Rigidbody>(); }
+		}
+
+		// Local-space box of the collider.
+		internal virtual Bounds LocalBox { get { return new Bounds(Vector3.zero, Vector3.one); } }
+
+		public Bounds bounds
+		{
+			get
+			{
+				Bounds local = LocalBox;
+				Matrix4x4 m = transform.localToWorldMatrix;
+				Bounds b = new Bounds(m.MultiplyPoint3x4(local.center), Vector3.zero);
+				Vector3 e = local.extents;
+				for (int i = 0; i < 8; i++)
+					b.Encapsulate(m.MultiplyPoint3x4(local.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
+				return b;
+			}
+		}
+
+		public Vector3 ClosestPointOnBounds(Vector3 position)
+		{
+			return bounds.ClosestPoint(position);
+		}
+
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = new RaycastHit();
+			float d;
+			if (!bounds.IntersectRay(ray, out d) || d > maxDistance)
+				return false;
+			d = Mathf.Max(d, 0f);
+			hitInfo = new RaycastHit { m_Collider = this, point = ray.GetPoint(d), distance = d, normal = -ray.direction };
+			return true;
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+
+		public Vector3 size { get; set; } = Vector3.one;
+
+		internal override Bounds LocalBox { get { return new Bounds(center, size); } }
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center { get; set; }
+
+		public float radius { get; set; } = 0.5f;
+
+		internal override Bounds LocalBox { get { return new Bounds(center, Vector3.one * radius * 2f); } }
+	}
+
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center { get; set; }
+
+		public float radius { get; set; } = 0.5f;
+
+		public float height { get; set; } = 2f;
+
+		public int direction { get; set; } = 1;
+
+		internal override Bounds LocalBox
+		{
+			get
+			{
+				Vector3 size = Vector3.one * radius * 2f;
+				size[direction] = Mathf.Max(height, radius * 2f);
+				return new Bounds(center, size);
+			}
+		}
+	}
+
+	public class MeshCollider : Collider
+	{
+		public Mesh sharedMesh { get; set; }
+
+		public bool convex { get; set; }
+
+		internal override Bounds LocalBox { get { return sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one); } }
+	}
+
+	public class CharacterController : Collider
+	{
+		public bool isGrounded { get { return true; } }
+
+		public void Move(Vector3 motion) { transform.position += motion; }
+	}
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity { get; set; }
+
+		public Vector3 angularVelocity { get; set; }
+
+		public float mass { get; set; } = 1f;
+
+		public float drag { get; set; }
+
+		public float angularDrag { get; set; }
+
+		public bool useGravity { get; set; } = true;
+
+		public bool isKinematic { get; set; }
+
+		public bool detectCollisions { get; set; } = true;
+
+		public RigidbodyConstraints constraints { get; set; }
+
+		public CollisionDetectionMode collisionDetectionMode { get; set; }
+
+		public RigidbodyInterpolation interpolation { get; set; }
+
+		public Vector3 position
+		{
+			get { return transform.position; }
+			set { transform.position = value; }
+		}
+
+		public Quaternion rotation
+		{
+			get { return transform.rotation; }
+			set { transform.rotation = value; }
+		}
+
+		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+
+		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
+
+		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
+
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
+			if (isKinematic)
+				return;
+			float m = Mathf.Max(mass, 0.0001f);
+			if (mode == ForceMode.Impulse)
+				velocity += force / m;
+			else if (mode == ForceMode.VelocityChange)
+				velocity += force;
+			else if (mode == ForceMode.Acceleration)
+				velocity += force * Time.deltaTime;
+			else
+				velocity += force / m * Time.deltaTime;
+		}
+
+		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
+
+		public void AddTorque(Vector3 torque) { }
+
+		public void AddTorque(Vector3 torque, ForceMode mode) { }
+
+		public void AddExplosionForce(float force, Vector3 position, float radius) { AddForce((transform.position - position).normalized * force, ForceMode.Impulse); }
+
+		public void MovePosition(Vector3 position) { transform.position = position; }
+
+		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
+
+		public void Sleep() { velocity = Vector3.zero; }
+
+		public void WakeUp() { }
+
+		public bool IsSleeping() { return velocity == Vector3.zero; }
+	}
+
+	public class Joint : Component
+	{
+		public Rigidbody connectedBody { get; set; }
+
+		public Vector3 anchor { get; set; }
+
+		public Vector3 axis { get; set; }
+	}
+
+	public class HingeJoint : Joint
+	{
+		public bool useSpring { get; set; }
+
+		public bool useLimits { get; set; }
+
+		public bool useMotor { get; set; }
+
+		public float angle { get { return 0f; } }
+	}
+
+	public struct RaycastHit
+	{
+		internal Collider m_Collider;
+
+		public Vector3 point { get; set; }
+
+		public Vector3 normal { get; set; }
+
+		public float distance { get; set; }
+
+		public Collider collider { get { return m_Collider; } }
+
+		public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
+
+		public Rigidbody rigidbody { get { return m_Collider == null ? null : m_Collider.attachedRigidbody; } }
+
+		public Vector2 textureCoord { get { return Vector2.zero; } }
+	}
+
+	public class ContactPoint
+	{
+		public Vector3 point { get; set; }
+
+		public Vector3 normal { get; set; }
+
+		public Collider thisCollider { get; set; }
+
+		public Collider otherCollider { get; set; }
+	}
+
+	public class Collision
+	{
+		public Collider collider { get; internal set; }
+
+		public GameObject gameObject { get { return collider.gameObject; } }
+
+		public Transform transform { get { return collider.transform; } }
+
+		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
+
+		public Vector3 relativeVelocity { get; internal set; }
+
+		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = -5;
+
+		public const int AllLayers = -1;
+
+		public const int IgnoreRaycastLayer = 4;
+
+		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+
+		// Pairs of colliders touching in the last step: trigger or collision.
+		static HashSet<KeyValuePair<Collider, Collider>> s_Touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+		static List<Collider> Colliders()
+		{
+			List<Collider> all = new List<Collider>();
+			foreach (Object o in Runtime.FindAll(typeof(Collider)))
+			{
+				Collider c = (Collider)o;
+				if (c.enabled)
+					all.Add(c);
+			}
+			return all;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction)
+		{
+			RaycastHit hit;
+			return Raycast(new Ray(origin, direction), out hit, Mathf.Infinity, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
+		{
+			RaycastHit hit;
+			return Raycast(new Ray(origin, direction), out hit, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+		{
+			RaycastHit hit;
+			return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+		{
+			return Raycast(new Ray(origin, direction), out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+		{
+			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
+		}
+
+		public static bool Raycast(Ray ray)
+		{
+			RaycastHit hit;
+			return Raycast(ray, out hit, Mathf.Infinity, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Ray ray, float maxDistance)
+		{
+			RaycastHit hit;
+			return Raycast(ray, out hit, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Ray ray, float maxDistance, int layerMask)
+		{
+			RaycastHit hit;
+			return Raycast(ray, out hit, maxDistance, layerMask);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+		{
+			return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
+			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
+			return hits.Length > 0;
+		}
+
+		public static RaycastHit[] RaycastAll(Ray ray)
+		{
+			return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers);
+		}
+
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
+		{
+			return RaycastAll(ray, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+		{
+			return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
+		}
+
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
+		{
+			return RaycastAll(new Ray(origin, direction), maxDistance, DefaultRaycastLayers);
+		}
+
+		// Hits nearest first; triggers count, as the engine's default does.
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
+			foreach (Collider c in Colliders())
+			{
+				if ((layerMask & (1 << c.gameObject.layer)) == 0)
+					continue;
+				RaycastHit hit;
+				if (c.Raycast(ray, out hit, maxDistance))
+					hits.Add(hit);
+			}
+			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+			return hits.ToArray();
+		}
+
+		public static bool Linecast(Vector3 start, Vector3 end)
+		{
+			RaycastHit hit;
+			return Linecast(start, end, out hit, DefaultRaycastLayers);
+		}
+
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
+		{
+			RaycastHit hit;
+			return Linecast(start, end, out hit, layerMask);
+		}
+
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
+		{
+			return Linecast(start, end, out hitInfo, DefaultRaycastLayers);
+		}
+
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
+		{
+			Vector3 d = end - start;
+			return Raycast(new Ray(start, d), out hitInfo, d.magnitude, layerMask);
+		}
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius)
+		{
+			return OverlapSphere(position, radius, AllLayers);
+		}
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+		{
+			return Colliders().FindAll(c => (layerMask & (1 << c.gameObject.layer)) != 0 && (c.bounds.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
+		}
+
+		public static bool CheckSphere(Vector3 position, float radius)
+		{
+			return OverlapSphere(position, radius).Length > 0;
+		}
+
+		public static void IgnoreCollision(Collider a, Collider b) { }
+
+		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
+
+		public static void IgnoreLayerCollision(int a, int b, bool ignore) { }
+
+		// Moves the rigidbodies and sends the contact messages for this frame.
+		internal static void Step()
+		{
+			float dt = Time.deltaTime;
+			foreach (Object o in Runtime.FindAll(typeof(Rigidbody)))
+			{
+				Rigidbody r = (Rigidbody)o;
+				if (r.isKinematic)
+					continue;
+				if (r.useGravity)
+					r.velocity += gravity * dt;
+				if (r.velocity != Vector3.zero)
+					r.transform.position += r.velocity * dt;
+			}
+			List<Collider> all = Colliders();
+			List<Collider> moving = all.FindAll(c => c.attachedRigidbody != null);
+			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+			Dictionary<Collider, Bounds> boxes = new Dictionary<Collider, Bounds>();
+			foreach (Collider c in all)
+				boxes[c] = c.bounds;
+			foreach (Collider a in moving)
+			{
+				foreach (Collider b in all)
+				{
+					if (a == b || a.attachedRigidbody == b.attachedRigidbody)
+						continue;
+					// Each pair once: a moving one against a still one, or two moving ones in list order.
+					if (b.attachedRigidbody != null && moving.IndexOf(b) < moving.IndexOf(a))
+						continue;
+					if (boxes[a].Intersects(boxes[b]))
+						now.Add(new KeyValuePair<Collider, Collider>(a, b));
+				}
+			}
+			foreach (KeyValuePair<Collider, Collider> pair in now)
+				Contact(pair.Key, pair.Value, s_Touching.Contains(pair) ? "Stay" : "Enter");
+			foreach (KeyValuePair<Collider, Collider> pair in s_Touching)
+				if (!now.Contains(pair) && pair.Key && pair.Value)
+					Contact(pair.Key, pair.Value, "Exit");
+			s_Touching = now;
+		}
+
+		static void Contact(Collider a, Collider b, string phase)
+		{
+			if (a.isTrigger || b.isTrigger)
+			{
+				Notify(a, "OnTrigger" + phase, b);
+				Notify(b, "OnTrigger" + phase, a);
+			}
+			else
+			{
+				Notify(a, "OnCollision" + phase, new Collision { collider = b });
+				Notify(b, "OnCollision" + phase, new Collision { collider = a });
+			}
+		}
+
+		// To the collider's object and, when it is a rigidbody's child, to the rigidbody's object.
+		static void Notify(Collider c, string message, object arg)
+		{
+			if (!c || !c.gameObject.activeInHierarchy)
+				return;
+			c.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+			Rigidbody r = c.attachedRigidbody;
+			if (r != null && r.gameObject != c.gameObject)
+				r.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}

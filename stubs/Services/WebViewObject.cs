@@ -1,0 +1,53 @@
+// Stand-in for the web view plug-in (WebViewObject): no browser here; it keeps the URL, its history and the visibility, and logs.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class WebViewObject : MonoBehaviour
+{
+	readonly List<string> m_History = new List<string>();
+
+	Action<string> m_Callback;
+
+	public string Url
+	{
+		get { return m_History.Count > 0 ? m_History[m_History.Count - 1] : null; }
+	}
+
+	public bool Visible { get; private set; }
+
+	// The callback gets the page's messages (Unity.call); no page runs here, so none come.
+	public void Init(Action<string> cb)
+	{
+		m_Callback = cb;
+		Debug.Log("[webview] init");
+	}
+
+	public void SetMargins(int left, int top, int right, int bottom)
+	{
+		Debug.Log("[webview] margins " + left + " " + top + " " + right + " " + bottom);
+	}
+
+	public void LoadURL(string url)
+	{
+		m_History.Add(url);
+		Debug.Log("[webview] load " + url);
+	}
+
+	public void SetVisibility(bool v)
+	{
+		Visible = v;
+		Debug.Log("[webview] " + (v ? "shown" : "hidden"));
+	}
+
+	// Only going back in the history has an effect; other scripts are logged.
+	public void EvaluateJS(string js)
+	{
+		Debug.Log("[webview] evaluate " + js);
+		if (js.Trim() == "window.history.back();" && m_History.Count > 1)
+		{
+			m_History.RemoveAt(m_History.Count - 1);
+			Debug.Log("[webview] back to " + Url);
+		}
+	}
+}
