@@ -528,7 +528,8 @@ public enum TriggersType
 	Custom = 49,
 	NPC_SelectTrigger = 50,
 	NPC_SelectSpawnTrigger = 51,
-	Null = 52
+	Null = 52,
+	NoritokenTrigger = 53
 }
 
 public enum TutorialState

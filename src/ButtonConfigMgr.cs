@@ -197,12 +197,12 @@ public class ButtonConfigMgr : SceneBase {
 	
 				// The loading circle is shown before the request; the scene changes only inside
 				// the response callback.
-				NetManager.Instance.netproto.MissionStartReq (SingleObject<TutorialMgr>.instance.mydeck, SingleObject<TutorialMgr>.instance.useitems, SingleObject<TutorialMgr>.instance.missionid, SingleObject<TutorialMgr>.instance.InfinityThemeId, () => {
+				NetManager.Instance.netproto.MissionStartReq (SingleObject<TutorialMgr>.instance.mydeck, SingleObject<TutorialMgr>.instance.useitems, SingleObject<TutorialMgr>.instance.missionid, SingleObject<TutorialMgr>.instance.MissionThemeId, () => {
 					MissionStartProcess();
 				});				
 			} else {
 				LoadingCircle.instance.Show ();
-				NetManager.Instance.netproto.UnlimitStartReq (SingleObject<TutorialMgr>.instance.CharacterIndex, SingleObject<TutorialMgr>.instance.CostumeIndex, SingleObject<TutorialMgr>.instance.UserItemList, SingleObject<TutorialMgr>.instance.MissionThemeId, () => {
+				NetManager.Instance.netproto.UnlimitStartReq (SingleObject<TutorialMgr>.instance.CharacterIndex, SingleObject<TutorialMgr>.instance.CostumeIndex, SingleObject<TutorialMgr>.instance.UserItemList, SingleObject<TutorialMgr>.instance.InfinityThemeId, () => {
 					SingleObject<SceneMgr>.instance.OnSceneChangeCallBack (eScene.Loading3D);
 				});
 			}

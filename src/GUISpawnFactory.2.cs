@@ -41,6 +41,10 @@ public class GUISpawnFactory : MonoBehaviour {
 			path = "_Prefabs/GUIPanels/MainPanel/Main3DGuiPanelSpawner";
 			break;
 
+		case eScene.InGame:
+			path = "_Prefabs/GUIPanels/InGame/InGameGuiPanelSpawner";
+			break;
+
 		case eScene.Member3D:
 			path = "_Prefabs/GUIPanels/MemberPanel/Member3DGuiPanelSpawner";
 			break;

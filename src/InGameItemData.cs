@@ -92,10 +92,10 @@ public class InGameItemData
 
         switch (ItemStoreInfo.product_buy_type)
         { 
-            case (int)eProductBuyType.GOLD:
+            case (int)BH.ConstDefine.PRODUCT_BUYTYPE.GOLD:
                 CostTypeSp.spriteName = "CommonIconGold";
                 break;
-            case (int)eProductBuyType.RCASH:
+            case (int)BH.ConstDefine.PRODUCT_BUYTYPE.RCG:
                 CostTypeSp.spriteName = "CommonIconR";
                 break;
         }
@@ -232,17 +232,17 @@ public class InGameItemData
 
         switch (ItemStoreInfo.product_buy_type)
         {
-            case (int)eProductBuyType.GOLD:
+            case (int)BH.ConstDefine.PRODUCT_BUYTYPE.GOLD:
                 if (UserData.instance.UserInfo.user.money.gold_qty < ItemStoreInfo.product_buy_amount)
                 {
-                    MsgPopupWindow.instance.Open(GoShopGold, null, StringUtil.GetString(1007), (int)MsgPopupWindow.eMsgWindowType.TWO_BUTTON);
+                    MsgPopupWindow.instance.Open(GoShopGold, null, StringUtil.GetString(1007), (int)E_POPUP_BTN_CASE.TWO);
                     return;
                 }
                 break;
-            case (int)eProductBuyType.RCASH:
+            case (int)BH.ConstDefine.PRODUCT_BUYTYPE.RCG:
                 if (UserData.instance.UserInfo.user.money.rcash_qty < ItemStoreInfo.product_buy_amount)
                 {
-                    MsgPopupWindow.instance.Open(GoShopRCash, null, StringUtil.GetString(1006), (int)MsgPopupWindow.eMsgWindowType.TWO_BUTTON);
+                    MsgPopupWindow.instance.Open(GoShopRCash, null, StringUtil.GetString(1006), (int)E_POPUP_BTN_CASE.TWO);
                     return;
                 }
                 break;
@@ -364,10 +364,10 @@ public class InGameItemData
 
         switch (ItemStoreInfo.product_buy_type)
         {
-            case (int)eProductBuyType.GOLD:
+            case (int)BH.ConstDefine.PRODUCT_BUYTYPE.GOLD:
                 CostTypeSp.spriteName = "CommonIconGold";
                 break;
-            case (int)eProductBuyType.RCASH:
+            case (int)BH.ConstDefine.PRODUCT_BUYTYPE.RCG:
                 CostTypeSp.spriteName = "CommonIconR";
                 break;
         }

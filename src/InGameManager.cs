@@ -342,7 +342,7 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
         {
 			return;
 		 }
-		else if (msg.triType == TriggersType.StartETCTrigger)
+		else if (msg.triType == TriggersType.StartTrigger)
 		{
 			RMMapManager.Instance.StartInfinityMapTimer();
 
@@ -649,7 +649,7 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
         
         if (!test_mode)
         {
-            SingleObject<SceneMgr>.instance.SceneList[(int)eTouchButton.Main3D_VideoPlayBack].SetActive(false);
+            SingleObject<SceneMgr>.instance.SceneList[(int)eScene.Loading3D].SetActive(false);
         }
 
         if (GameConnector.Instance.mStageInfo.MethdType == GALBENO.PACKET.eGAME_METHOD.INFINITY)
@@ -1299,7 +1299,7 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
     {
         if (_chasePlayer)
         {
-            _chasePlayer.Spawn("Chaser", GameConnector.Instance.mStageInfo.Chaser_idx, Vector3.zero, AutoCotrol.AIType.Chase);
+            _chasePlayer.Spawn("Chaser", GameConnector.Instance.mStageInfo.Chaser_idx, Vector3.zero, AutoCotrol.AIType.Chase, false);
             _chasePlayer.gameObject.SetActive(false);
         }
     }
@@ -1321,7 +1321,7 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
             }
             // The chaser appears 2 units behind the player along the player's facing.
             Vector3 spawnPos = Player.CharactorPos.position - (Player.CharactorRot.forward) * 2.0f;
-            _chasePlayer.Spawn("Chaser", GameConnector.Instance.mStageInfo.Chaser_idx, spawnPos, AutoCotrol.AIType.Chase);
+            _chasePlayer.Spawn("Chaser", GameConnector.Instance.mStageInfo.Chaser_idx, spawnPos, AutoCotrol.AIType.Chase, false);
         }
     }
 
@@ -1623,7 +1623,7 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
 		ctrl_npc.PooledObject.transform.Rotate(Vector3.up, 180);
 		ctrl_npc.animator.Standing();
 		ctrl_npc.calculateStatus();
-		ctrl_npc.SetActionInfo();
+		ctrl_npc.SetActionInfo(0);
 		ctrl_npc.Action.SetActionCountColor();
         ctrl_npc.curLane = RunPlayer.CurLane.Left;
         _NPCPlayers.Add(ctrl_npc);
@@ -1664,7 +1664,7 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
 		ctrl_npc2.animator.Standing();
 		ctrl_npc2.calculateStatus();
 		ctrl_npc2.curLane = RunPlayer.CurLane.Right;
-		ctrl_npc2.SetActionInfo();
+		ctrl_npc2.SetActionInfo(0);
 		ctrl_npc2.Action.SetActionCountColor();
 		_NPCPlayers.Add(ctrl_npc2);
 		_playerGroup.addMember(3, ctrl_npc2);

@@ -5,15 +5,6 @@ using System.Collections.Generic;
 using UniExtensions;
 using GALBENO.PACKET;
 
-public enum ClickButtonType
-{
-    NameTag = 0,
-    StarGrade = 1,
-    Ranking = 2,
-    Retry = 3,
-    Exit = 4,
-}
-
 /// <summary>
 /// Owns the in-match interface: mode panels, pause and the resume countdown, result windows,
 /// first-play rewards, ad gating before scene changes, and the action-button layout editor. Other
@@ -224,7 +215,7 @@ public class InGameUIMgr : SingleObject<InGameUIMgr>
             MissionDialog.MoveOut();
             yield return new WaitForSeconds(0.5f);
             
-            UnityEngine.Events.UnityEvent _event = InGameUIManager_EventHandlers.OnInGameStart;
+            var _event = InGameUIManager_EventHandlers.OnInGameStart;
             if (_event != null)
                 _event.Invoke();
         }
@@ -232,13 +223,13 @@ public class InGameUIMgr : SingleObject<InGameUIMgr>
         {
             yield return new WaitForSeconds(1.0f);
             InGameManager.instance.ResumGame();
-            UnityEngine.Events.UnityEvent _event = InGameUIManager_EventHandlers.OnClickResume;
+            var _event = InGameUIManager_EventHandlers.OnClickResume;
             if (_event != null)
                 _event.Invoke();
             isPause = false;
             isResuming = false;
 
-            UnityEngine.Events.UnityEvent _InGameStartEvent = InGameUIManager_EventHandlers.OnInGameStart;
+            var _InGameStartEvent = InGameUIManager_EventHandlers.OnInGameStart;
             if (_InGameStartEvent != null)
                 _InGameStartEvent.Invoke();
 
@@ -272,7 +263,7 @@ public class InGameUIMgr : SingleObject<InGameUIMgr>
         InGameManager.instance.PauseGame(true);
         isPause = true;
 
-        UnityEngine.Events.UnityEvent _event = InGameUIManager_EventHandlers.OnClickPause;
+        var _event = InGameUIManager_EventHandlers.OnClickPause;
         if (_event != null)
             _event.Invoke();
     }
@@ -692,7 +683,7 @@ public class InGameUIMgr : SingleObject<InGameUIMgr>
         ReadyTime.gameObject.transform.parent.gameObject.SetActive(false);
 
         InGameManager.instance.ResumGame();
-        UnityEngine.Events.UnityEvent _event = InGameUIManager_EventHandlers.OnClickResume;
+        var _event = InGameUIManager_EventHandlers.OnClickResume;
         if (_event != null)
             _event.Invoke();
         isPause = false;
@@ -1217,7 +1208,7 @@ public class InGameUIMgr : SingleObject<InGameUIMgr>
     {
         if (InGameManager.instance.IsAutoPossible(eTRAINER_LEVEL.T_LEVEL1) && InGameManager.instance.Player.GetAutoPlay()) 
             return;
-        UnityEngine.Events.UnityEvent _event = InGameUIManager_EventHandlers.OnBackJump;
+        var _event = InGameUIManager_EventHandlers.OnBackJump;
         if (_event != null)
             _event.Invoke();
     }
@@ -1227,7 +1218,7 @@ public class InGameUIMgr : SingleObject<InGameUIMgr>
         if (InGameManager.instance.IsAutoPossible(eTRAINER_LEVEL.T_LEVEL1) && InGameManager.instance.Player.GetAutoPlay()) 
             return;
 
-        UnityEngine.Events.UnityEvent _event = InGameUIManager_EventHandlers.OnDash;
+        var _event = InGameUIManager_EventHandlers.OnDash;
         if (_event != null)
             _event.Invoke();
     }
@@ -1237,7 +1228,7 @@ public class InGameUIMgr : SingleObject<InGameUIMgr>
         if (!Common.ActionItemSp.enabled)
             return;
 
-        UnityEngine.Events.UnityEvent _event = InGameUIManager_EventHandlers.OnUseItem;
+        var _event = InGameUIManager_EventHandlers.OnUseItem;
         if (_event != null)
         {
             _event.Invoke();
@@ -1253,7 +1244,7 @@ public class InGameUIMgr : SingleObject<InGameUIMgr>
 
     public void OnClickAttack()
     {
-        UnityEngine.Events.UnityEvent _event = InGameUIManager_EventHandlers.OnAttack;
+        var _event = InGameUIManager_EventHandlers.OnAttack;
         if (_event != null)
             _event.Invoke();
     }
@@ -1406,7 +1397,7 @@ public class InGameUIMgr : SingleObject<InGameUIMgr>
     public void OnTirggerRPSGame()
     {
         InGameManager.instance.PauseGame(true);
-        UnityEngine.Events.UnityEvent _event = InGameUIManager_EventHandlers.OnClickPause;
+        var _event = InGameUIManager_EventHandlers.OnClickPause;
         if (_event != null)
             _event.Invoke();
         FadeEffect.instance.FadeOut(new Action(InRPSGame), 0.4f);
@@ -1438,7 +1429,7 @@ public class InGameUIMgr : SingleObject<InGameUIMgr>
         RPSWindow.SetActive(false);
         RPSWindow.transform.localPosition = Vector3.zero;
         InGameManager.instance.ResumGame();
-        UnityEngine.Events.UnityEvent _event = InGameUIManager_EventHandlers.OnClickResume;
+        var _event = InGameUIManager_EventHandlers.OnClickResume;
         if (_event != null)
             _event.Invoke();
     }

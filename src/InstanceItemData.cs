@@ -11,7 +11,7 @@ public class InstanceItemData
     public UISprite ItemIconSp;
     public UISprite CheckSp;
 
-    public InstanceState State = InstanceState.None;
+    public InstanceState State = InstanceState.Zero;
     private MTB_ITEM_MST ItemInfo = new MTB_ITEM_MST();
     /// <summary>
     /// Must be set before Awake, because Awake looks up the item by this value.

@@ -68,8 +68,6 @@ public class MainBGMgr : MonoBehaviour
 
     void Awake()
     {
-        instance = this;
-
         // In the Member3D scene setup runs only when SceneMgr.isInGameMemeber is set, and the flag
         // is cleared here so it applies once. When setup is skipped, the three TweenRotation
         // fields stay null.
@@ -80,6 +78,7 @@ public class MainBGMgr : MonoBehaviour
             else
                 SingleObject<SceneMgr>.instance.isInGameMemeber = false;  
         }
+        instance = this;
 
         // Each spline area must have a child named "Character" carrying a TweenRotation, or Find
         // returns null and this throws.
@@ -101,6 +100,8 @@ public class MainBGMgr : MonoBehaviour
     }
     void OnEnable()
     {
+        if (LeftAreaCharacter == null)
+            return;
 			// Rebuilds the models on every enable; ChangeMainCharacter only refreshes the labels
 			// when a side already shows the same index.
 			ChangeMainCharacter(CenterState.Center, CenterCharacterIdx);

@@ -593,6 +593,8 @@ public class MetaData : MonoBehaviour
 	void Awake()
     {
 		_instance = this;
+		// The tables are loaded once at the title and read in every later scene.
+		DontDestroyOnLoad(gameObject);
 	}
 
     public void MakeStageDic()

@@ -1114,7 +1114,7 @@ public class NPCController : RunPlayer
 		return totalCount;
 	}
 
-   public override void ChangeToOtherCharacter(RunPlayer.ControllerType type)
+   public override void ChangeToOtherCharacter(ControllerType type)
     {
            m_PassiveAlarm.SetActive(false);
            if (!UserData.isMissionTutorial && m_lstCharacterIndex.Count == 0)

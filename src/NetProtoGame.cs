@@ -3218,7 +3218,8 @@ public class NetProtoGame : MonoBehaviour
     /// <summary>
     /// Each meta download saves the whole response, encrypted, under the table's path, stores the
     /// data, lowers MetaDataCount and sets the table's Complete flag. Failures leave the flag unset
-    /// and MetaDataCount raised.
+    /// and MetaDataCount raised. When the count is back at 0 every download is stored, and "Version"
+    /// becomes this build's 8, so the next start reads the cache for tables whose version is current.
     /// </summary>
     public void MetaSystemReq()
     {
@@ -3235,6 +3236,7 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaSystemData = res.app_data;
                      MetaDataCount--;
                      GlobalData.instance.MetaSystemComplete = true;
+                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3265,6 +3267,7 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaCharacterData = res.app_data;
                      MetaDataCount--;
                      GlobalData.instance.MetaCharacterComplete = true;
+                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3388,6 +3391,7 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaStoreData = res.app_data;
                      MetaDataCount--;
                      GlobalData.instance.MetaStoreComplete = true;
+                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3428,6 +3432,7 @@ public class NetProtoGame : MonoBehaviour
                      MetaDataCount--;
                      GlobalData.instance.MetaUnlimitComplete = true;
                      onComplete();
+                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3457,6 +3462,7 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaMissionData = res.app_data;
                      MetaDataCount--;
                      GlobalData.instance.MetaMissionComplete = true;
+                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3486,6 +3492,7 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaSkillData = res.app_data;
                      MetaDataCount--;
                      GlobalData.instance.MetaSkillComplete = true;
+                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3516,6 +3523,7 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaContentsData.SetAIData();
                      MetaDataCount--;
                      GlobalData.instance.MetaContentsComplete = true;
+                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {

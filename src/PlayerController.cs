@@ -500,13 +500,13 @@ public class PlayerController : RunPlayer
             switch (GameConnector.Instance.mCharacterInfo.CharacterType)
             {
                 case eCharacterType.YooJaeSeok_Original:
-                    _Skill = _skillRoot.AddComponent<RMSkill_JS_A>();
+                    _Skill = _skillRoot.AddComponent<RMSkill_Dash>();
                     // Most skills last ValueX + Level*ValueY seconds. For example, 5 + 3*1 gives
                     // 8.
                     _durationTime = skill.ValueX + (skill.Level* skill.ValueY);
                     break;
                 case eCharacterType.YooJaeSeok_1:
-                    _Skill = _skillRoot.AddComponent<RMSkill_JS_B>();
+                    _Skill = _skillRoot.AddComponent<RMSkill_KS_A>();
                     ((RMSkill_KS_A)_Skill)._recogDist = skill.ValueX;
                     _durationTime = 3f;
                     break;
@@ -557,7 +557,7 @@ public class PlayerController : RunPlayer
         {
             // With no usable active skill, the JS_B component is used with the default 20-second
             // duration.
-            _Skill = _skillRoot.AddComponent<RMSkill_JS_B>();
+            _Skill = _skillRoot.AddComponent<RMSkill_KS_A>();
         }
         _Skill._Owner = this;
 
@@ -669,7 +669,7 @@ public class PlayerController : RunPlayer
     }
     void HandleTrigger(CEvent e)
     {
-        TriggerMessage mes = e.data as TriggerMessage;
+        TriggerMessage mes = (TriggerMessage)e.data;
         if (mes.triType == TriggersType.Custom)
         {
             switch (mes._id)
@@ -1091,7 +1091,7 @@ public class PlayerController : RunPlayer
         if (bInStop)
             return;
 
-        TriggerMessage msg = e.data as TriggerMessage;
+        TriggerMessage msg = (TriggerMessage)e.data;
 
         switch (msg.triType)
         {
@@ -1201,7 +1201,7 @@ public class PlayerController : RunPlayer
 
     private void ObstacleEventHandler(CEvent e)
     {
-        ColliderMessage msg = e.data as ColliderMessage;
+        ColliderMessage msg = (ColliderMessage)e.data;
 
         // While stopped or boxed, only Stop and the slow and fast end events pass through. This
         // lets the runner leave the state and keeps the slow and fast counters balanced.
@@ -1572,7 +1572,7 @@ public class PlayerController : RunPlayer
     private void TriggerHandler(CEvent e)
     {
 
-        TriggerMessage msg = e.data as TriggerMessage;
+        TriggerMessage msg = (TriggerMessage)e.data;
 
         switch (msg.triType)
         {
@@ -1603,7 +1603,7 @@ public class PlayerController : RunPlayer
             return;
         }
 
-        if (aiInput != AutoCotrol.ControlDirection.None)
+        if (aiInput != AutoCotrol.ControlDirection.Null)
         {
             if (bInDash)
             {
@@ -1717,7 +1717,7 @@ public class PlayerController : RunPlayer
             return;
         }
         InputSwipeControl.ControlDirection mControl = InputSwipeControl.instance.getSwipeDirection();
-        if (mControl != InputSwipeControl.ControlDirection.None)
+        if (mControl != InputSwipeControl.ControlDirection.Null)
         {
             #region SWIPE_RIGHT_INPUT
             if (mControl == InputSwipeControl.ControlDirection.Right)

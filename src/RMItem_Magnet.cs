@@ -119,7 +119,7 @@ public class RMItem_Magnet : MonoBehaviour {
 		
 		DestroyAlon d = col.gameObject.GetComponent<DestroyAlon>();
 		// Only coins are pulled. A Flyable is added once and then pointed at this object.
-		if ((d != null) && (d._Type == DestroyAlon.Type.Coin)) {
+		if ((d != null) && (d._Type == (int)DestroyType.COIN)) {
 			Flyable f = d.gameObject.GetComponent<Flyable>();
 			if(f == null){
 				f = d.gameObject.AddComponent<Flyable>();

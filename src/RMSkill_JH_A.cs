@@ -137,7 +137,7 @@ public class RMSkill_JH_A : RMSkill {
     /// <summary>
     /// Same HP rule as onShieldDamaged without an item; a 20-HP shield taking 25 reports false.
     /// </summary>
-    public bool onShieldDamaged2(float damage) {
+    public bool onShieldDamaged2(float damage = float.MaxValue) {
 
         if ( _shieldHP <= 0.0f ) {
             if ( _Eff_skill != null ) {

@@ -45,7 +45,7 @@ public class RecogCollider : MonoBehaviour {
 
 	public void onTargeted()
 	{
-		_owner.CharacterStatus &= ~RunPlayer.EStatus.LOCKED;
+		_owner.CharacterStatus &= ~RunPlayer.EStatus.TARGETEDANDLOCKED;
 		_owner.CharacterStatus |= RunPlayer.EStatus.TARGETED;
 	}
 
@@ -57,7 +57,7 @@ public class RecogCollider : MonoBehaviour {
 
 	public void onTargetReleased()
 	{
-		_owner.CharacterStatus &= ~RunPlayer.EStatus.LOCKED;
+		_owner.CharacterStatus &= ~RunPlayer.EStatus.TARGETEDANDLOCKED;
 		_owner.CharacterStatus &= ~RunPlayer.EStatus.TARGETED;
 	}
 
@@ -170,7 +170,7 @@ public class RecogCollider : MonoBehaviour {
 
 			if (_user != null) {
 				_user.CharacterStatus &= ~RunPlayer.EStatus.TARGETED;
-				_user.CharacterStatus &= ~RunPlayer.EStatus.LOCKED;
+				_user.CharacterStatus &= ~RunPlayer.EStatus.TARGETEDANDLOCKED;
 			}
 
 			if (_interests[i]._colObj.Equals (other.gameObject)) {

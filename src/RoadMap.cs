@@ -285,7 +285,7 @@ public class RoadMap : MonoBehaviour
 	/// </summary>
 	IEnumerator CreatRoadRender( RoadStyle style, Vector3 pos, Vector3 rot, RoadNode node, string replaceItem, bool start, bool end)
 	{
-		if( node == null || style == RoadStyle.Empty )
+		if( node == null || style == RoadStyle.Null )
 		{
 			yield break;
 		}

@@ -79,7 +79,9 @@ public class RoadNode
 
 	public RoadNode Parent;
 
+	[JsonConverter(typeof(Vector3Converter))]
 	public Vector3 position;
+	[JsonConverter(typeof(Vector3Converter))]
 	public Vector3 rotation;
 
     public List<RoadNode> Children { get; set; }

@@ -3128,7 +3128,7 @@ public class RunPlayer : MonoBehaviour
 					record.m_MissionCount = GameConnector.Instance.mParameters.Game_Quiz_Max_Count;
 				}
 
-				if (record.m_ControllerType == eControllerType.PLAYER)
+				if (record.m_ControllerType == ControllerType.Player)
 				{
 					SingleObject<InGameUIMgr>.instance.Quiz.ProcessAnswer(m_QuizAnswer, true);
 				}
@@ -3142,7 +3142,7 @@ public class RunPlayer : MonoBehaviour
                 if (IsAnswerCountToMax(obj) == true && InGameManager.instance.m_FinishQuizMode == false)
                 {
                     InGameManager.instance.m_FinishQuizMode = true;
-                    if (record.m_ControllerType == eControllerType.PLAYER)
+                    if (record.m_ControllerType == ControllerType.Player)
                     {
 						PlayerController playerController = obj.GetComponent<PlayerController>();
                         if (playerController != null)
@@ -3167,7 +3167,7 @@ public class RunPlayer : MonoBehaviour
 		}
 		else
 		{
-			if (record != null && record.m_ControllerType == eControllerType.PLAYER)
+			if (record != null && record.m_ControllerType == ControllerType.Player)
 			{
 				AchievementProcess.Instance.CountAchievement(AchievementType.QuizeModeX, 1);
 				AchievementProcess.Instance.CountAchievement(AchievementType.QuizeModeX300, 1);
@@ -3211,7 +3211,7 @@ public class RunPlayer : MonoBehaviour
 
 		m_CurQuizMission = null;
 		CharacterRecord record = InGameManager.instance.FindCharacterRecord(obj);
-		if (record != null && record.m_ControllerType == eControllerType.PLAYER)
+		if (record != null && record.m_ControllerType == ControllerType.Player)
 		{
 			AchievementProcess.Instance.CountAchievement(AchievementType.QuizeModeX, 1);
 			AchievementProcess.Instance.CountAchievement(AchievementType.QuizeModeX300, 1);

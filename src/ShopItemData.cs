@@ -124,7 +124,7 @@ public class ShopItemData : MonoBehaviour
        
         switch (res.product_kind)
         {
-            case (int)ShopTypeLBL.Item:
+            default:
                 // The amount is formatted with thousands grouping before it is placed into the
                 // localized template, so 5000 appears as "5,000".
                 NameLbl.text = string.Format(ClientMetaData.Instance.MTB_LOCAL_STRING_DIC[MetaData.instance.mMetaStoreData.meta_item_data_list.Find(x => x.item_idx.Equals(res.item_idx)).item_name_pack_v].string_value, (string.Format("{0:#,###0}", MetaData.instance.mMetaStoreData.meta_item_data_list.Find(x => x.item_idx.Equals(res.item_idx)).item_value_1)));
@@ -174,7 +174,7 @@ public class ShopItemData : MonoBehaviour
             case (int)BH.ConstDefine.PRODUCT_BUYTYPE.GOLD:
                 if (UserData.instance.UserInfo.user.money.rcash_qty < ProductInfo.product_buy_amount)
                 {
-                    MsgPopupWindow.instance.Open(delegate () { GoShopRCash(); }, null, StringUtil.GetString(1006), (int)MsgPopupWindow.MODE.MODE_CONFIRM_CANCEL);
+                    MsgPopupWindow.instance.Open(delegate () { GoShopRCash(); }, null, StringUtil.GetString(1006), (int)E_POPUP_BTN_CASE.TWO);
                     return;
                 }
 
@@ -205,7 +205,7 @@ public class ShopItemData : MonoBehaviour
 
                 if (UserData.instance.UserInfo.user.money.gold_qty < ProductInfo.product_buy_amount)
                 {
-                    MsgPopupWindow.instance.Open(delegate () { GoShopGold(); }, null, StringUtil.GetString(1007), (int)MsgPopupWindow.MODE.MODE_CONFIRM_CANCEL);
+                    MsgPopupWindow.instance.Open(delegate () { GoShopGold(); }, null, StringUtil.GetString(1007), (int)E_POPUP_BTN_CASE.TWO);
                     return;
                 }
 

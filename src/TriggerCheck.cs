@@ -72,7 +72,7 @@ public class TriggerCheck : MonoBehaviour
 
             // This range relies on the TriggersType declaration order; reordering the enum changes
             // which triggers report a spawn point.
-            if ((triggerType >= TriggersType.MissionCharactor1 && triggerType <= TriggersType.spawnTrigger6) || triggerType == TriggersType.NPC_SelectTrigger)
+            if ((triggerType >= TriggersType.MissionCharactor1 && triggerType <= TriggersType.NPC6Trigger) || triggerType == TriggersType.NPC_SelectTrigger)
             {
                 if (triggerType == TriggersType.NPC_SelectTrigger)
                 {
@@ -104,7 +104,7 @@ public class TriggerCheck : MonoBehaviour
 
             // Range test on the enum order; every type declared between T_N and T_RI reports NPC
             // exits.
-            if (triggerType >= TriggersType.T_N && triggerType <= TriggersType.T_RI)
+            if (triggerType >= TriggersType.RunAway5303 && triggerType <= TriggersType.RunAway5406)
             {
 
                 TriggerMessage tvo = new TriggerMessage();
@@ -148,11 +148,11 @@ public class TriggerCheck : MonoBehaviour
                 InGameManager.instance.spawnToPool("Char", stage.SubMission2.ValueX);
             }
         }
-        else if (triggerType >= TriggersType.spawnTrigger1 && triggerType <= TriggersType.spawnTrigger6)
+        else if (triggerType >= TriggersType.NPC0Trigger && triggerType <= TriggersType.NPC6Trigger)
         {
             // The offset from spawnTrigger1 picks the pool slot, e.g. spawnTrigger3 gives 2 if the
             // six values are consecutive.
-            InGameManager.instance.spawnToPool("Char", (int)triggerType - (int)(TriggersType.spawnTrigger1));
+            InGameManager.instance.spawnToPool("Char", (int)triggerType - (int)(TriggersType.NPC0Trigger));
         }
         else if (triggerType == TriggersType.Custom)
         {

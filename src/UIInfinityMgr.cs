@@ -365,7 +365,7 @@ public class UIInfinityMgr : MonoBehaviour {
 		for(int index = 0;index<list.Count;index++)
 		{
 			switch (list[index].try_reward_type) {
-			case eRewardType.eRT_GOLD:
+			case eITEM_MAIN_CATE.GOLD:
 				if(UserData.isInfinityHellMode)
 				{
 					// In hell mode each reward is scaled by hell_plus_try_reward and truncated
@@ -377,7 +377,7 @@ public class UIInfinityMgr : MonoBehaviour {
 					InGameManager.instance.PlusChallengeRewardGold(list[index].try_reward_amount);
 				}
 					break;
-			case eRewardType.eRT_MEDAL:
+			case eITEM_MAIN_CATE.RCASH:
 				if(UserData.isInfinityHellMode)
 				{
 					RewardInfo.RPoint += (int)(list[index].try_reward_amount*(float)MetaData.instance.mMetaSystemData.meta_game_mgr.hell_plus_try_reward);
@@ -387,7 +387,7 @@ public class UIInfinityMgr : MonoBehaviour {
 					RewardInfo.RPoint += list[index].try_reward_amount;
 				}
 					break;
-			case eRewardType.eRT_LEAGUE_POINT:
+			case eITEM_MAIN_CATE.LPOINT:
 				if(UserData.isInfinityHellMode)
 				{
 					RewardInfo.LeaguePoint += (int)(list[index].try_reward_amount*(float)MetaData.instance.mMetaSystemData.meta_game_mgr.hell_plus_try_reward);

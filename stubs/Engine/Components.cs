@@ -388,6 +388,8 @@ namespace UnityEngine
 
 		public float range { get; set; } = 10f;
 
+		public float shadowStrength { get; set; } = 1f;
+
 		public LightType type { get; set; }
 
 		public int cullingMask { get; set; } = -1;
@@ -399,6 +401,8 @@ namespace UnityEngine
 
 		public static bool pause { get; set; }
 	}
+
+	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
 
 	public class AudioSource : Behaviour
 	{
@@ -434,6 +438,14 @@ namespace UnityEngine
 		}
 
 		public void Play(ulong delay) { Play(); }
+
+		public void PlayDelayed(float delay) { Play(); }
+
+		public AudioRolloffMode rolloffMode { get; set; }
+
+		public float minDistance { get; set; } = 1f;
+
+		public float maxDistance { get; set; } = 500f;
 
 		public void PlayOneShot(AudioClip c)
 		{
@@ -597,6 +609,13 @@ namespace UnityEngine
 		public bool IsTag(string tag) { return false; }
 	}
 
+	public class AnimatorControllerParameter
+	{
+		public string name { get; set; }
+
+		public int nameHash { get { return Animator.StringToHash(name); } }
+	}
+
 	public class RuntimeAnimatorController : Object
 	{
 	}
@@ -646,6 +665,24 @@ namespace UnityEngine
 
 		public void ResetTrigger(string name) { m_Params[name] = false; }
 
+		public void ResetTrigger(int id)
+		{
+			foreach (string name in new List<string>(m_Params.Keys))
+				if (StringToHash(name) == id)
+					m_Params[name] = false;
+		}
+
+		public AnimatorControllerParameter[] parameters
+		{
+			get
+			{
+				List<AnimatorControllerParameter> ps = new List<AnimatorControllerParameter>();
+				foreach (string name in m_Params.Keys)
+					ps.Add(new AnimatorControllerParameter { name = name });
+				return ps.ToArray();
+			}
+		}
+
 		public void SetBool(string name, bool value) { m_Params[name] = value; }
 
 		public void SetBool(int id, bool value) { m_Params[id.ToString()] = value; }
@@ -659,6 +696,10 @@ namespace UnityEngine
 		public float GetFloat(string name) { object v; return m_Params.TryGetValue(name, out v) && v is float f ? f : 0f; }
 
 		public void SetInteger(string name, int value) { m_Params[name] = value; }
+
+		public void SetInteger(int id, int value) { m_Params[id.ToString()] = value; }
+
+		public bool GetBool(int id) { return GetBool(id.ToString()); }
 
 		public int GetInteger(string name) { object v; return m_Params.TryGetValue(name, out v) && v is int i ? i : 0; }
 
@@ -801,6 +842,16 @@ namespace UnityEngine
 
 		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return LoadAsync(name, type); }
 
+		public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAsync(name, typeof(T)); }
+
+		public Object[] LoadAllAssets()
+		{
+			List<Object> all = new List<Object>(m_Assets.Values);
+			if (mainAsset != null && !all.Contains(mainAsset))
+				all.Insert(0, mainAsset);
+			return all.ToArray();
+		}
+
 		public bool Contains(string name) { return true; }
 
 		public string[] GetAllAssetNames() { return new List<string>(m_Assets.Keys).ToArray(); }
@@ -836,6 +887,21 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		static readonly HttpClient s_Client = new HttpClient();
+
+		static readonly List<Task> s_Pending = new List<Task>();
+
+		// The device's network answers within a frame: the frame loop waits for downloads in flight.
+		internal static void WaitPending()
+		{
+			Task[] pending;
+			lock (s_Pending)
+			{
+				pending = s_Pending.ToArray();
+				s_Pending.Clear();
+			}
+			if (pending.Length > 0)
+				Task.WaitAll(pending, 30000);
+		}
 
 		readonly Task m_Task;
 
@@ -875,6 +941,8 @@ namespace UnityEngine
 					error = e.Message;
 				}
 			});
+			lock (s_Pending)
+				s_Pending.Add(m_Task);
 		}
 
 		public override bool keepWaiting { get { return !isDone; } }
@@ -964,6 +1032,40 @@ namespace UnityEngine
 		public static Color color { get; set; } = Color.white;
 	}
 
+	public static class GeometryUtility
+	{
+		// The six planes of the camera's view: left, right, bottom, top, near, far (normals inward).
+		public static Plane[] CalculateFrustumPlanes(Camera camera)
+		{
+			Transform t = camera.transform;
+			float h = Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float w = h * camera.aspect;
+			Vector3 p = t.position;
+			return new[]
+			{
+				new Plane(t.TransformDirection(new Vector3(1f, 0f, w).normalized), p),
+				new Plane(t.TransformDirection(new Vector3(-1f, 0f, w).normalized), p),
+				new Plane(t.TransformDirection(new Vector3(0f, 1f, h).normalized), p),
+				new Plane(t.TransformDirection(new Vector3(0f, -1f, h).normalized), p),
+				new Plane(t.forward, p + t.forward * camera.nearClipPlane),
+				new Plane(-t.forward, p + t.forward * camera.farClipPlane)
+			};
+		}
+
+		// Whether the box is inside or crosses every plane.
+		public static bool TestPlanesAABB(Plane[] planes, Bounds bounds)
+		{
+			foreach (Plane plane in planes)
+			{
+				Vector3 n = plane.normal;
+				Vector3 far = bounds.center + new Vector3(n.x >= 0f ? bounds.extents.x : -bounds.extents.x, n.y >= 0f ? bounds.extents.y : -bounds.extents.y, n.z >= 0f ? bounds.extents.z : -bounds.extents.z);
+				if (plane.GetDistanceToPoint(far) < 0f)
+					return false;
+			}
+			return true;
+		}
+	}
+
 	public static class Gizmos
 	{
 		public static Color color { get; set; }
@@ -992,6 +1094,8 @@ namespace UnityEngine
 	public static class Network
 	{
 		public static NetworkPlayer player { get { return new NetworkPlayer(); } }
+
+		public static NetworkConnectionError Connect(string address) { return NetworkConnectionError.ConnectionFailed; }
 
 		public static NetworkConnectionError Connect(string ip, int port) { return NetworkConnectionError.ConnectionFailed; }
 

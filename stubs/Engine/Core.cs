@@ -52,6 +52,20 @@ namespace UnityEngine
 		}
 	}
 
+	public class UnityException : Exception
+	{
+		public UnityException() { }
+
+		public UnityException(string message) : base(message) { }
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException() { }
+
+		public MissingReferenceException(string message) : base(message) { }
+	}
+
 	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
 	public static class Debug

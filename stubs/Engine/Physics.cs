@@ -236,6 +236,8 @@ namespace UnityEngine
 		public Vector3 anchor { get; set; }
 
 		public Vector3 axis { get; set; }
+
+		public float breakForce { get; set; } = Mathf.Infinity;
 	}
 
 	public class HingeJoint : Joint

@@ -411,6 +411,7 @@ namespace UnityEngine
 		// One frame of the player loop.
 		public static void Step()
 		{
+			WWW.WaitPending();
 			Time.Advance(FrameStep);
 			Input.BeginFrame();
 			foreach (MonoBehaviour b in Live())

@@ -1,0 +1,238 @@
+using UnityEngine;
+using System.Collections.Generic;
+using GALBENO.PACKET;
+
+/// <summary>
+/// The endless-mode lobby (Infinity3D): the runner (one owned costume), the theme, normal or hell
+/// mode, the items for the run, and the start that sends UnlimitStartReq and goes to loading.
+/// </summary>
+public class InfinityMgr : SceneBase
+{
+	public static InfinityMgr instance = null;
+
+	// The runner: its model, name and the buttons that go through the owned costumes.
+	public MakeCharacter Character;
+	public UILabel CharacterNameLbl;
+	public UILabel ThemeNameLbl;
+	public UILabel HellModeLbl;
+
+	// Items picked for the run, and the icon of each picked item by item index.
+	public List<int> UseItemList = new List<int>();
+	public GameObject[] InGameItems;
+	public GameObject ItemWindow;
+	public UIGrid ItemGrid;
+	public GameObject ItemRow;
+
+	private static GoodsMgr goodsinstance;
+	public GameObject Goods;
+
+	private List<int> Costumes = new List<int>();
+	private int CostumeIdx = 0;
+	private int SelectThemeIdx = 0;
+
+	void Awake()
+	{
+		instance = this;
+		m_Scene = eScene.Infinity3D;
+		m_Awake();
+
+		goodsinstance = FindObjectOfType(typeof(GoodsMgr)) as GoodsMgr;
+		if (!goodsinstance)
+		{
+			Instantiate(Goods);
+		}
+
+		ItemWindow.SetActive(false);
+		for (int i = 0; i < InGameItems.Length; i++)
+		{
+			if (InGameItems[i] != null)
+			{
+				InGameItems[i].SetActive(false);
+			}
+		}
+
+		SelectThemeIdx = MainMgr.FirstOpenTheme();
+		SetItemRows();
+	}
+
+	void OnEnable()
+	{
+		if (SingleObject<SceneMgr>.instance.GetLoadingWindow())
+		{
+			SingleObject<SceneMgr>.instance.SetLoadingWindow(false);
+		}
+
+		// The owned costumes; the last runner chosen comes first, else the deck's leader.
+		Costumes.Clear();
+		foreach (PacketCharacter character in UserData.instance.UserInfo.user.character_list)
+		{
+			foreach (PacketCostume costume in character.costume_list)
+			{
+				Costumes.Add(costume.costume_id);
+			}
+		}
+
+		int last = UserData.instance.UserInfo.user.user_deck_list[0].costume_id;
+		if (EncryptedPlayerPrefs.HasKey("InfinityCostumeIndex") && Costumes.Contains(EncryptedPlayerPrefs.GetInt("InfinityCostumeIndex")))
+		{
+			last = EncryptedPlayerPrefs.GetInt("InfinityCostumeIndex");
+		}
+		CostumeIdx = Mathf.Max(0, Costumes.IndexOf(last));
+
+		SetCharacter();
+		SetThemeName();
+		SetHellMode();
+	}
+
+	void ClickSound()
+	{
+		SoundPlayer.Instance.PlaySound("ui_button_effect_01", 1f, transform.position, 0f);
+	}
+
+	void SetCharacter()
+	{
+		int costume = Costumes[CostumeIdx];
+		Character.MakeCharacterModel(costume);
+		CharacterNameLbl.text = CharacterUtil.GetCostumeName(costume);
+	}
+
+	void SetThemeName()
+	{
+		ThemeNameLbl.text = StringUtil.GetString(MetaData.instance.mMetaSystemData.meta_thema_list[SelectThemeIdx].theme_name_pack_v);
+	}
+
+	void SetHellMode()
+	{
+		HellModeLbl.text = UserData.isInfinityHellMode ? "On" : "Off";
+	}
+
+	public void OnClickNextCharacter()
+	{
+		ClickSound();
+		CostumeIdx = (CostumeIdx + 1) % Costumes.Count;
+		SetCharacter();
+	}
+
+	public void OnClickPrevCharacter()
+	{
+		ClickSound();
+		CostumeIdx = (CostumeIdx + Costumes.Count - 1) % Costumes.Count;
+		SetCharacter();
+	}
+
+	/// <summary>
+	/// A theme button (a ThemeItemData with a UIButton) was tapped.
+	/// </summary>
+	public void OnClickTheme()
+	{
+		ClickSound();
+		SelectThemeIdx = UIButton.current.GetComponent<ThemeItemData>().ThemeIdx;
+		SetThemeName();
+	}
+
+	public void OnClickHellMode()
+	{
+		ClickSound();
+		UserData.isInfinityHellMode = !UserData.isInfinityHellMode;
+		SetHellMode();
+	}
+
+	// A row per item product that a run can use; a row turns its item on again if it was picked for
+	// the last run.
+	void SetItemRows()
+	{
+		List<MTB_PRODUCT_MST> products = MetaData.instance.mMetaStoreData.meta_product_list.FindAll(p => p.product_kind.Equals(5));
+		for (int i = 0; i < products.Count; i++)
+		{
+			int itemIdx = products[i].item_idx;
+			if (!MetaData.instance.mMetaUnlimitData.meta_unlimit_instance_list.Exists(p => p.item_idx.Equals(itemIdx)))
+			{
+				continue;
+			}
+
+			GameObject go = Instantiate(ItemRow) as GameObject;
+			go.transform.parent = ItemGrid.transform;
+			go.transform.localScale = Vector3.one;
+			go.transform.localPosition = Vector3.zero;
+			go.name = products[i].product_idx.ToString();
+			go.SetActive(true);
+			go.GetComponent<InGameItemData>().SetInGameItemData(products[i], i);
+		}
+		ItemGrid.Reposition();
+	}
+
+	public void OnClickItem()
+	{
+		ClickSound();
+		ItemWindow.SetActive(true);
+		SingleObject<SceneMgr>.instance.isPopupOpen = true;
+		SingleObject<SceneMgr>.instance.CurPopup = ItemWindow;
+	}
+
+	public void OnClickItemClose()
+	{
+		ClickSound();
+		ItemWindow.SetActive(false);
+		SingleObject<SceneMgr>.instance.isPopupOpen = false;
+	}
+
+	/// <summary>
+	/// Starts an endless run with the chosen runner, theme and items.
+	/// </summary>
+	public void OnClickStart()
+	{
+		SoundPlayer.Instance.PlaySound("ui_button_effect_06", 1f, transform.position, 0f);
+
+		int costume = Costumes[CostumeIdx];
+		int character = CharacterUtil.GetCharacterIndex(costume);
+		List<int> items = new List<int>(UseItemList);
+		EncryptedPlayerPrefs.SetInt("InfinityCostumeIndex", costume);
+
+		GameConnector.Instance.GameInfo.GameType = eGameType.InfinityMode;
+		GameConnector.Instance.GameInfo.ThemeType = (eTheme)SelectThemeIdx;
+		GameConnector.Instance.GameInfo.CharacterType = new List<int>() { costume };
+		GameConnector.Instance.GameInfo.UseItemList = items;
+		GameConnector.Instance.mStageInfo.MethdType = eGAME_METHOD.INFINITY;
+		GameConnector.Instance.MissionRunUserInfo.User = MainMgr.GetRunUser();
+		UserData.instance.RunUseItemList = new List<int>(items);
+
+		// Kept for the first real run after the tutorial.
+		TutorialMgr tutorial = SingleObject<TutorialMgr>.instance;
+		tutorial.CharacterIndex = character;
+		tutorial.CostumeIndex = costume;
+		tutorial.UserItemList = new List<int>(items);
+		tutorial.InfinityThemeId = SelectThemeIdx;
+
+		LoadingCircle.instance.Show();
+		NetManager.Instance.netproto.UnlimitStartReq(character, costume, items, SelectThemeIdx, () =>
+		{
+			SingleObject<SceneMgr>.instance.OnSceneChangeCallBack(eScene.Loading3D);
+		});
+	}
+
+	/// <summary>
+	/// The back button and key: the item window closes first, else back to the lobby.
+	/// </summary>
+	public void OnClickBack()
+	{
+		if (ItemWindow.activeSelf)
+		{
+			OnClickItemClose();
+			return;
+		}
+		ClickSound();
+		SingleObject<SceneMgr>.instance.OnSceneChangeCallBack(eScene.Main3D);
+	}
+
+	/// <summary>
+	/// Puts an object and all below it on the named layer (e.g. a model shown by a UI camera).
+	/// </summary>
+	public static void ChangeLayersRecursively(Transform trans, string name)
+	{
+		trans.gameObject.layer = LayerMask.NameToLayer(name);
+		foreach (Transform child in trans)
+		{
+			ChangeLayersRecursively(child, name);
+		}
+	}
+}
