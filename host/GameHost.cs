@@ -10,11 +10,21 @@ public class GameHost
 {
 	public const string FirstScene = "Title3D";
 
+	// Without a GAME_SERVER setting, the game-server stand-in starts in this process on a free
+	// loopback port, keeping its users in ServerData.
 	public static int Main(string[] args)
 	{
+		GameServer.Server server = null;
+		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")))
+		{
+			server = new GameServer.Server();
+			Environment.SetEnvironmentVariable("GAME_SERVER", server.Start(0, Path.GetFullPath("ServerData")));
+		}
 		GameHost host = new GameHost();
 		host.Start();
 		host.Run(Console.In);
+		if (server != null)
+			server.Stop();
 		return Runtime.Exceptions.Count == 0 ? 0 : 1;
 	}
 
