@@ -125,17 +125,45 @@ public class GameHost
 			Console.Out.WriteLine("no active object " + path);
 			return false;
 		}
+		Collider collider = go.GetComponent<Collider>();
+		if (collider != null && !collider.enabled)
+		{
+			Console.Out.WriteLine("not tappable: " + path);
+			return false;
+		}
 		go.SendMessage("OnClick");
 		Frames(3);
 		return true;
 	}
 
-	public void Swipe(string direction)
+	// A swipe on the screen; on a UI object, the drag that the UI kit delivers to it (OnPress,
+	// OnDrag with each step's movement, OnPress(false)).
+	public void Swipe(string arg)
 	{
+		string[] parts = arg.Split(new[] { ' ' }, 2);
+		string direction = parts[0];
 		Vector2 center = new Vector2(Screen.width / 2f, Screen.height / 2f);
 		Vector2 d = direction == "left" ? Vector2.left : direction == "right" ? Vector2.right : direction == "up" ? Vector2.up : Vector2.down;
-		Input.QueueDrag(center, center + d * (Screen.height / 3f), 4);
-		Frames(6);
+		if (parts.Length == 1)
+		{
+			Input.QueueDrag(center, center + d * (Screen.height / 3f), 4);
+			Frames(6);
+			return;
+		}
+		GameObject go = Find(parts[1]);
+		if (go == null)
+		{
+			Console.Out.WriteLine("no active object " + parts[1]);
+			return;
+		}
+		go.SendMessage("OnPress", true);
+		for (int i = 0; i < 4; i++)
+		{
+			go.SendMessage("OnDrag", d * (Screen.height / 12f));
+			Frames(1);
+		}
+		go.SendMessage("OnPress", false);
+		Frames(2);
 	}
 
 	// An input field's text, as the device's keyboard leaves it.

@@ -8,18 +8,25 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>
-	{
-		{ "Title3D", Title3D },
-	};
-
+	// A scene is built by the method of its name (the scene builders are split over Scenes.*.cs).
 	public static bool Build(string name)
 	{
-		Action build;
-		if (!s_Scenes.TryGetValue(name, out build))
+		System.Reflection.MethodInfo build = typeof(Scenes).GetMethod(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, Type.EmptyTypes, null);
+		if (build == null)
 			return false;
-		build();
+		build.Invoke(null, null);
 		return true;
+	}
+
+	// A prefab with the project's component on it, its fields given placeholders.
+	public static T Prefab<T>(string name, Action<T> setup = null) where T : Component
+	{
+		GameObject go = Runtime.NewAsset(name);
+		T c = go.AddComponent<T>();
+		if (setup != null)
+			setup(c);
+		Cloner.Placeholders(c);
+		return c;
 	}
 
 	public static GameObject New(string name, Transform parent = null, bool active = true)

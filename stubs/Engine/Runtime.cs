@@ -61,6 +61,12 @@ namespace UnityEngine
 			Input.Reset();
 		}
 
+		// A prefab: an object outside the scene that gets no messages until it is instantiated.
+		public static GameObject NewAsset(string name)
+		{
+			return new GameObject(name, true);
+		}
+
 		internal static void AddGameObject(GameObject go)
 		{
 			s_Objects.Add(go);

@@ -1,0 +1,154 @@
+// The lobby scenes: Main3D (the lobby) and Infinity3D (the endless-mode lobby).
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// The currency bar: a prefab the lobby screens instantiate when none is in the scene.
+	static GameObject Goods()
+	{
+		GoodsMgr goods = Prefab<GoodsMgr>("Goods");
+		Button(goods.transform, "BuyR", goods, "OnClickBuyR");
+		Button(goods.transform, "BuyGold", goods, "OnClickBuyGold");
+		Button(goods.transform, "BuyShoes", goods, "OnClickBuyShoes");
+		return goods.gameObject;
+	}
+
+	// A run-item row of the item window.
+	static GameObject ItemRow(Transform parent)
+	{
+		InGameItemData row = Child<InGameItemData>(parent, "ItemRow", null, false);
+		Button(row.gameObject, row, "OnClickCehck");
+		Button(row.BuyButton, row, "OnClickBuyItem");
+		return row.gameObject;
+	}
+
+	static GameObject[] ItemIcons(Transform parent, int count)
+	{
+		GameObject[] icons = new GameObject[count];
+		for (int i = 0; i < count; i++)
+			icons[i] = New("Item" + i, parent);
+		return icons;
+	}
+
+	// A side of the lobby's character stage: a spline area with the character on it.
+	static SplineAnimator Area(Transform parent, string name, float x)
+	{
+		GameObject area = New(name, parent, false);
+		Spline spline = New("Spline", area.transform).AddComponent<Spline>();
+		New("Node0", spline.transform).transform.position = new Vector3(x, 0f, 0f);
+		New("Node1", spline.transform).transform.position = new Vector3(x, 0f, 1f);
+		GameObject character = New("Character", area.transform);
+		character.AddComponent<TweenRotation>().enabled = false;
+		character.AddComponent<MakeCharacter>();
+		return Add<SplineAnimator>(area, a => a.spline = spline);
+	}
+
+	static void Main3D()
+	{
+		GameObject root = New("Main3D", null, false);
+		MainMgr main = Add<MainMgr>(root, m =>
+		{
+			Transform t = root.transform;
+			m.Goods = Goods();
+			m.MissionObjs = New("MissionObjs", t);
+			m.MissionGrid = New("MissionGrid", m.MissionObjs.transform).AddComponent<UIGrid>();
+			MissionItemData mission = Child<MissionItemData>(m.MissionObjs.transform, "MissionItem", null, false);
+			Button(mission.gameObject, mission, "OnClickMission");
+			m.MissionItem = mission.gameObject;
+			m.MissionInfo = New("MissionInfo", m.MissionObjs.transform);
+			m.MissionNameLbl = Label(m.MissionInfo.transform, "MissionNameLbl");
+			m.MissionExplainLbl = Label(m.MissionInfo.transform, "MissionExplainLbl");
+			m.ThemeNameLbl = Label(m.MissionInfo.transform, "ThemeNameLbl");
+			for (int i = 0; i < 4; i++)
+			{
+				int idx = i;
+				GameObject theme = New("Theme" + i, m.MissionInfo.transform, false);
+				theme.AddComponent<BoxCollider>();
+				Add<ThemeItemData>(theme, d => d.ThemeIdx = idx);
+				theme.SetActive(true);
+				Button(theme, m, "OnClickTheme");
+			}
+			Button(m.MissionInfo.transform, "MissionStart", m, "OnClickMissionStart");
+			Button(m.MissionObjs.transform, "MissionBack", m, "OnClickMissionBack");
+			m.InGameItems = ItemIcons(New("Items", t).transform, 8);
+			m.ItemWindow = New("ItemWindow", t);
+			m.ItemGrid = New("ItemGrid", m.ItemWindow.transform).AddComponent<UIGrid>();
+			m.ItemRow = ItemRow(m.ItemWindow.transform);
+			Button(m.ItemWindow.transform, "ItemClose", m, "OnClickItemClose");
+			m.DailyWindow = New("DailyWindow", t);
+			m.DailyGrid = New("DailyGrid", m.DailyWindow.transform).AddComponent<UIGrid>();
+			DailyItemData daily = Child<DailyItemData>(m.DailyWindow.transform, "DailyItem", null, false);
+			daily.ReceiveMarkSp.gameObject.AddComponent<TweenPosition>().enabled = false;
+			daily.ReceiveMarkSp.gameObject.AddComponent<TweenScale>().enabled = false;
+			m.DailyItem = daily.gameObject;
+			m.DailyReceiveButton = Button(m.DailyWindow.transform, "DailyReceive", m, "OnClickDailyReceive").gameObject;
+			Button(m.DailyWindow.transform, "DailyClose", m, "OnClickDailyClose");
+			m.DeckWindow = New("DeckWindow", t);
+			m.DeckGrid = New("DeckGrid", m.DeckWindow.transform).AddComponent<UIGrid>();
+			m.DeckItem = New("DeckItem", m.DeckWindow.transform, false);
+			m.DeckItem.AddComponent<UISprite>();
+			m.DeckItem.AddComponent<UIButton>();
+			New("Select", m.DeckItem.transform).AddComponent<UISprite>();
+			m.DeckCountLbl = Label(m.DeckWindow.transform, "DeckCountLbl");
+			Button(m.DeckWindow.transform, "DeckOK", m, "OnClickDeckOK");
+			Button(m.DeckWindow.transform, "DeckClose", m, "OnClickDeckClose");
+			m.GoogleButton = Button(t, "Google", m, "OnClickGoogle").gameObject;
+			m.FacebookButton = Button(t, "Facebook", m, "OnClickFacebook").gameObject;
+			m.ConnectPopup = New("ConnectPopup", t);
+			m.ThisAccountLbl = Label(m.ConnectPopup.transform, "ThisAccountLbl");
+			m.OtherAccountLbl = Label(m.ConnectPopup.transform, "OtherAccountLbl");
+			Button(m.ConnectPopup.transform, "SelectThis", m, "OnClickSelectThis");
+			Button(m.ConnectPopup.transform, "SelectOther", m, "OnClickSelectOther");
+			m.NotPlayReward = Child<NotPlayRewardPopup>(t, "NotPlayReward", null, false);
+			Button(m.NotPlayReward.transform, "Close", m, "OnClickNotPlayRewardClose");
+		});
+		Transform r = root.transform;
+		foreach (string screen in new[] { "Mission", "Infinity", "Member", "Shop", "League", "Ranking", "Mailbox", "Achievement", "Setting", "Item", "Daily", "Deck" })
+			Button(r, screen, main, "OnClick" + screen);
+		SceneMgr sm = SingleObject<SceneMgr>.instance;
+		Button(r, "Event", sm, "OnOpenEventPage");
+		GameObject stage = New("Stage", r, false);
+		Add<MainBGMgr>(stage, b =>
+		{
+			b.LeftArea = Area(stage.transform, "LeftArea", -2f);
+			b.CenterArea = Area(stage.transform, "CenterArea", 0f);
+			b.RightArea = Area(stage.transform, "RightArea", 2f);
+			b.LeftCharStar = Many<UISprite>(New("LeftCharStar", stage.transform).transform, "Star", 5);
+			b.CenterCharStar = Many<UISprite>(New("CenterCharStar", stage.transform).transform, "Star", 5);
+			b.RightCharStar = Many<UISprite>(New("RightCharStar", stage.transform).transform, "Star", 5);
+		});
+		New("Scroll", stage.transform).AddComponent<MainBGScroll>();
+		stage.SetActive(true);
+		root.SetActive(true);
+	}
+
+	static void Infinity3D()
+	{
+		GameObject root = New("Infinity3D", null, false);
+		InfinityMgr inf = Add<InfinityMgr>(root, m =>
+		{
+			Transform t = root.transform;
+			m.Goods = Goods();
+			m.Character = New("Character", t).AddComponent<MakeCharacter>();
+			m.InGameItems = ItemIcons(New("Items", t).transform, 8);
+			m.ItemWindow = New("ItemWindow", t);
+			m.ItemGrid = New("ItemGrid", m.ItemWindow.transform).AddComponent<UIGrid>();
+			m.ItemRow = ItemRow(m.ItemWindow.transform);
+			Button(m.ItemWindow.transform, "ItemClose", m, "OnClickItemClose");
+		});
+		Transform r = root.transform;
+		foreach (string b in new[] { "NextCharacter", "PrevCharacter", "HellMode", "Item", "Start", "Back" })
+			Button(r, b, inf, "OnClick" + b);
+		for (int i = 0; i < 4; i++)
+		{
+			int idx = i;
+			GameObject theme = New("Theme" + i, r, false);
+			theme.AddComponent<BoxCollider>();
+			Add<ThemeItemData>(theme, d => d.ThemeIdx = idx);
+			theme.SetActive(true);
+			Button(theme, inf, "OnClickTheme");
+		}
+		root.SetActive(true);
+	}
+}
