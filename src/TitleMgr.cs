@@ -60,10 +60,11 @@ public class TitleMgr : SceneBase
 	public void CheckMetaVersion()
 	{
 		LoadingCircle.instance.Show();
-		NetManager.Instance.netproto.VersionCheckReq(() =>
-		{
-			StartCoroutine(WaitMetaTables());
-		});
+		// The wait polls the tables' flags, so it goes on after a retried version check too, whose
+		// answer calls nothing back (NetProtoGame.ReTryRequest).
+		StopCoroutine("WaitMetaTables");
+		StartCoroutine("WaitMetaTables");
+		NetManager.Instance.netproto.VersionCheckReq(() => { });
 	}
 
 	IEnumerator WaitMetaTables()

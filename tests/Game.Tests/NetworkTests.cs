@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// The network and data layers under every job: requests to the server stand-in and their answers,
+// the server's error codes, transport failures and their retry, the meta tables' cache, the saved login.
+public class NetworkTests
+{
+	[Fact]
+	public void TablesAreCachedAndTheSavedLoginIsNotPlainText()
+	{
+		using (Device device = new Device())
+		{
+			using (Play play = device.Start())
+				play.Do(TitleTests.Register);
+			string userId = device.Server.Users.Single().user_id;
+			string prefs = File.ReadAllText(Path.Combine(device.Folder, "device", "PlayerPrefs.txt"));
+			Assert.DoesNotContain(userId, prefs);
+			Assert.Equal(7, Directory.GetFiles(Path.Combine(device.Folder, "device", "MetaData"), "Meta*.bytes").Length);
+			using (Play play = device.Start())
+			{
+				play.Do("wait 5");
+				Assert.Contains("[GameServer] /VersionCheck 0", play.Log);
+				Assert.DoesNotContain("[GameServer] /Meta", play.Log);
+				Assert.Contains("MetaBytesReader", play.Log);
+				Assert.Contains("Main3D", play.Show());
+			}
+		}
+	}
+
+	[Fact]
+	public void ServerErrorCodeReachesTheGamesMessage()
+	{
+		using (Device device = new Device())
+		{
+			using (Play play = device.Start())
+				play.Do(TitleTests.Register);
+			device.Server.Users.Single().password = "changed elsewhere";
+			using (Play play = device.Start())
+			{
+				play.Do("wait 5");
+				Assert.Contains("[GameServer] /Login 106", play.Log);
+				Assert.DoesNotContain("Main3D", play.Show());
+				Assert.Contains("MSG \"" + StringOf(play, 82106), play.Show("SceneMgr/MsgPopupWindow"));
+			}
+		}
+	}
+
+	static string StringOf(Play play, int key)
+	{
+		string table = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "ClientMeta", "MTB_LOCAL_STRING.json"));
+		int at = table.IndexOf("\"string_key\": " + key + ",");
+		int start = table.IndexOf("\"string_value\": \"", at) + 17;
+		return table.Substring(start, table.IndexOf('"', start) - start);
+	}
+
+	[Fact]
+	public void TransportFailureOffersARetryThatResendsTheRequest()
+	{
+		using (Device device = new Device())
+		using (Play play = device.Start())
+		{
+			int port = new Uri(device.Url).Port;
+			device.Server.Stop();
+			play.Do("wait 1\nclick Downloader/UI_Patch/LangSelectPopUp/en\nclick SceneMgr/MsgPopupWindow1/ConfirmBtn\nwait 1");
+			Assert.Contains("/VersionCheck", play.Log);
+			Assert.Contains("MSG \"" + StringOf(play, 1020), play.Show("SceneMgr/MsgPopupWindow"));
+			device.Server.Start(port, Path.Combine(device.Folder, "server"));
+			play.Do("click SceneMgr/MsgPopupWindow/ConfirmBtn\nwait 3");
+			Assert.Contains("[GameServer] /VersionCheck 0", play.Log);
+			Assert.Contains("RegisterWindow", play.Show("Title3D"));
+		}
+	}
+}
