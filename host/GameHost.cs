@@ -1,6 +1,7 @@
 // The start: plays the engine's part. It loads the first scene, builds each scene the game asks for
 // (Scenes.cs), runs the frame loop, and takes a player's input, one line each, from standard input.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -120,6 +121,11 @@ public class GameHost
 	public bool Click(string path)
 	{
 		GameObject go = Find(path);
+		if (go == null && GUI.Tap(path))
+		{
+			Frames(3);
+			return true;
+		}
 		if (go == null)
 		{
 			Console.Out.WriteLine("no active object " + path);
@@ -199,6 +205,8 @@ public class GameHost
 			foreach (GameObject root in Runtime.Roots())
 				if (root.activeInHierarchy && root.hideFlags == HideFlags.None)
 					Print(root.transform, 0, sb);
+			foreach (KeyValuePair<string, Rect> b in GUI.Buttons)
+				sb.Append(b.Key).Append(" (gui button)\n");
 		}
 		return sb.ToString();
 	}
@@ -207,10 +215,10 @@ public class GameHost
 	{
 		sb.Append(' ', depth * 2).Append(t.gameObject.name);
 		UILabel label = t.GetComponent<UILabel>();
-		if (label != null)
+		if (label != null && label.enabled)
 			sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
 		UISprite sprite = t.GetComponent<UISprite>();
-		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
 			sb.Append(" [").Append(sprite.spriteName).Append(']');
 		if (t.GetComponent<UIButton>() != null)
 			sb.Append(" (button)");

@@ -31,17 +31,35 @@ public static partial class Scenes
 		return icons;
 	}
 
-	// A side of the lobby's character stage: a spline area with the character on it.
-	static SplineAnimator Area(Transform parent, string name, float x)
+	// The lobby's character stage: one closed spline through the three places (front, right, left),
+	// which the three areas walk a third apart; MainBGMgr moves them, so they don't move by themselves.
+	static Spline Track(Transform parent)
 	{
-		GameObject area = New(name, parent, false);
-		Spline spline = New("Spline", area.transform).AddComponent<Spline>();
-		New("Node0", spline.transform).transform.position = new Vector3(x, 0f, 0f);
-		New("Node1", spline.transform).transform.position = new Vector3(x, 0f, 1f);
+		Spline spline = New("Track", parent).AddComponent<Spline>();
+		spline.autoClose = true;
+		New("Front", spline.transform).transform.position = new Vector3(0f, 0f, -1f);
+		New("Right", spline.transform).transform.position = new Vector3(2f, 0f, 1f);
+		New("Left", spline.transform).transform.position = new Vector3(-2f, 0f, 1f);
+		return spline;
+	}
+
+	// The five grade stars under a name label; MainBGMgr shows as many as the costume's grade.
+	static UISprite[] Stars(Transform parent, string name)
+	{
+		UISprite[] stars = Many<UISprite>(New(name, parent).transform, "Star", 5);
+		foreach (UISprite star in stars)
+			star.spriteName = "MainStar";
+		return stars;
+	}
+
+	// An area of the stage with the character on it.
+	static SplineAnimator Area(Transform parent, string name, Spline track, float offset)
+	{
+		GameObject area = New(name, parent);
 		GameObject character = New("Character", area.transform);
 		character.AddComponent<TweenRotation>().enabled = false;
 		character.AddComponent<MakeCharacter>();
-		return Add<SplineAnimator>(area, a => a.spline = spline);
+		return Add<SplineAnimator>(area, a => { a.spline = track; a.offSet = offset; a.speed = 0f; a.wrapMode = WrapMode.Loop; });
 	}
 
 	static void Main3D()
@@ -79,6 +97,7 @@ public static partial class Scenes
 			m.DailyWindow = New("DailyWindow", t);
 			m.DailyGrid = New("DailyGrid", m.DailyWindow.transform).AddComponent<UIGrid>();
 			DailyItemData daily = Child<DailyItemData>(m.DailyWindow.transform, "DailyItem", null, false);
+			daily.ReceiveMarkSp.spriteName = "DailyCheck";
 			daily.ReceiveMarkSp.gameObject.AddComponent<TweenPosition>().enabled = false;
 			daily.ReceiveMarkSp.gameObject.AddComponent<TweenScale>().enabled = false;
 			m.DailyItem = daily.gameObject;
@@ -89,7 +108,7 @@ public static partial class Scenes
 			m.DeckItem = New("DeckItem", m.DeckWindow.transform, false);
 			m.DeckItem.AddComponent<UISprite>();
 			m.DeckItem.AddComponent<UIButton>();
-			New("Select", m.DeckItem.transform).AddComponent<UISprite>();
+			New("Select", m.DeckItem.transform).AddComponent<UISprite>().spriteName = "DeckSelect";
 			m.DeckCountLbl = Label(m.DeckWindow.transform, "DeckCountLbl");
 			Button(m.DeckWindow.transform, "DeckOK", m, "OnClickDeckOK");
 			Button(m.DeckWindow.transform, "DeckClose", m, "OnClickDeckClose");
@@ -111,12 +130,13 @@ public static partial class Scenes
 		GameObject stage = New("Stage", r, false);
 		Add<MainBGMgr>(stage, b =>
 		{
-			b.LeftArea = Area(stage.transform, "LeftArea", -2f);
-			b.CenterArea = Area(stage.transform, "CenterArea", 0f);
-			b.RightArea = Area(stage.transform, "RightArea", 2f);
-			b.LeftCharStar = Many<UISprite>(New("LeftCharStar", stage.transform).transform, "Star", 5);
-			b.CenterCharStar = Many<UISprite>(New("CenterCharStar", stage.transform).transform, "Star", 5);
-			b.RightCharStar = Many<UISprite>(New("RightCharStar", stage.transform).transform, "Star", 5);
+			Spline track = Track(stage.transform);
+			b.LeftArea = Area(stage.transform, "LeftArea", track, 2f / 3f);
+			b.CenterArea = Area(stage.transform, "CenterArea", track, 0f);
+			b.RightArea = Area(stage.transform, "RightArea", track, 1f / 3f);
+			b.LeftCharStar = Stars(stage.transform, "LeftCharStar");
+			b.CenterCharStar = Stars(stage.transform, "CenterCharStar");
+			b.RightCharStar = Stars(stage.transform, "RightCharStar");
 		});
 		New("Scroll", stage.transform).AddComponent<MainBGScroll>();
 		stage.SetActive(true);

@@ -149,6 +149,7 @@ public static partial class Scenes
 		Button(notice.transform, "Close", notice, "OnClickClose");
 		Button(sm.QuitWindow.transform, "Quit", sm, "OnClickQuit");
 		Button(sm.QuitWindow.transform, "Cancel", sm, "OnClickCancel");
+		RewardPopups(sm);
 		root.SetActive(true);
 	}
 

@@ -423,7 +423,8 @@ public class AchievementMgr : SceneBase
         }
         else
         {
-            int localCount = PlayerPrefs.GetInt("AchievementCount" + data.achievement_idx.ToString());
+            // The server keeps the count of some achievements (CheckServerCount); the list answer put it in Count.
+            int localCount = AchievementProcess.Instance.CheckServerCount(data.achievement_idx) ? count : PlayerPrefs.GetInt("AchievementCount" + data.achievement_idx.ToString());
             result.transform.FindChild("PlusBtn").gameObject.SetActive(false);
             // Targets of 10000 or more wrap the "/target" part onto a second line, for example
             // "523\n/10000".
@@ -502,12 +503,12 @@ public class AchievementMgr : SceneBase
     }
 
     /// <summary>
-    /// Waits for the state to change to COMPLETE; the loop does not end until it does.
+    /// Waits for the reward answer to set the state to REWARD; the loop does not end until it does.
     /// </summary>
     IEnumerator Reward(AchievementData data)
     {
         AchievementProcess.CAchievement ach = AchievementProcess.Instance.Get(data.m_Data.achievement_idx);
-        while (ach.State != AchievementProcess.COMPLETE)
+        while (ach.State != AchievementProcess.REWARD)
         {
             yield return null;
         }

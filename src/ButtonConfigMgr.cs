@@ -178,6 +178,7 @@ public class ButtonConfigMgr : SceneBase {
 	/// OnEnable.
 	/// </summary>
 	public void OnClickOK() {
+		InitButtonPos ();
 		EncryptedPlayerPrefs.SetInt ("BackJumpButtonPos", BackJumpBtnPos);
 		EncryptedPlayerPrefs.SetInt ("DashButtonPos", DashBtnPos);
 		EncryptedPlayerPrefs.SetInt ("ItemButtonPos", ItemBtnPos);

@@ -499,7 +499,9 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
             test_mode = true;
         }
 
-        // Set to true on every path, not only in test mode.
+        // Set to true on every path, not only in test mode: OBSTACLE_MST_DIC is never filled, so
+        // obstacle hits damage through the TestMode branch of ObstacleEventHandler, and the passive
+        // slots that TestMode skips (mCharacterInfo.PassiveSkill1/2) are never set.
         PlayerController.TestMode = true;  //이미션 모드 전용
         _instance = this;
         SoundPlayer.Instance.StopSound();

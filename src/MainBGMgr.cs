@@ -102,6 +102,8 @@ public class MainBGMgr : MonoBehaviour
     {
         if (LeftAreaCharacter == null)
             return;
+        // The stage on screen is the one the lobby and the member screen change.
+        instance = this;
 			// Rebuilds the models on every enable; ChangeMainCharacter only refreshes the labels
 			// when a side already shows the same index.
 			ChangeMainCharacter(CenterState.Center, CenterCharacterIdx);

@@ -36,7 +36,7 @@ public class MainLeagueUpPopup : MonoBehaviour
         switch (UserData.instance.UserLeagueRanking.league.league_type)
         {
             case eLEAGUE_TYPE.TRAINER:
-                LeagueIconSp.spriteName = "GradeB03";
+                LeagueIconSp.spriteName = "GradeB00";
                 str = StringUtil.GetString(104);
                 break;
             case eLEAGUE_TYPE.ROOKIE:

@@ -119,6 +119,7 @@ public class MainMgr : SceneBase
 			sceneMgr.SetLoadingWindow(false);
 		}
 
+		AchievementProcess.Instance.Load();
 		SetLeagueInfo();
 		SetPlatformButtons();
 
@@ -149,10 +150,7 @@ public class MainMgr : SceneBase
 		// After the login or a run the league may have changed.
 		if (sceneMgr.BeforeScene.Equals(eScene.Title3D) || sceneMgr.BeforeScene.Equals(eScene.InGame))
 		{
-			if (UserData.instance.isTrainerLevelChange)
-			{
-				sceneMgr.ShowTrainerLevelUp();
-			}
+			UserData.instance.TrainnerRewardCheck();
 			sceneMgr.ShowRankUpPopup();
 		}
 	}
@@ -322,13 +320,14 @@ public class MainMgr : SceneBase
 	}
 
 	/// <summary>
-	/// The server gave the two rivals: on to matching.
+	/// The server gave the two rivals and took the run's shoes: on to matching.
 	/// </summary>
 	public void MissionStartProcess()
 	{
 		GameConnector.Instance.MissionRunUserInfo.NPC1 = UserData.instance.NPCList[0];
 		GameConnector.Instance.MissionRunUserInfo.NPC2 = UserData.instance.NPCList[1];
 		GameConnector.Instance.GameInfo.RShoesEffect = CharacterUtil.GetStatEffectValue();
+		GoodsMgr.instance.SetGoodsInfo();
 
 		SingleObject<SceneMgr>.instance.OnSceneChangeCallBack(eScene.Matching3D);
 	}

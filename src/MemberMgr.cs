@@ -1090,8 +1090,9 @@ public class MemberMgr : SceneBase
 
 			LoadingCircle.instance.Show();
 
+			// The reservation names the store's name-tag product (product_kind 4, nametag_001), not the grade.
 			NetManager.Instance.netproto.ReserveNameTagInAppReq(
-				CashBuyCharacterGrade, 												//	int grade
+				MetaData.instance.mMetaStoreData.meta_product_list.Find(p => p.product_kind.Equals(4)).product_idx,	//	int productid
 				delegate{
 					ReserveNameTagInAppProcess();
 				});

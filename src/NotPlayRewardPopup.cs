@@ -24,7 +24,7 @@ public class NotPlayRewardPopup : MonoBehaviour {
         DesLbl.text = string.Format(StringUtil.GetString(207), UserData.instance.UserInfo.user.nickname, UserData.instance.UserLeagueRanking.npc_reward.play_count);
         // "#,###0" groups thousands and still prints 0 for zero, e.g. 12345 becomes "12,345".
         LeaguePointLbl.text = string.Format("{0:#,###0}", UserData.instance.UserLeagueRanking.npc_reward.league_point);
-        GoldLbl.text = string.Format("{0:#,###0}", UserData.instance.UserLeagueRanking.npc_reward.rcash_qty);
+        GoldLbl.text = string.Format("{0:#,###0}", UserData.instance.UserLeagueRanking.npc_reward.gold_qty);
 
         // A positive change shows the total with the gain in the add label and the up arrow on.
         if(UserData.instance.UserLeagueRanking.npc_reward.play_first > 0)

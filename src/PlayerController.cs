@@ -1578,7 +1578,12 @@ public class PlayerController : RunPlayer
         {
             case TriggersType.GoleTrigger:
 
-                StartCoroutine(GameEndLine());
+                // A mission's goal line ends the race through the rank check, which ranks the
+                // records and then ends the line with the outcome (GameEndLine reads it).
+                if (InGameManager.instance.IsMissionMode() && InGameManager.instance._Mode != eGAME_METHOD.INFINITY)
+                    InGameManager.instance.CheckMissionRank();
+                else
+                    StartCoroutine(GameEndLine());
                 break;
             default:
                 break;

@@ -3,7 +3,10 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Per-run counters; several setters report the new total straight to the mission checks, so counts
-/// must be changed through the properties.
+/// must be changed through the properties. Only the counts that a mission kind of
+/// InGameManager.checkMission_sub stands for are reported (gongs 4, jumps 6, slides 7, skills 9,
+/// items 13); golds, crashes and breaks have no mission kind there (11 is back-jumps, 12 speed, 8
+/// hits, 5 passes, 3 distance).
 /// </summary>
 public class RMGameRecord
 {
@@ -38,21 +41,13 @@ public class RMGameRecord
 	public int Golds
 	{
 		get { return this._Golds;}
-		set { 
-			this._Golds = value;
-            InGameManager.instance.checkMission(eMissionType.MissionType11, _Golds);
-            // Type 12 counts both coin kinds, e.g. 30 golds and 5 big golds are checked as 35.
-            InGameManager.instance.checkMission(eMissionType.MissionType12, _Golds + _BigGolds);
-        }
+		set { this._Golds = value; }
 	}
 
 	public int BigGolds
 	{
 		get { return this._BigGolds;}
-		set {
-			this._BigGolds = value;
-            InGameManager.instance.checkMission(eMissionType.MissionType8, _BigGolds);
-        }
+		set { this._BigGolds = value; }
 	}
 	public int Jumps
 	{
@@ -117,9 +112,7 @@ public class RMGameRecord
 	public int Crashes
 	{
 		get { return this._Crashes;}
-		set { this._Crashes = value;
-	          InGameManager.instance.checkMission(eMissionType.MissionType5, _Crashes);
-		}
+		set { this._Crashes = value; }
 	}
 
 	public int Pass_Rimbo
@@ -151,10 +144,7 @@ public class RMGameRecord
 	public int Break_Defeating
 	{
 		get { return this._Break_Defeating;}
-		set {
-			this._Break_Defeating = value;
-            InGameManager.instance.checkMission(eMissionType.MissionType3, _Break_Defeating);
-		}
+		set { this._Break_Defeating = value; }
 	}
 
 	public float Total_Race_Length

@@ -163,7 +163,8 @@ public class RMMapManager : MonoBehaviour
 		{
 			yield return null;
 		}
-		m_Thread.Abort();
+		// The worker has set its result; .NET has no Thread.Abort, so wait for its end instead.
+		m_Thread.Join();
 		m_Thread = null;
 
 		// Slot 0 of the node index points back at the root node.

@@ -91,6 +91,7 @@ public class ShopMgr : SceneBase
 		SetRCashItem();
 		SetGoldItem();
 		SetRShoesItem();
+		SetCostumeItem();
 		SetInstanceItem();
 	}
 
@@ -288,7 +289,7 @@ public class ShopMgr : SceneBase
 	
 	public void SetCostumeItem()
 	{
-		// product_kind 3 selects the costume products; Start never calls this method.
+		// product_kind 3 selects the costume products.
 		CostumeProductList = MetaData.instance.mMetaStoreData.meta_product_list.FindAll(p => p.product_kind.Equals(3));
 		for(int i=0;i<CostumeProductList.Count;i++)
 		{

@@ -75,15 +75,15 @@ public class SkillItem : MonoBehaviour
             case eLEAGUE_TYPE.TRAINER:
                 // Each league reads its bonus from a fixed index in meta_league_list, so that list
                 // must hold at least five rows in this order.
-                SkillRecharageTime = (int)(SkillRecharageTime - (SkillRecharageTime * (float)MetaData.instance.mMetaContentsData.meta_league_list[0].league_bonus_skillup));
+                SkillRecharageTime = (int)(SkillRecharageTime - (SkillRecharageTime * (float)MetaData.instance.mMetaContentsData.meta_league_list[0].league_bonus_skillup * 0.01f));
                 break;
 
             case eLEAGUE_TYPE.ROOKIE:
-                SkillRecharageTime = (int)(SkillRecharageTime - (SkillRecharageTime * (float)MetaData.instance.mMetaContentsData.meta_league_list[1].league_bonus_skillup));
+                SkillRecharageTime = (int)(SkillRecharageTime - (SkillRecharageTime * (float)MetaData.instance.mMetaContentsData.meta_league_list[1].league_bonus_skillup * 0.01f));
                 break;
 
             case eLEAGUE_TYPE.BRONZE:
-                // Bronze and above treat the bonus as a percent, e.g. 7200 s with a bonus of 10
+                // Every league treats the bonus as a percent, e.g. 7200 s with a bonus of 10
                 // gives 7200 - 720 = 6480 s.
                 SkillRecharageTime = (int)(SkillRecharageTime - (SkillRecharageTime * (float)MetaData.instance.mMetaContentsData.meta_league_list[2].league_bonus_skillup * 0.01f));
                 break;

@@ -1023,9 +1023,45 @@ namespace UnityEngine
 		public static void SetQualityLevel(int index) { }
 	}
 
+	// The immediate-mode GUI: scripts draw its controls in OnGUI each frame (top-left origin); a button
+	// answers true in the frame that a press begun on it is let go on it. The buttons of the last frame
+	// are kept for the host's screen, which can tap one by its caption.
 	public static class GUI
 	{
-		public static bool Button(Rect position, string text) { return false; }
+		public static readonly List<KeyValuePair<string, Rect>> Buttons = new List<KeyValuePair<string, Rect>>();
+
+		static readonly List<KeyValuePair<string, Rect>> s_Drawing = new List<KeyValuePair<string, Rect>>();
+
+		static string s_Pressed;
+
+		public static bool Button(Rect position, string text)
+		{
+			s_Drawing.Add(new KeyValuePair<string, Rect>(text, position));
+			Vector2 at = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+			if (Input.GetMouseButtonDown(0) && position.Contains(at))
+				s_Pressed = text;
+			return Input.GetMouseButtonUp(0) && s_Pressed == text && position.Contains(at);
+		}
+
+		internal static void EndFrame()
+		{
+			if (Input.GetMouseButtonUp(0))
+				s_Pressed = null;
+			Buttons.Clear();
+			Buttons.AddRange(s_Drawing);
+			s_Drawing.Clear();
+		}
+
+		// A tap on the middle of the button drawn last frame with this caption; false if none.
+		public static bool Tap(string text)
+		{
+			int i = Buttons.FindIndex(b => b.Key == text);
+			if (i < 0)
+				return false;
+			Vector2 c = Buttons[i].Value.center;
+			Input.QueueTap(new Vector2(c.x, Screen.height - c.y));
+			return true;
+		}
 
 		public static void Label(Rect position, string text) { }
 

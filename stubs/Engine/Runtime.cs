@@ -124,6 +124,10 @@ namespace UnityEngine
 
 		internal static void ComponentAdded(Component c)
 		{
+			// An animation with its clip plays it when its object comes into the scene active.
+			Animation anim = c as Animation;
+			if (anim != null && anim.playAutomatically && anim.clip != null && !c.gameObject.m_IsAsset && c.gameObject.activeInHierarchy)
+				anim.Play();
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null || c.gameObject.m_IsAsset)
 				return;
@@ -450,6 +454,10 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Live())
 				if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled)
 					Messages.Call(b, "LateUpdate");
+			foreach (MonoBehaviour b in Live())
+				if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled)
+					Messages.Call(b, "OnGUI");
+			GUI.EndFrame();
 			s_InEndOfFrame = true;
 			StepCoroutines(true);
 			s_InEndOfFrame = false;

@@ -193,7 +193,8 @@ namespace GameServer
 					npc_second_count = u.npc_reward.total_second,
 					npc_third_count = u.npc_reward.total_third,
 					period_date = PeriodLeft(Game.league_period_date),
-					honor_list = new List<HallOfFame>(),
+					user_honor_count = m_HallOfFame.Count(h => h.user_list.Exists(p => p.user_id == u.user_id)),
+					honor_list = m_HallOfFame,
 					league = LeagueOf(u, false)
 				}
 			});

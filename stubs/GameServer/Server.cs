@@ -37,6 +37,7 @@ namespace GameServer
 		private MetaContentsData m_Contents;
 		private List<Rival> m_Rivals;
 		private List<MailList> m_MailTemplates;
+		private List<HallOfFame> m_HallOfFame;
 
 		public string Url { get; private set; }
 
@@ -269,6 +270,7 @@ namespace GameServer
 			m_Contents = m_Meta["/MetaContents"].ToObject<MetaContentsData>();
 			m_Rivals = JsonConvert.DeserializeObject<List<Rival>>(File.ReadAllText(Path.Combine(folder, "Rivals.json")));
 			m_MailTemplates = JsonConvert.DeserializeObject<List<MailList>>(File.ReadAllText(Path.Combine(folder, "Mails.json")));
+			m_HallOfFame = JsonConvert.DeserializeObject<List<HallOfFame>>(File.ReadAllText(Path.Combine(folder, "HallOfFame.json")));
 		}
 
 		/// <summary>
@@ -358,6 +360,7 @@ namespace GameServer
 		/// <summary>
 		/// Unknown user 105, wrong password 106. A new token each login; the rewards the user's deck
 		/// earned as a rival in others' races since the last login are paid and answered once.
+		/// Their league points may promote the user.
 		/// </summary>
 		private Response Login(LoginReq req)
 		{
@@ -382,13 +385,14 @@ namespace GameServer
 			u.money.rcash_qty += npc.rcash_qty;
 			u.league.league_point += npc.league_point;
 			u.npc_reward = new PacketNpcReward { total_first = npc.total_first, total_second = npc.total_second, total_third = npc.total_third };
+			bool promoted = CheckPromotion(u);
 
 			return Ok(new ResponseLogin
 			{
 				app_data = new AppDataLogin
 				{
 					auth_token = u.auth_token,
-					league = LeagueOf(u, false),
+					league = LeagueOf(u, promoted),
 					distance_ranking = RankOf(u, eRANK_TYPE.DISTANCE),
 					hell_ranking = RankOf(u, eRANK_TYPE.HELL),
 					npc_reward = npc

@@ -76,7 +76,7 @@ namespace UnityEngine
 		// The objects the activity sends its answers to, by name (the engine's UnitySendMessage).
 		public const string Receiver = "SceneMgr";
 
-		public const string NameTagReceiver = "MemberMgr";
+		public const string NameTagReceiver = "Member3D";
 
 		public const string PushKey = "stand-in-push-key";
 

@@ -40,6 +40,11 @@ public class WebViewObject : MonoBehaviour
 		Debug.Log("[webview] " + (v ? "shown" : "hidden"));
 	}
 
+	void OnDestroy()
+	{
+		Debug.Log("[webview] closed " + Url);
+	}
+
 	// Only going back in the history has an effect; other scripts are logged.
 	public void EvaluateJS(string js)
 	{

@@ -74,6 +74,14 @@ public sealed class Play : IDisposable
 		return (string)m_HostType.GetMethod("Show").Invoke(null, new object[] { path });
 	}
 
+	// A static method of the game's assemblies (or their stand-ins), as only a test may call it: e.g.
+	// setting a store purchase paid or a sign-in user.
+	public object Call(string assembly, string type, string method, params object[] args)
+	{
+		Type t = m_Context.LoadFromAssemblyName(new AssemblyName(assembly)).GetType(type, true);
+		return t.GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
+	}
+
 	// Exceptions that reached the engine from the game's scripts.
 	public int Exceptions
 	{

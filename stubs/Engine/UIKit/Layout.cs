@@ -88,6 +88,55 @@ public class UIDragDropContainer : MonoBehaviour
 	public Transform reparentTarget;
 }
 
+// Follows the touch while dragged; let go over a drop container (the first collider under it has a container
+// on it or a parent), it goes into the container's target; let go elsewhere, it goes back where it was.
+public class UIDragDropItem : MonoBehaviour
+{
+	[System.NonSerialized]
+	Transform m_Parent;
+
+	[System.NonSerialized]
+	Vector3 m_Start;
+
+	[System.NonSerialized]
+	bool m_Dragging;
+
+	void OnPress(bool pressed)
+	{
+		if (pressed)
+		{
+			m_Parent = transform.parent;
+			m_Start = transform.localPosition;
+			m_Dragging = false;
+			return;
+		}
+		if (!m_Dragging)
+			return;
+		m_Dragging = false;
+		Vector3 p = transform.position;
+		foreach (RaycastHit hit in Physics.RaycastAll(new Ray(new Vector3(p.x, p.y, p.z - 1000f), Vector3.forward)))
+		{
+			if (hit.collider.transform.IsChildOf(transform))
+				continue;
+			UIDragDropContainer container = hit.collider.GetComponentInParent<UIDragDropContainer>();
+			if (container != null)
+			{
+				transform.parent = container.reparentTarget != null ? container.reparentTarget : container.transform;
+				return;
+			}
+			break;
+		}
+		transform.parent = m_Parent;
+		transform.localPosition = m_Start;
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		m_Dragging = true;
+		transform.localPosition += new Vector3(delta.x, delta.y, 0f);
+	}
+}
+
 // Moves a scroll view's object to its target a little each frame, then turns itself off.
 public class SpringPanel : MonoBehaviour
 {
