@@ -145,8 +145,11 @@ public static partial class Scenes
 		});
 		UnityEngine.Object.DestroyImmediate(sm.CurPopup);
 		sm.CurPopup = null;
-		UI_Notice notice = sm.NoticePopup.GetComponent<UI_Notice>();
-		Button(notice.transform, "Close", notice, "OnClickClose");
+		Transform notice = sm.NoticePopup.transform;
+		Button(notice, "Close", sm, "CloseNoticePanel");
+		Button(notice, "Today", sm, "CloseNoticePanelToday");
+		Button(notice, "Back", sm, "OnClickPageBack");
+		Button(notice, "Home", sm, "OnHomeBtn");
 		Button(sm.QuitWindow.transform, "Quit", sm, "OnClickQuit");
 		Button(sm.QuitWindow.transform, "Cancel", sm, "OnClickCancel");
 		RewardPopups(sm);

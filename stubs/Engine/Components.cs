@@ -585,20 +585,22 @@ namespace UnityEngine
 	{
 		internal string m_Name;
 
+		internal int m_Hash;
+
 		internal float m_Normalized;
 
 		internal float m_Length;
 
 		public bool IsName(string name)
 		{
-			return m_Name == name || (m_Name != null && name.EndsWith("." + m_Name));
+			return m_Name == name || (m_Name != null && name.EndsWith("." + m_Name)) || Animator.StringToHash(name) == m_Hash;
 		}
 
 		public float normalizedTime { get { return m_Normalized; } }
 
 		public float length { get { return m_Length; } }
 
-		public int nameHash { get { return Animator.StringToHash(m_Name ?? ""); } }
+		public int nameHash { get { return m_Hash; } }
 
 		public int fullPathHash { get { return nameHash; } }
 
@@ -627,6 +629,9 @@ namespace UnityEngine
 
 		string m_State = "Idle";
 
+		// The state's hash: of its name, or the hash it was entered by.
+		int m_Hash = StringToHash("Idle");
+
 		float m_Start;
 
 		public float speed { get; set; } = 1f;
@@ -648,10 +653,15 @@ namespace UnityEngine
 		public void Play(string state, int layer, float normalizedTime)
 		{
 			m_State = state;
+			m_Hash = StringToHash(state);
 			m_Start = Time.time - normalizedTime;
 		}
 
-		public void Play(int stateHash) { Play(stateHash.ToString()); }
+		public void Play(int stateHash)
+		{
+			Play(stateHash.ToString());
+			m_Hash = stateHash;
+		}
 
 		public void CrossFade(string state, float duration) { Play(state); }
 
@@ -661,7 +671,11 @@ namespace UnityEngine
 
 		public void SetTrigger(string name) { m_Params[name] = true; Play(name); }
 
-		public void SetTrigger(int id) { SetTrigger(id.ToString()); }
+		public void SetTrigger(int id)
+		{
+			m_Params[id.ToString()] = true;
+			Play(id);
+		}
 
 		public void ResetTrigger(string name) { m_Params[name] = false; }
 
@@ -705,7 +719,7 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
-			return new AnimatorStateInfo { m_Name = m_State, m_Normalized = (Time.time - m_Start) * speed, m_Length = 1f };
+			return new AnimatorStateInfo { m_Name = m_State, m_Hash = m_Hash, m_Normalized = (Time.time - m_Start) * speed, m_Length = 1f };
 		}
 
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return GetCurrentAnimatorStateInfo(layer); }
