@@ -120,7 +120,7 @@ public static partial class Scenes
 			Button(m.ConnectPopup.transform, "SelectThis", m, "OnClickSelectThis");
 			Button(m.ConnectPopup.transform, "SelectOther", m, "OnClickSelectOther");
 			m.NotPlayReward = Child<NotPlayRewardPopup>(t, "NotPlayReward", null, false);
-			Button(m.NotPlayReward.transform, "Close", m, "OnClickNotPlayRewardClose");
+			Button(m.NotPlayReward.transform, "Close", m.NotPlayReward, "CloseNotPlayRewardPopup");
 		});
 		Transform r = root.transform;
 		foreach (string screen in new[] { "Mission", "Infinity", "Member", "Shop", "League", "Ranking", "Mailbox", "Achievement", "Setting", "Item", "Daily", "Deck" })

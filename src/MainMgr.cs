@@ -748,10 +748,4 @@ public class MainMgr : SceneBase
 		SingleObject<SceneMgr>.instance.isNoBack = false;
 	}
 	#endregion
-
-	public void OnClickNotPlayRewardClose()
-	{
-		ClickSound();
-		NotPlayReward.gameObject.SetActive(false);
-	}
 }
