@@ -8,10 +8,10 @@ using VacuumShaders.CurvedWorld;
 
 public static partial class Prefabs
 {
-	// Lane x positions and a road piece's length.
-	public const float LaneWidth = 2f;
+	// The distance between lanes, and a road piece's length.
+	const float LaneWidth = 2f;
 
-	public const float PieceLength = 48f;
+	const float PieceLength = 48f;
 
 	static UnityEngine.Object Prefab_InGame(string path, Type type)
 	{
@@ -82,31 +82,28 @@ public static partial class Prefabs
 		New("CharactorCamTarget", rot).transform.localPosition = new Vector3(0f, 1.5f, 0f);
 		GameObject aim = New("Aim", rot);
 		T r = root.AddComponent<T>();
-		{
-			r.CharactorPos = root.transform;
-			r.CharactorRot = rot;
-			r.CharactorMesh = mesh.transform;
-			r.CharactorCamTarget = rot.Find("CharactorCamTarget");
-			r.FrontCollider = front.transform;
-			r.SideCollider = side.transform;
-			r.Recognizer = sensor.AddComponent<RecogCollider>();
-			r.Aim = aim.AddComponent<AimController>();
-			r.Aim.Aim = New("Spin", aim.transform).AddComponent<Spin>();
-			r.Aim.Aim.gameObject.SetActive(false);
-			r.Aim.Right = AimPart(r.Aim.Aim.transform, "Right");
-			r.Aim.Bottom = AimPart(r.Aim.Aim.transform, "Bottom");
-			r.Aim.Left = AimPart(r.Aim.Aim.transform, "Left");
-			r.Aim.Top = AimPart(r.Aim.Aim.transform, "Top");
-			GameObject alarm = New("PassiveAlarm", rot);
-			alarm.SetActive(false);
-			r.m_PassiveAlarm = alarm;
-			r.m_PassiveAlarmText = alarm.AddComponent<UILabel>();
-		}
-		Cloner.Placeholders(r);
+		r.CharactorPos = root.transform;
+		r.CharactorRot = rot;
+		r.CharactorMesh = mesh.transform;
+		r.CharactorCamTarget = rot.Find("CharactorCamTarget");
+		r.FrontCollider = front.transform;
+		r.SideCollider = side.transform;
+		r.Recognizer = sensor.AddComponent<RecogCollider>();
+		r.Aim = aim.AddComponent<AimController>();
+		r.Aim.Aim = New("Spin", aim.transform).AddComponent<Spin>();
+		r.Aim.Aim.gameObject.SetActive(false);
+		r.Aim.Right = AimPart(r.Aim.Aim.transform, "Right");
+		r.Aim.Bottom = AimPart(r.Aim.Aim.transform, "Bottom");
+		r.Aim.Left = AimPart(r.Aim.Aim.transform, "Left");
+		r.Aim.Top = AimPart(r.Aim.Aim.transform, "Top");
+		GameObject alarm = New("PassiveAlarm", rot);
+		alarm.SetActive(false);
+		r.m_PassiveAlarm = alarm;
+		r.m_PassiveAlarmText = alarm.AddComponent<UILabel>();
 		PlayerController pc = r as PlayerController;
 		if (pc != null)
 		{
-			root.AddComponent<CurvedWorld_Controller>();
+			pc._curveController = root.AddComponent<CurvedWorld_Controller>();
 			pc._Cam_1 = Camera(root.transform, "_Cam_1", pc.CharactorCamTarget);
 			pc._Cam_2 = Camera(root.transform, "_Cam_2", pc.CharactorCamTarget);
 			GameObject count = New("PlayerAction", rot);
@@ -117,6 +114,7 @@ public static partial class Prefabs
 			GameObject count = New("Action", rot);
 			r.Action = Part<ActionCountController>(count.transform, "Count");
 		}
+		Cloner.Placeholders(r);
 		return root;
 	}
 

@@ -1,13 +1,11 @@
 // The run's scenes: Matching3D (the rival runners, then loading), Loading3D (the slider while the run
 // loads) and InGame (the run: its manager, map holder, pools, swipe input and its screen).
-using System;
 using PathologicalGames;
 using UnityEngine;
 
 public static partial class Scenes
 {
-	// A runner's place on the matching screen: three model slots, the leader's portrait, grade,
-	// name and country.
+	// A runner's side of the matching screen: the three slots its deck's models stand in.
 	static GameObject[] Slots(Transform parent, string name)
 	{
 		Transform side = New(name, parent).transform;
@@ -62,16 +60,6 @@ public static partial class Scenes
 		go.SetActive(true);
 	}
 
-	// A button with its caption sprites, as the action buttons have them.
-	static GameObject ActionButton(Transform parent, string name, MonoBehaviour target, string method)
-	{
-		GameObject go = Button(parent, name, target, method).gameObject;
-		go.AddComponent<BoxCollider>();
-		New("Background", go.transform);
-		New("NoneBackground", go.transform, false);
-		return go;
-	}
-
 	static T Widget<T>(Transform parent, string name) where T : Component
 	{
 		return New(name, parent).AddComponent<T>();
@@ -109,7 +97,6 @@ public static partial class Scenes
 		GameObject ui = New("UI Root", null, false);
 		Transform u = ui.transform;
 		New("Camera", u).AddComponent<Camera>();
-		InGameUIMgr mgr = null;
 		UICommonMgr common = Child<UICommonMgr>(u, "Common", c =>
 		{
 			Transform t = c.transform;
@@ -138,7 +125,7 @@ public static partial class Scenes
 			q.AnswerFailSp.gameObject.AddComponent<TweenAlpha>().enabled = false;
 		});
 		UITutorialMgr tutorial = Child<UITutorialMgr>(u, "Tutorial");
-		mgr = Add<InGameUIMgr>(ui, m =>
+		InGameUIMgr mgr = Add<InGameUIMgr>(ui, m =>
 		{
 			m.Common = common;
 			m.Infinity = infinity;

@@ -622,7 +622,8 @@ namespace UnityEngine
 	{
 	}
 
-	// No state graph: a Play, or a trigger, enters the state of that name, which lasts one second.
+	// No state graph: a Play enters the state of that name; a trigger plays its state once, for one
+	// second, over the played one, which then goes on.
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
@@ -631,6 +632,13 @@ namespace UnityEngine
 
 		// The state's hash: of its name, or the hash it was entered by.
 		int m_Hash = StringToHash("Idle");
+
+		// The state a trigger plays, while it lasts.
+		string m_Shot;
+
+		int m_ShotHash;
+
+		float m_ShotStart = -1f;
 
 		float m_Start;
 
@@ -655,6 +663,7 @@ namespace UnityEngine
 			m_State = state;
 			m_Hash = StringToHash(state);
 			m_Start = Time.time - normalizedTime;
+			m_ShotStart = -1f;
 		}
 
 		public void Play(int stateHash)
@@ -669,12 +678,19 @@ namespace UnityEngine
 
 		public void CrossFade(string state, float duration, int layer, float normalizedTime) { Play(state, layer, normalizedTime); }
 
-		public void SetTrigger(string name) { m_Params[name] = true; Play(name); }
+		public void SetTrigger(string name) { m_Params[name] = true; Shot(name, StringToHash(name)); }
 
 		public void SetTrigger(int id)
 		{
 			m_Params[id.ToString()] = true;
-			Play(id);
+			Shot(id.ToString(), id);
+		}
+
+		void Shot(string name, int hash)
+		{
+			m_Shot = name;
+			m_ShotHash = hash;
+			m_ShotStart = Time.time;
 		}
 
 		public void ResetTrigger(string name) { m_Params[name] = false; }
@@ -719,6 +735,8 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
+			if (m_ShotStart >= 0f && (Time.time - m_ShotStart) * speed < 1f)
+				return new AnimatorStateInfo { m_Name = m_Shot, m_Hash = m_ShotHash, m_Normalized = (Time.time - m_ShotStart) * speed, m_Length = 1f };
 			return new AnimatorStateInfo { m_Name = m_State, m_Hash = m_Hash, m_Normalized = (Time.time - m_Start) * speed, m_Length = 1f };
 		}
 
