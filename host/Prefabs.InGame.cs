@@ -34,7 +34,7 @@ public static partial class Prefabs
 		if ((path.StartsWith("char/") || path.StartsWith("get_rid_of/char/")) && !path.EndsWith("_Out"))
 		{
 			GameObject model = Runtime.NewAsset(path.Substring(path.LastIndexOf('/') + 1));
-			model.AddComponent<Animator>();
+			model.AddComponent<Animator>().runtimeAnimatorController = Moves();
 			model.AddComponent<CharacterBaseData>();
 			New("Mesh", model.transform).AddComponent<SkinnedMeshRenderer>();
 			New("name", model.transform).AddComponent<MeshRenderer>();
@@ -57,10 +57,12 @@ public static partial class Prefabs
 	{
 		GameObject root = Runtime.NewAsset(name);
 		root.layer = LayerMask.NameToLayer(tag);
+		root.tag = tag;
 		Rigidbody body = root.AddComponent<Rigidbody>();
 		body.isKinematic = true;
 		body.useGravity = false;
 		Transform rot = New(rotation, root.transform).transform;
+		rot.tag = tag;
 		GameObject mesh = New("CharactorMesh", rot);
 		CapsuleCollider capsule = mesh.AddComponent<CapsuleCollider>();
 		capsule.center = new Vector3(0f, 1f, 0f);
@@ -79,6 +81,7 @@ public static partial class Prefabs
 		sensorBody.isKinematic = true;
 		sensorBody.useGravity = false;
 		sensor.AddComponent<SphereCollider>().isTrigger = true;
+		sensor.tag = "Sensor";
 		New("CharactorCamTarget", rot).transform.localPosition = new Vector3(0f, 1.5f, 0f);
 		GameObject aim = New("Aim", rot);
 		T r = root.AddComponent<T>();
@@ -113,6 +116,8 @@ public static partial class Prefabs
 		{
 			GameObject count = New("Action", rot);
 			r.Action = Part<ActionCountController>(count.transform, "Count");
+			// A rival's root has an animator too (a slip finds its model through it).
+			root.AddComponent<Animator>();
 		}
 		Cloner.Placeholders(r);
 		return root;
@@ -171,9 +176,9 @@ public static partial class Prefabs
 		RoadMap map = root.AddComponent<RoadMap>();
 		map.m_lightmapArray = new Texture2D[0];
 		map.Road48Meter = Piece();
-		root.AddComponent<ObstaclesList>().m_ObstaclesList = new[] { Obstacle("Hurdle", ObstaclesType.AHurdleActionL, 1f), Obstacle("Barricade", ObstaclesType.ABarricadeMove, 3f) };
+		root.AddComponent<ObstaclesList>().m_ObstaclesList = new[] { Obstacle("Hurdle", ObstaclesType.AHurdleActionL, 1f), Obstacle("Barricade", ObstaclesType.ABarricadeMove, 3f), Obstacle("JumpDefeat", ObstaclesType.AJumpDefeat, 3f) };
 		root.AddComponent<GoldsList>().m_GoldsList = new[] { Coin() };
-		root.AddComponent<TriggersList>().m_TriggersList = new[] { Trigger(TriggersType.GoleTrigger) };
+		root.AddComponent<TriggersList>().m_TriggersList = new[] { Trigger(TriggersType.GoleTrigger), Trigger(TriggersType.StartTrigger), Trigger(TriggersType.Custom), Trigger(TriggersType.BossTrigger) };
 		return root;
 	}
 

@@ -50,13 +50,13 @@ public static partial class Scenes
 		return rig;
 	}
 
-	// A pool of the run with its prefabs, by name.
+	// A pool of the run with its prefabs, by name (the host's prefab of that name where there is one).
 	static void Pool(Transform parent, string name, params string[] prefabs)
 	{
 		GameObject go = New(name, parent, false);
 		SpawnPool pool = go.AddComponent<SpawnPool>();
 		foreach (string p in prefabs)
-			pool.prefabs[p] = Runtime.NewAsset(p).transform;
+			pool.prefabs[p] = ((Prefabs.Build(p, typeof(GameObject)) as GameObject) ?? Runtime.NewAsset(p)).transform;
 		go.SetActive(true);
 	}
 
@@ -73,6 +73,8 @@ public static partial class Scenes
 			q.Frame.AddComponent<TweenRotation>().enabled = false;
 			q.OKSp = Widget<UISprite>(q.transform, "OKSp");
 			q.OKSp.gameObject.AddComponent<TweenScale>().enabled = false;
+			q.KingSp = Widget<UISprite>(q.transform, "KingSp");
+			q.KingSp.gameObject.AddComponent<TweenScale>().enabled = false;
 		});
 	}
 
@@ -113,7 +115,7 @@ public static partial class Scenes
 			c.PassiveAlarm.AddComponent<TweenRotation>().enabled = false;
 			c.PassiveAlarm.AddComponent<TweenScale>().enabled = false;
 		});
-		UIInfinityMgr infinity = Child<UIInfinityMgr>(u, "Infinity", null, false);
+		UIInfinityMgr infinity = Child<UIInfinityMgr>(u, "Infinity", InfinityUI, false);
 		UIQuizMgr quiz = Child<UIQuizMgr>(u, "Quiz", q =>
 		{
 			q.User = Card(q.transform, "User");
@@ -123,8 +125,12 @@ public static partial class Scenes
 			q.AnswerOKSp.gameObject.AddComponent<TweenAlpha>().enabled = false;
 			q.AnswerFailSp = Widget<UISprite>(q.transform, "AnswerFailSp");
 			q.AnswerFailSp.gameObject.AddComponent<TweenAlpha>().enabled = false;
+			q.AnswerOKSp.spriteName = "QuizAnswerO";
+			q.AnswerFailSp.spriteName = "QuizAnswerX";
+			q.Question = New("Question", q.transform);
+			q.QuestionLbl = Label(q.Question.transform, "QuestionLbl");
 		});
-		UITutorialMgr tutorial = Child<UITutorialMgr>(u, "Tutorial");
+		UITutorialMgr tutorial = TutorialLayer(u);
 		InGameUIMgr mgr = Add<InGameUIMgr>(ui, m =>
 		{
 			m.Common = common;
@@ -176,6 +182,7 @@ public static partial class Scenes
 			New("Background", button.transform);
 			New("NoneBackground", button.transform, false);
 		}
+		ActionButtons(common, mgr);
 		Button(u, "Pause", mgr, "OnClickPause");
 		Button(mgr.PauseWindow.transform, "Resume", mgr, "OnClickResume");
 		Button(mgr.PauseWindow.transform, "Exit", mgr, "OnClickExit");
@@ -185,7 +192,9 @@ public static partial class Scenes
 		Button(mgr.ReplayBtn, mgr, "OnClickReplay");
 		// The first-play reward's way on from the run (the reveal itself is the lobby's, Scenes.League.cs).
 		Button(mgr.EarlyRewardWindow.transform, "Exit", mgr.EarlyRewardWindow, "OnClickExit");
-		ui.SetActive(true);
+		// As a loaded scene's objects are all there before any Awake: the UI's Awake finds the
+		// run's manager (InGameManager.instance) rather than making a second one.
 		game.SetActive(true);
+		ui.SetActive(true);
 	}
 }

@@ -139,6 +139,13 @@ public class AutoControl_Boss : AutoCotrol {
                     _speed_boost_target = 10f;
 
                     PC.animator.DashStart ();
+
+                    // An armed attack within reach is made (an under or an upper attack, judged, then
+                    // a rest), one at a time.
+                    if (!_ready_to_control && !_need_rest) {
+                        _ready_to_attack = false;
+                        StartCoroutine(I_BossAttack(Random.Range(0, 2)));
+                    }
                 }
 
                 

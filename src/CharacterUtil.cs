@@ -88,7 +88,8 @@ public class CharacterUtil
 		MTB_RSHOES_STAT_MST stat = MetaData.instance.mMetaSystemData.meta_rshoes_stat_list.Find(p => p.rhoses_range_low <= count && count <= p.rshoes_range_high);
 		if (stat == null)
 			return 1.0d;
-		return stat.rshoes_value;
+		// The band holds the change (-0.2 is shown as -20% in the lobby); the effect is 1 + it.
+		return 1.0d + stat.rshoes_value;
 	}
 
 	/// <summary>

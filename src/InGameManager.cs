@@ -420,13 +420,13 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
 			switch (msg.triType)
 			{
                 case TriggersType.MissionCharactor1:
-                    // Mission triggers take the character index from the mission values, so
-                    // whatever initMission stored is cast straight to a character type.
-                    index = (eCharacterType)_mission_value[0];
+                    // The stage's sub-mission character, which TriggerCheck pools for this trigger;
+                    // the mission values are typed by _mission_type (slot 0 holds item 9998).
+                    index = GameConnector.Instance.mStageInfo.SubMission1 != null ? (eCharacterType)GameConnector.Instance.mStageInfo.SubMission1.ValueX : eCharacterType.Max;
                     break;
 
                 case TriggersType.MissionCharactor2:
-                    index = (eCharacterType)_mission_value[1];
+                    index = GameConnector.Instance.mStageInfo.SubMission2 != null ? (eCharacterType)GameConnector.Instance.mStageInfo.SubMission2.ValueX : eCharacterType.Max;
                     break;
 
                 case TriggersType.NPCRandomTrigger:
@@ -462,8 +462,8 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
                 // message.
                 index = (eCharacterType)msg._id;
             }
-            // Indices of 28 and above are dropped without spawning. This is the case for the 9998
-            // stored by initMission when a MissionCharactor1 trigger fires.
+            // Indices of 28 and above are dropped without spawning: a mission trigger of a stage
+            // without its sub-mission.
             if ((int)index < 28)
             {
                 StartCoroutine(NPCSpawn(index, pos, AutoCotrol.AIType.New, msg.triType));
@@ -1716,8 +1716,31 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
 		
 	}
 
+    /// <summary>
+    /// A relay team: the runner's deck, each member lasting as many steps as its name tag's grade.
+    /// </summary>
+    private List<CharacterInfoConnector> RelayTeam(GALBENO.PACKET.MissionUser user)
+    {
+        List<CharacterInfoConnector> team = new List<CharacterInfoConnector>();
+        foreach (GALBENO.PACKET.PacketDeck deck in user.deck_list)
+        {
+            CharacterInfoConnector member = new CharacterInfoConnector();
+            member.CharacterType = (eCharacterType)deck.costume_id;
+            member.Level = deck.nametag_grade;
+            member.Stat = new CharacterStat();
+            member.Stat.HP = deck.nametag_grade;
+            team.Add(member);
+        }
+        return team;
+    }
+
     private void initChaser()
     {
+        // -1: the stage has no chaser (as PreLoadCharactorModels reads it); the mission tables set none.
+        if (GameConnector.Instance.mStageInfo.Chaser_idx < 0)
+        {
+            return;
+        }
         GameObject chase = Instantiate(ResourceLoader.Instance.LoadObjectFromResources("ETC/NPC")) as GameObject;
         _chasePlayer = chase.GetComponent<NPCController>();
     }
@@ -1741,18 +1764,21 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
             case GALBENO.PACKET.eGAME_METHOD.NORMAL:
         
                 initPlayer();
+                InitNPC();
                 initChaser();
                 InGameDelegates.OnCheckTargetCondition = OnCheckTargetConditionNormal;
                 break;
 
             case GALBENO.PACKET.eGAME_METHOD.ITEM:
                 initPlayer();
+                InitNPC();
                 initChaser();
                 InGameDelegates.OnCheckTargetCondition = OnCheckTargetCondition_Item;
                 break;
 
             case GALBENO.PACKET.eGAME_METHOD.FIND:
                 initPlayer();
+                InitNPC();
                 InGameDelegates.OnCheckTargetCondition = OnCheckTargetConditionNormal;
                 break;
 
@@ -1760,9 +1786,16 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
             {
                 initPlayer();
 
+                // A mission run races the two rivals the server chose (Matching3D showed them), as
+                // the other kinds do, in the speed mode.
+                if (IsMissionMode())
+                {
+                    InitNPC();
+                    _rmMode = RMMode_Speed_A.CreateComponent(gameObject);
+                }
                 // NPCs queued through createNPC take priority. Otherwise two random NPCs are made
                 // whose indices differ from each other and from the player's character.
-                if (0 < _lstNpcCreation.Count)
+                else if (0 < _lstNpcCreation.Count)
                 {
                     for (int i = 0; i < _lstNpcCreation.Count; ++i)
                     {
@@ -1835,7 +1868,12 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
                 break;
 
             case GALBENO.PACKET.eGAME_METHOD.TEAM:
-                // Relay mode builds its own runners. No Player is created here.
+                // A mission run's relay: the player and the first rival run first for the teams of
+                // their decks, and relay mode takes their runners over.
+                initPlayer(1);
+                InitNPC();
+                GameConnector.Instance.mPVPInfo.MyCharList = RelayTeam(GameConnector.Instance.MissionRunUserInfo.User);
+                GameConnector.Instance.mPVPInfo.EnemyCharList = RelayTeam(GameConnector.Instance.MissionRunUserInfo.NPC1);
                 _rmMode = RMMode_Relay.CreateComponent(gameObject, GameConnector.Instance.mPVPInfo.MyCharList, GameConnector.Instance.mPVPInfo.EnemyCharList);
                 break;
             case GALBENO.PACKET.eGAME_METHOD.INFINITY: //무한미션
@@ -1960,8 +1998,8 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
     private IEnumerator ILoadMap()
     {
         // Map load starts as a coroutine and is not awaited. Start waits for ground through its
-        // raycast loop instead.
-        if (IsMissionMode())
+        // raycast loop instead. IsMissionMode holds INFINITY too, whose tutorial map is below.
+        if (IsMissionMode() && GameConnector.Instance.mStageInfo.MethdType != GALBENO.PACKET.eGAME_METHOD.INFINITY)
         {
             if (UserData.isMissionTutorial)
             {
@@ -2140,6 +2178,22 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
         if (_rmMode == null) _rmMode = gameObject.AddComponent<RMMode_Boss>();
         RMMapManager.instance.OnChangeMap = _rmMode.OnChangeMap;
         RMMapManager.instance.OnChangeMapFinish = _rmMode.OnChangeMapFinish;
+        // The mission tables name no boss: the first rival's leader is the boss, beaten in three hits.
+        if (GameConnector.Instance.mStageInfo.boss_id < 0)
+        {
+            GameConnector.Instance.mStageInfo.boss_id = GameConnector.Instance.MissionRunUserInfo.NPC1.deck_list[0].costume_id;
+            GameConnector.Instance.mStageInfo.boss_cnt = 3;
+        }
+        StartCoroutine(IBossMap());
+    }
+
+    /// <summary>
+    /// The boss arena is map index 1, which only the endless run loads otherwise: it is loaded (active,
+    /// for its road to be built) and the run changes over to it.
+    /// </summary>
+    IEnumerator IBossMap()
+    {
+        yield return StartCoroutine(RMMapManager.Instance.I_loadMap(1, "Map/MapDataBase/mmap_2city_boss", string.Empty, true, false));
         // The map-change callbacks must be wired before changeMap is called, or the boss mode
         // misses the change.
         RMMapManager.instance.changeMap(0, 1);
@@ -3836,10 +3890,8 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
 	/// </summary>
 	public bool IsMissionMode()
 	{
-		if (GameConnector.Instance.mStageInfo.MethdType == GALBENO.PACKET.eGAME_METHOD.INFINITY ||
-		   GameConnector.Instance.mStageInfo.MethdType == GALBENO.PACKET.eGAME_METHOD.QUIZ || 
-		   GameConnector.Instance.mStageInfo.MethdType == GALBENO.PACKET.eGAME_METHOD.CRASHGOURD ||
-		   GameConnector.Instance.mStageInfo.MethdType == GALBENO.PACKET.eGAME_METHOD.BATTLE)
+		// Every kind the lobby starts (the mission table's method) is a mission run; MAX is the test run.
+		if (GameConnector.Instance.mStageInfo.MethdType != GALBENO.PACKET.eGAME_METHOD.MAX)
 		{
 			return true;
 		}

@@ -1249,6 +1249,13 @@ public class InGameUIMgr : SingleObject<InGameUIMgr>
             _event.Invoke();
     }
 
+    public void OnClickSkill()
+    {
+        var _event = InGameUIManager_EventHandlers.OnClickSkill;
+        if (_event != null)
+            _event.Invoke();
+    }
+
     public void PressButton()
     {
         isClickButton = true;

@@ -142,6 +142,8 @@ public static class MapFileUtil
 
             using (var bsR = new BsonReader(memStream))
             {
+                // Each road piece nests one level deeper: no depth limit (Json.NET 13 set one of 64).
+                bsR.MaxDepth = null;
                 // BSON cannot mark a root array, so collection types must ask the reader to read
                 // the root as one.
                 if (typeof(IEnumerable).IsAssignableFrom(typeof(T)))
@@ -162,6 +164,7 @@ public static class MapFileUtil
         {
             // Serialize all properties
             PreserveReferencesHandling = PreserveReferencesHandling.All,
+            MaxDepth = null,
         };
 
         // Return json string to type T object

@@ -500,13 +500,13 @@ public class PlayerController : RunPlayer
             switch (GameConnector.Instance.mCharacterInfo.CharacterType)
             {
                 case eCharacterType.YooJaeSeok_Original:
-                    _Skill = _skillRoot.AddComponent<RMSkill_Dash>();
+                    _Skill = _skillRoot.AddComponent<RMSkill_JS_A>();
                     // Most skills last ValueX + Level*ValueY seconds. For example, 5 + 3*1 gives
                     // 8.
                     _durationTime = skill.ValueX + (skill.Level* skill.ValueY);
                     break;
                 case eCharacterType.YooJaeSeok_1:
-                    _Skill = _skillRoot.AddComponent<RMSkill_KS_A>();
+                    _Skill = _skillRoot.AddComponent<RMSkill_JS_B>();
                     ((RMSkill_KS_A)_Skill)._recogDist = skill.ValueX;
                     _durationTime = 3f;
                     break;
@@ -557,7 +557,7 @@ public class PlayerController : RunPlayer
         {
             // With no usable active skill, the JS_B component is used with the default 20-second
             // duration.
-            _Skill = _skillRoot.AddComponent<RMSkill_KS_A>();
+            _Skill = _skillRoot.AddComponent<RMSkill_JS_B>();
         }
         _Skill._Owner = this;
 
@@ -828,6 +828,14 @@ public class PlayerController : RunPlayer
         InGameUIManager_EventHandlers.OnUseItem = new InGameUIManager_EventHandlers.onUseItem(OnUseItem);
         InGameUIManager_EventHandlers.OnAttack = new InGameUIManager_EventHandlers.onAttack(OnAttack);
 
+        // The touch screen's press, double tap and multi-finger taps.
+        InputSwipeControl.instance.OnPressStart = new InputSwipeControl.onPressStart(OnPressStart);
+        InputSwipeControl.instance.OnPressing = new InputSwipeControl.onPressing(OnPressing);
+        InputSwipeControl.instance.OnPressEnd = new InputSwipeControl.onPressEnd(OnPressEnd);
+        InputSwipeControl.instance.OnDoubleTapped = new InputSwipeControl.onDoubleTapped(OnDoubleTapped);
+        InputSwipeControl.instance.OnTap2Fingers = new InputSwipeControl.onTap2Fingers(OnTap2Fingers);
+        InputSwipeControl.instance.OnTap3Fingers = new InputSwipeControl.onTap3Fingers(OnTap3Fingers);
+
         Prop.func_register_HP += InGameManager.instance.onHPChange;
     }
 
@@ -844,10 +852,10 @@ public class PlayerController : RunPlayer
     {
         if (m_CheckTimeOnInfinityMode == false)
         {
-            List<MTB_UNLIMIT_SPEED_MST> aData = MetaData.instance.mMetaUnlimitData.meta_unlimit_speed_list;
-            // The starting speed comes from the first row of the table at the current index. Each
-            // call moves to the next step until infinity timing is enabled.
-            Speed = (float)aData[0].times[m_SpeedIndex];
+            // The starting speed comes from the run's speed row (the league's or hell mode's, as
+            // Update steps it) at the current index. Each call moves to the next step until
+            // infinity timing is enabled.
+            Speed = (float)InGameManager.instance.GetInfinitySpeed().times[m_SpeedIndex];
             RMDebug.Log("Speed = " + Speed);
 
             m_SpeedIndex += 1;
@@ -2227,8 +2235,8 @@ public class PlayerController : RunPlayer
         }
         else
         {
-            // Mission mode 
-            if (InGameManager.instance.IsMissionMode() || GameConnector.Instance.mStageInfo.MethdType == eGAME_METHOD.MAX)
+            // Mission mode (IsMissionMode holds INFINITY too, whose branch is below)
+            if ((InGameManager.instance.IsMissionMode() && GameConnector.Instance.mStageInfo.MethdType != eGAME_METHOD.INFINITY) || GameConnector.Instance.mStageInfo.MethdType == eGAME_METHOD.MAX)
             {
                 if (_plateStep <= 0)
                 {

@@ -73,8 +73,9 @@ public class RMMode_Boss : RMMode
             CameraController.instance.followBehind = true;
 
             InGameManager.instance.bGameStart = true;
-            // Clearing GameMode ends this mode once the player is back on map 0.
+            // Clearing GameMode ends this mode once the player is back on map 0; the boss stays behind.
             InGameManager.instance.GameMode = null;
+            Destroy(_bossGO);
         }
 
         return true;
@@ -91,6 +92,8 @@ public class RMMode_Boss : RMMode
         yield return new WaitForSeconds(delayed);
 
         _bossPlayer = _bossGO.GetComponent<NPCController>();
+        // A mission run's boss is the first rival's (InGameManager.startBossMode): its AI level follows that rival.
+        _bossPlayer.SetMissionUserInfo(GameConnector.Instance.MissionRunUserInfo.NPC1);
         _bossPlayer.Spawn("NPC", (int)charType, pos, AutoCotrol.AIType.Boss, false, 0f);
 
         // Waits one frame after Spawn before the two characters target each other.

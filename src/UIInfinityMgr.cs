@@ -553,12 +553,10 @@ public class UIInfinityMgr : MonoBehaviour {
 			return;
 		}
 
-		//광고
-		if(AdsSystem.Instance.CheckEnableAdsCountry (ADS_Type.Infinity_Revival, EncryptedPlayerPrefs.GetString("country")))
-		{
-		}
-		
-		ViewADBtn.SetActive(false);
+		//광고: where ads are on, the ad button stands beside the paid one; else the paid one is centred
+		bool ads = AdsSystem.Instance.CheckEnableAdsCountry (ADS_Type.Infinity_Revival, EncryptedPlayerPrefs.GetString("country"));
+		ViewADBtn.SetActive(ads);
+		RevivalBtn.transform.localPosition = ads ? RevivalBtnLeftPos : RevivalBtnCenterPos;
 
 		
 		HaveRCashLbl.text = string.Format("{0:#,###0}",UserData.instance.UserInfo.user.money.rcash_qty);
@@ -645,7 +643,7 @@ public class UIInfinityMgr : MonoBehaviour {
 	/// </summary>
 	public void OnClickAdBtn()
 	{
-		AdsSystem.Instance.PublishADS (ADS_Type.Infinity_Revival,EncryptedPlayerPrefs.GetString("country"),AfterReviveVideo);
+		AdsSystem.Instance.PublishADS (ADS_Type.Infinity_Revival,EncryptedPlayerPrefs.GetString("country"),AfterReviveVideo,OnReviveVideoCurrencyResponse);
 		isRevivalVideoOpen = true;
 	}
 }

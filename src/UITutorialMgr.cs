@@ -121,6 +121,10 @@ public class UITutorialMgr : MonoBehaviour
 				case TutorialMgr.eMissionTutorialStep.STEP_26:
 					ItemEffect.SetActive(true);
 					break;
+				case TutorialMgr.eMissionTutorialStep.Max:
+					// The last message: the tutorial's own win, the runner stops.
+					InGameManager.instance.WinOnTutorial();
+					break;
 			}
 		}
 

@@ -190,6 +190,32 @@ namespace UnityEngine
 		public float length { get; set; } = 1f;
 
 		public WrapMode wrapMode { get; set; }
+
+		// The clip's events, by time: the messages its animator's object gets as the clip plays.
+		public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+
+		public void AddEvent(AnimationEvent e)
+		{
+			List<AnimationEvent> all = new List<AnimationEvent>(events);
+			all.Add(e);
+			all.Sort((a, b) => a.time.CompareTo(b.time));
+			events = all.ToArray();
+		}
+	}
+
+	public class AnimationEvent
+	{
+		public float time { get; set; }
+
+		public string functionName { get; set; }
+
+		public int intParameter { get; set; }
+
+		public float floatParameter { get; set; }
+
+		public string stringParameter { get; set; }
+
+		public Object objectReferenceParameter { get; set; }
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
@@ -543,7 +569,41 @@ namespace UnityEngine
 			m_Playing = this[name];
 			m_Playing.m_Start = Time.time;
 			m_Playing.enabled = true;
+			m_NextEvent = 0;
+			if (m_Playing.clip != null && m_Playing.clip.events.Length > 0)
+			{
+				if (!s_Playing.Contains(this))
+					s_Playing.Add(this);
+			}
+			else
+				s_Playing.Remove(this);
 			return true;
+		}
+
+		// The animations whose playing clip has events still to send.
+		static readonly List<Animation> s_Playing = new List<Animation>();
+
+		int m_NextEvent;
+
+		// The engine's animation step: each playing clip sends the events that its time reaches.
+		internal static void StepEvents()
+		{
+			foreach (Animation a in s_Playing.ToArray())
+			{
+				AnimationState state = a ? a.m_Playing : null;
+				if (state == null)
+				{
+					s_Playing.Remove(a);
+					continue;
+				}
+				if (!a.gameObject.activeInHierarchy || !a.enabled)
+					continue;
+				AnimationEvent[] events = state.clip.events;
+				while (a.m_Playing == state && a.m_NextEvent < events.Length && events[a.m_NextEvent].time <= state.time)
+					Animator.Send(a.gameObject, events[a.m_NextEvent++]);
+				if (a.m_Playing == state && a.m_NextEvent >= events.Length)
+					s_Playing.Remove(a);
+			}
 		}
 
 		public bool Play(string name, PlayMode mode) { return Play(name); }
@@ -620,6 +680,8 @@ namespace UnityEngine
 
 	public class RuntimeAnimatorController : Object
 	{
+		// The clips of the controller's states, each named as its state.
+		public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
 	}
 
 	// No state graph: a Play enters the state of that name; a trigger plays its state once, for one
@@ -664,12 +726,78 @@ namespace UnityEngine
 			m_Hash = StringToHash(state);
 			m_Start = Time.time - normalizedTime;
 			m_ShotStart = -1f;
+			Begin(m_Hash);
 		}
 
 		public void Play(int stateHash)
 		{
 			Play(stateHash.ToString());
 			m_Hash = stateHash;
+			Begin(stateHash);
+		}
+
+		// The clip that the entered state plays, while it has events to fire.
+		static readonly List<Animator> s_Playing = new List<Animator>();
+
+		AnimationClip m_Clip;
+
+		float m_ClipTime;
+
+		int m_NextEvent;
+
+		void Begin(int hash)
+		{
+			// A state played again while its clip runs goes on from where it is.
+			if (m_Clip != null && StringToHash(m_Clip.name) == hash && s_Playing.Contains(this))
+				return;
+			m_Clip = null;
+			if (runtimeAnimatorController != null)
+				foreach (AnimationClip c in runtimeAnimatorController.animationClips)
+					if (StringToHash(c.name) == hash)
+						m_Clip = c;
+			m_ClipTime = 0f;
+			m_NextEvent = 0;
+			if (m_Clip == null || m_Clip.events.Length == 0)
+				s_Playing.Remove(this);
+			else if (!s_Playing.Contains(this))
+				s_Playing.Add(this);
+		}
+
+		// The engine's animation step: each playing clip moves on by the frame's time at the
+		// animator's speed and sends its events that it reaches to its object's scripts, each with
+		// the parameter that the receiving method takes.
+		internal static void StepEvents()
+		{
+			foreach (Animator a in s_Playing.ToArray())
+			{
+				if (!a || !a.gameObject.activeInHierarchy || !a.enabled)
+				{
+					if (!a)
+						s_Playing.Remove(a);
+					continue;
+				}
+				a.m_ClipTime += Time.deltaTime * a.speed;
+				while (a.m_Clip != null && a.m_NextEvent < a.m_Clip.events.Length && a.m_Clip.events[a.m_NextEvent].time <= a.m_ClipTime)
+					Send(a.gameObject, a.m_Clip.events[a.m_NextEvent++]);
+				if (a.m_Clip == null || a.m_NextEvent >= a.m_Clip.events.Length)
+					s_Playing.Remove(a);
+			}
+		}
+
+		// An animation event's message to the object's scripts, as the receiving method takes it.
+		internal static void Send(GameObject go, AnimationEvent e)
+		{
+			foreach (Component c in go.m_Components.ToArray())
+			{
+				MonoBehaviour b = c as MonoBehaviour;
+				System.Reflection.MethodInfo m = b == null || b.m_Destroyed ? null : Messages.Find(b.GetType(), e.functionName);
+				if (m == null)
+					continue;
+				System.Reflection.ParameterInfo[] ps = m.GetParameters();
+				Type t = ps.Length == 1 ? ps[0].ParameterType : null;
+				object arg = t == typeof(int) ? e.intParameter : t == typeof(float) ? e.floatParameter : t == typeof(string) ? e.stringParameter : t == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
+				Messages.Call(b, e.functionName, arg);
+			}
 		}
 
 		public void CrossFade(string state, float duration) { Play(state); }
@@ -691,6 +819,7 @@ namespace UnityEngine
 			m_Shot = name;
 			m_ShotHash = hash;
 			m_ShotStart = Time.time;
+			Begin(hash);
 		}
 
 		public void ResetTrigger(string name) { m_Params[name] = false; }

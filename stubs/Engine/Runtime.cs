@@ -451,6 +451,8 @@ namespace UnityEngine
 					Messages.Call(i.Owner, i.Method);
 			}
 			StepCoroutines(false);
+			Animator.StepEvents();
+			Animation.StepEvents();
 			foreach (MonoBehaviour b in Live())
 				if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled)
 					Messages.Call(b, "LateUpdate");
