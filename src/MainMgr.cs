@@ -9,7 +9,7 @@ using GooglePlayGames;
 /// choice, the items for a mission, the mission choice that starts a mission run, the way to the
 /// endless mode and the other screens, and the Google/Facebook sign-in.
 /// </summary>
-public class MainMgr : SceneBase
+public class MainMgr : PlatformSceneBase
 {
 	public static MainMgr instance = null;
 
@@ -50,9 +50,6 @@ public class MainMgr : SceneBase
 	// Sign-in and the choice between this account and the one the sign-in belongs to.
 	public GameObject GoogleButton;
 	public GameObject FacebookButton;
-	public GameObject ConnectPopup;
-	public UILabel ThisAccountLbl;
-	public UILabel OtherAccountLbl;
 
 	public NotPlayRewardPopup NotPlayReward;
 
@@ -64,10 +61,6 @@ public class MainMgr : SceneBase
 	private List<DailyItemData> DailyItems = new List<DailyItemData>();
 	private List<int> NewDeck = new List<int>();
 
-	private PlatformType ConnectPlatform = PlatformType.None;
-	private string PlatformId = string.Empty;
-	private string PlatformKey = string.Empty;
-	private AppDataPlatFormLogin OtherAccount = null;
 
 	// The deck has three places: centre, left and right of the lobby stage.
 	private const int DeckCount = 3;
@@ -153,11 +146,6 @@ public class MainMgr : SceneBase
 			UserData.instance.TrainnerRewardCheck();
 			sceneMgr.ShowRankUpPopup();
 		}
-	}
-
-	void ClickSound()
-	{
-		SoundPlayer.Instance.PlaySound("ui_button_effect_01", 1f, transform.position, 0f);
 	}
 
 	void OpenPopup(GameObject popup)
@@ -613,139 +601,19 @@ public class MainMgr : SceneBase
 		FacebookButton.SetActive(!GlobalData.instance.isFacebookLogin);
 	}
 
-	public void OnClickGoogle()
+	protected override void ShowPlatformState()
 	{
-		ClickSound();
-		if (!PlayGamesPlatform.Instance.localUser.authenticated)
-		{
-			Debug.Log("Google sign-in: not signed in");
-			return;
-		}
-		PlatformLogin(PlatformType.Google, PlayGamesPlatform.Instance.GetUserId(), PlayGamesPlatform.Instance.GetAccessToken());
+		SetPlatformButtons();
 	}
 
-	public void OnClickFacebook()
+	protected override void OpenConnectPopup()
 	{
-		ClickSound();
-		if (!FB.IsLoggedIn)
-		{
-			Debug.Log("Facebook sign-in: not logged in");
-			return;
-		}
-		PlatformLogin(PlatformType.Facebook, FB.UserId, string.Empty);
-	}
-
-	void PlatformLogin(PlatformType type, string id, string key)
-	{
-		ConnectPlatform = type;
-		PlatformId = id;
-		PlatformKey = key;
-		OtherAccount = null;
-		NetManager.Instance.netproto.Platform = type;
-
-		LoadingCircle.instance.Show();
-		if (type.Equals(PlatformType.Google))
-		{
-			NetManager.Instance.netproto.PlatformLoginReq((ePLATFORM_TYPE)type, id, key, PlatformLoginProcessGoogle);
-		}
-		else
-		{
-			NetManager.Instance.netproto.PlatformLoginReq((ePLATFORM_TYPE)type, id, key, PlatformLoginProcessFacebook);
-		}
-	}
-
-	/// <summary>
-	/// The sign-in belongs to another account: the player chooses which one to keep.
-	/// </summary>
-	public void SetConnectPopup(AppDataPlatFormLogin info)
-	{
-		if (info == null || string.IsNullOrEmpty(info.user_id) || info.user_id.Equals(UserData.instance.get_userid()))
-		{
-			return;
-		}
-
-		OtherAccount = info;
-		ThisAccountLbl.text = string.Format("{0}\n{1:#,###0} / {2:#,###0}", UserData.instance.UserInfo.user.nickname, UserData.instance.UserInfo.user.money.gold_qty, UserData.instance.UserInfo.user.money.rcash_qty);
-		OtherAccountLbl.text = string.Format("{0}\n{1:#,###0} / {2:#,###0}\n{3:yyyy-MM-dd}", info.nickname, info.gold, info.rcash, info.signup_date);
 		OpenPopup(ConnectPopup);
-		SingleObject<SceneMgr>.instance.isNoBack = true;
 	}
 
-	/// <summary>
-	/// Google is linked to this account (unless the account choice is still open).
-	/// </summary>
-	public void PlatformLoginProcessGoogle()
-	{
-		if (ConnectPopup.activeSelf)
-		{
-			return;
-		}
-		GlobalData.instance.isGoogleLogin = true;
-		LeaderboardManager.SendLeaguePointToGoogleeaderboard();
-		SetPlatformButtons();
-	}
-
-	public void PlatformLoginProcessFacebook()
-	{
-		if (ConnectPopup.activeSelf)
-		{
-			return;
-		}
-		GlobalData.instance.isFacebookLogin = true;
-		GlobalData.instance.FaceBookName = UserData.instance.UserInfo.user.nickname;
-		SetPlatformButtons();
-	}
-
-	/// <summary>
-	/// Keeps this account: the sign-in is moved onto it.
-	/// </summary>
-	public void OnClickSelectThis()
-	{
-		ClickSound();
-		CloseConnectPopup();
-		LoadingCircle.instance.Show();
-		string thisId = UserData.instance.get_userid();
-		if (ConnectPlatform.Equals(PlatformType.Google))
-		{
-			NetManager.Instance.netproto.PlatformSelectReq((ePLATFORM_TYPE)ConnectPlatform, PlatformId, PlatformKey, thisId, OtherAccount.user_id, false, PlatformLoginProcessGoogle);
-		}
-		else
-		{
-			NetManager.Instance.netproto.PlatformSelectReq((ePLATFORM_TYPE)ConnectPlatform, PlatformId, PlatformKey, thisId, OtherAccount.user_id, false, PlatformLoginProcessFacebook);
-		}
-	}
-
-	/// <summary>
-	/// Takes the other account: the game starts again from the title with it.
-	/// </summary>
-	public void OnClickSelectOther()
-	{
-		ClickSound();
-		LoadingCircle.instance.Show();
-		NetManager.Instance.netproto.PlatformSelectReq((ePLATFORM_TYPE)ConnectPlatform, PlatformId, PlatformKey, OtherAccount.user_id, UserData.instance.get_userid(), true, PlatformSelectProcess);
-	}
-
-	/// <summary>
-	/// The other account was chosen; its sign-in counts as done before the restart.
-	/// </summary>
-	public void PlatformSelectProcess()
-	{
-		CloseConnectPopup();
-		if (ConnectPlatform.Equals(PlatformType.Google))
-		{
-			GlobalData.instance.isGoogleLogin = true;
-		}
-		else
-		{
-			GlobalData.instance.isFacebookLogin = true;
-			GlobalData.instance.FaceBookName = OtherAccount.nickname;
-		}
-	}
-
-	void CloseConnectPopup()
+	protected override void HideConnectPopup()
 	{
 		ClosePopup(ConnectPopup);
-		SingleObject<SceneMgr>.instance.isNoBack = false;
 	}
 	#endregion
 }
