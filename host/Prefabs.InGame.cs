@@ -176,32 +176,33 @@ public static partial class Prefabs
 		RoadMap map = root.AddComponent<RoadMap>();
 		map.m_lightmapArray = new Texture2D[0];
 		map.Road48Meter = Piece();
-		root.AddComponent<ObstaclesList>().m_ObstaclesList = new[] { Obstacle("Hurdle", ObstaclesType.AHurdleActionL, 1f), Obstacle("Barricade", ObstaclesType.ABarricadeMove, 3f), Obstacle("JumpDefeat", ObstaclesType.AJumpDefeat, 3f) };
+		map.Road384Meter = Piece(RoadStyle.Road384Meter, 384f);
+		root.AddComponent<ObstaclesList>().m_ObstaclesList = new[] { Obstacle("Hurdle", ObstaclesType.AHurdleActionL, 1f), Obstacle("Barricade", ObstaclesType.ABarricadeMove, 3f), Obstacle("JumpDefeat", ObstaclesType.AJumpDefeat, 8f) };
 		root.AddComponent<GoldsList>().m_GoldsList = new[] { Coin() };
 		root.AddComponent<TriggersList>().m_TriggersList = new[] { Trigger(TriggersType.GoleTrigger), Trigger(TriggersType.StartTrigger), Trigger(TriggersType.Custom), Trigger(TriggersType.BossTrigger) };
 		return root;
 	}
 
-	static GameObject Piece()
+	static GameObject Piece(RoadStyle style = RoadStyle.Road48Meter, float length = PieceLength)
 	{
-		GameObject piece = Runtime.NewAsset("Road48Meter");
+		GameObject piece = Runtime.NewAsset(style.ToString());
 		Road road = piece.AddComponent<Road>();
-		road.Roadstyle = RoadStyle.Road48Meter;
-		road.EndPoint = new Vector3(0f, 0f, PieceLength);
-		road.RoadRendering = new[] { Runtime.NewAsset("Road48MeterRender") };
+		road.Roadstyle = style;
+		road.EndPoint = new Vector3(0f, 0f, length);
+		road.RoadRendering = new[] { Runtime.NewAsset(style + "Render") };
 		Transform ways = New("Way", piece.transform).transform;
 		string[] tags = { "Left", "Center", "Right" };
 		for (int i = 0; i < 3; i++)
 		{
 			float x = (i - 1) * LaneWidth;
 			GameObject lane = New(tags[i], ways);
-			lane.AddComponent<RoadUnit>().points = new[] { new Vector3(x, 0f, 0f), new Vector3(x, 0f, PieceLength) };
+			lane.AddComponent<RoadUnit>().points = new[] { new Vector3(x, 0f, 0f), new Vector3(x, 0f, length) };
 			GameObject ground = New("Ground", lane.transform);
 			ground.layer = LayerMask.NameToLayer("Ground");
 			ground.tag = tags[i];
 			BoxCollider box = ground.AddComponent<BoxCollider>();
-			box.center = new Vector3(x, -0.5f, PieceLength / 2f);
-			box.size = new Vector3(LaneWidth, 1f, PieceLength);
+			box.center = new Vector3(x, -0.5f, length / 2f);
+			box.size = new Vector3(LaneWidth, 1f, length);
 		}
 		road.obstacles = new[] { New("Obstacles", piece.transform).AddComponent<Obstacles>() };
 		road.golds = new[] { New("Golds", piece.transform).AddComponent<Golds>() };

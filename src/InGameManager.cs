@@ -733,7 +733,8 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
     #endregion
     void Update()
     {
-        if (instance.IsMissionMode())
+        // IsMissionMode holds INFINITY too, whose tutorial end is the branch below.
+        if (instance.IsMissionMode() && GameConnector.Instance.mStageInfo.MethdType != GALBENO.PACKET.eGAME_METHOD.INFINITY)
         {
             // Once the mission tutorial has passed its last step, a tap ends it. In
             // settings-replay mode it returns to the main scene; otherwise the one-time tutorial
@@ -2179,11 +2180,8 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
         RMMapManager.instance.OnChangeMap = _rmMode.OnChangeMap;
         RMMapManager.instance.OnChangeMapFinish = _rmMode.OnChangeMapFinish;
         // The mission tables name no boss: the first rival's leader is the boss, beaten in three hits.
-        if (GameConnector.Instance.mStageInfo.boss_id < 0)
-        {
-            GameConnector.Instance.mStageInfo.boss_id = GameConnector.Instance.MissionRunUserInfo.NPC1.deck_list[0].costume_id;
-            GameConnector.Instance.mStageInfo.boss_cnt = 3;
-        }
+        GameConnector.Instance.mStageInfo.boss_id = GameConnector.Instance.MissionRunUserInfo.NPC1.deck_list[0].costume_id;
+        GameConnector.Instance.mStageInfo.boss_cnt = 3;
         StartCoroutine(IBossMap());
     }
 
@@ -2510,7 +2508,8 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
                     }
                     else
                     {
-                        damage = skill.getAttackDamage();
+                        // The default skill (no active skill of the character) keeps the base damage.
+                        damage = GameConnector.Instance.mCharacterInfo.ActiveSkill == null ? 50 : skill.getAttackDamage();
                         bPower = false;
                         skill.Finish();
 

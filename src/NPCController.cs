@@ -850,7 +850,9 @@ public class NPCController : RunPlayer
         {
             if (InGameManager.instance._Mode == eGAME_METHOD.NORMAL)
             {
+                // Out of the race: out of the lists that the run goes through each frame.
                 InGameManager.instance._NPCPlayers.Remove(this);
+                InGameManager.instance.m_Players.Remove(this);
                 Destroy(this.gameObject);
             }
         }

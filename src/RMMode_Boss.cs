@@ -28,6 +28,7 @@ public class RMMode_Boss : RMMode
 
     NPCController _bossPlayer = null;
     GameObject _bossGO = null;
+    bool _finished = false;
 
     public override bool OnChangeMap(int mapTo)
     {
@@ -35,6 +36,7 @@ public class RMMode_Boss : RMMode
 
         if (mapTo > 0)
         {
+            _finished = false;
             // The boss spawns during the fade, ahead of the player at z 130, who is placed at z
             // 120 once the fade finishes.
             StartCoroutine(Spawn((eCharacterType)GameConnector.Instance.mStageInfo.boss_id, new Vector3(0f, 0f, 130f), 3f));
@@ -122,9 +124,17 @@ public class RMMode_Boss : RMMode
 
     public override bool onFinishMode(bool isSuccess)
     {
+        // One end per fight: the boss's attacks may still be judged while the run changes back.
+        if (_finished)
+        {
+            return true;
+        }
+        _finished = true;
         Debug.Log("*** BOSS MODE FINISHED : " + isSuccess);
         if (isSuccess)
         {
+            // No revival in a mission run: the beaten player goes back to the track as well.
+            RMMapManager.instance.changeMap(1, 0);
         }
         else
         {

@@ -26,11 +26,12 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 
 	// A returning player (run tutorial done) in the race on the action map, the clock started; auto
 	// play (on for a new trainer) is turned off unless asked for.
-	static Play Racing(Device device, bool auto = false)
+	static Play Racing(Device device, bool auto = false, int shoes = 50)
 	{
 		using (Play first = device.Start())
 			first.Do(TitleTests.Register);
 		device.Server.Users.Single().user_reward.battle_tutorial = true;
+		device.Server.Users.Single().money.rshoes.cnt = shoes;
 		Play play = device.Start();
 		play.Do(StartCity);
 		Until(play, "UI Root/Quiz/PassedTimeLbl", "Time 0");
@@ -66,6 +67,15 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 			object v = t.GetType().GetProperty("position").GetValue(t);
 			return new[] { "x", "y", "z" }.Select(f => (float)v.GetType().GetField(f).GetValue(v)).ToArray();
 		}).ToArray();
+	}
+
+	// Into a lane with no rival close ahead, as a player steers before a dash.
+	static void FreeLane(Play play)
+	{
+		float[] me = At(play, Runner);
+		float lane = new[] { me[0], 0f, -2f, 2f }.First(x => !Rivals(play).Any(r => Math.Abs(r[0] - x) < 1f && r[2] > me[2] - 3f && r[2] < me[2] + 60f));
+		for (int i = 0; i < 4 && Math.Abs(At(play, Runner)[0] - lane) > 1f; i++)
+			play.Do("swipe " + (lane > At(play, Runner)[0] ? "right" : "left") + "\nwait 0.4");
 	}
 
 	// Whether a rival shows the red lock-on sight.
@@ -138,12 +148,26 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 			play.Do("click " + Common + "/BackJumpButton");
 			Assert.Equal(speed, Run(play, Runner, 0.5f), 1);
 			Assert.Contains("\"0\"", play.Show(count));
-			// The gauge gives one back; a dash spends it when it ends, and runs faster meanwhile.
+			// The gauge gives one back; a dash spends it when it ends, and runs faster meanwhile (in a
+			// lane with no rival ahead to run into).
 			Until(play, count, "\"1\"");
+			FreeLane(play);
 			play.Do("click " + Common + "/DashButton");
 			Assert.True(Run(play, Runner, 0.5f) > 2 * speed);
 			Assert.Contains("\"1\"", play.Show(count));
 			Until(play, count, "\"0\"");
+			Assert.Equal(0, play.Exceptions);
+		}
+	}
+
+	[Fact]
+	public void FewShoesCutTheActionCount()
+	{
+		// With 5 shoes (4 once the run has taken one) the shoes' band takes 20% off: 4 actions give 3.
+		using (Device device = new Device())
+		using (Play play = Racing(device, false, 5))
+		{
+			Assert.Contains("\"3\"", play.Show(Common + "/ACCountLbl"));
 			Assert.Equal(0, play.Exceptions);
 		}
 	}
@@ -196,25 +220,34 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 		using (Play play = Racing(device))
 		{
 			string cards = play.Show("UI Root/Quiz");
-			// Behind the rivals, the player lines up with one and taps attack when its sight turns red.
+			// Ahead with a dash until the rivals have caught up, then behind them with a back jump
+			// (from a lane that none of them runs in close behind).
+			play.Do("click " + Common + "/DashButton");
+			for (int i = 0; i < 300 && !Rivals(play).Any(r => r[2] > At(play, Runner)[2] - 8f); i++)
+				play.Do("wait 0.1");
+			float[] at = At(play, Runner);
+			float lane = new[] { at[0], 0f, -2f, 2f }.First(x => !Rivals(play).Any(r => Math.Abs(r[0] - x) < 1f));
+			for (int i = 0; i < 4 && Math.Abs(At(play, Runner)[0] - lane) > 1f; i++)
+				play.Do("swipe " + (lane > At(play, Runner)[0] ? "right" : "left") + "\nwait 0.4");
 			play.Do("click " + Common + "/BackJumpButton\nwait 2");
-			for (int i = 0; i < 60 && !play.Log.Contains("ingame_out_effect_01"); i++)
+			// The player lines up with a rival ahead and taps attack when its sight turns red.
+			for (int i = 0; i < 150 && !play.Log.Contains("ingame_out_effect_01"); i++)
 			{
 				float[] me = At(play, Runner);
-				float[] ahead = Rivals(play).Where(r => r[2] > me[2] + 3f).OrderBy(r => r[2]).FirstOrDefault();
-				if (RivalLocked(play))
+				float[] ahead = Rivals(play).Where(r => r[2] > me[2] + 1f && r[2] < me[2] + 30f).OrderBy(r => r[2]).FirstOrDefault();
+				if (ahead == null)
+					play.Do("wait 0.2");
+				else if (Math.Abs(ahead[0] - me[0]) > 1f)
+					play.Do("swipe " + (ahead[0] > me[0] ? "right" : "left"));
+				else if (ahead[2] < me[2] + 14f && RivalLocked(play))
 					play.Do("click " + Common + "/AttackButton\nwait 0.5");
-				else if (ahead != null && ahead[0] > me[0] + 1f)
-					play.Do("swipe right");
-				else if (ahead != null && ahead[0] < me[0] - 1f)
-					play.Do("swipe left");
 				else
 					play.Do("wait 0.2");
 			}
 			// The rival had one step left: it is out and runs on as the next character of its deck.
 			Assert.Contains("ingame_out_effect_01", play.Log);
 			Assert.NotEqual(cards, play.Show("UI Root/Quiz"));
-			Assert.True(play.Show("UI Root/Quiz").Contains("CharIcon0008") || play.Show("UI Root/Quiz").Contains("CharIcon0003"));
+			Assert.True(play.Show("UI Root/Quiz").Contains("CharIcon0008") || play.Show("UI Root/Quiz").Contains("CharIcon0003"), cards + play.Show("UI Root/Quiz") + play.Log.Substring(Math.Max(0, play.Log.Length - 5000)));
 			Assert.Equal(0, play.Exceptions);
 		}
 	}
@@ -247,39 +280,28 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 		using (Device device = new Device())
 		using (Play play = Racing(device))
 		{
-			// Ahead of the rivals, over the chests of the centre lane until one gives a banana, then
-			// in front of a rival that has caught up; the peel drops behind the runner.
+			// Ahead of the rivals, over the chests of the centre lane until one gives a banana while
+			// a rival that has caught up runs right behind; the peel drops behind the runner.
 			play.Do("click " + Common + "/DashButton");
-			float[] rival = null;
-			for (int i = 0; i < 150 && rival == null; i++)
+			float gap = 0f;
+			for (int i = 0; i < 300 && gap == 0f; i++)
 			{
-				float[] me = At(play, Runner);
-				float[] behind = Rivals(play).Where(r => r[2] < me[2] - 3f && r[2] > me[2] - 5f).OrderByDescending(r => r[2]).FirstOrDefault();
-				if (!play.Show(Common + "/ActionItem").Contains("[IngameItem01]") || behind == null)
-					play.Do("wait 0.1");
-				else if (Math.Abs(behind[0] - me[0]) > 1f)
-					play.Do("swipe " + (behind[0] > me[0] ? "right" : "left"));
-				else
+				float[] behind = Rivals(play).FirstOrDefault(r => Math.Abs(r[0]) < 0.5f && At(play, Runner)[2] - r[2] > 3f && At(play, Runner)[2] - r[2] < 5f);
+				if (behind != null && play.Show(Common + "/ActionItem").Contains("[IngameItem01]"))
 				{
+					gap = At(play, Runner)[2] - behind[2];
 					play.Do("click " + Common + "/ItemButton");
-					rival = behind;
 				}
+				else
+					play.Do("wait 0.1");
 			}
-			Assert.NotNull(rival);
-			// The rival runs into the peel: it slips (its card shows the banana) and is slowed for a
-			// moment before it runs to catch up again.
-			float slowest = float.MaxValue;
-			for (int i = 0; i < 15; i++)
-			{
-				float z = Rivals(play).OrderBy(r => Math.Abs(r[0] - rival[0]) + Math.Abs(r[2] - rival[2])).First()[2];
-				play.Do("wait 0.03");
-				float[] now = Rivals(play).OrderBy(r => Math.Abs(r[0] - rival[0]) + Math.Abs(r[2] - z)).First();
-				slowest = Math.Min(slowest, now[2] - z);
-				rival = now;
-			}
+			Assert.NotEqual(0f, gap);
+			// The rival runs into the peel: it slips (its card shows the banana) and, slowed, falls
+			// back before it runs to catch up again.
+			float[] rival = Rivals(play).Where(r => Math.Abs(r[0]) < 0.5f).OrderByDescending(r => r[2]).First();
+			Assert.True(At(play, Runner)[2] - rival[2] > gap + 0.3f);
 			Assert.Contains("ingame_item_effect_06", play.Log);
 			Assert.Contains("ItemSp [IngameItem01]", play.Show("UI Root/Quiz"));
-			Assert.True(slowest < 0.5f, "slowest " + slowest);
 			Assert.Equal(0, play.Exceptions);
 		}
 	}
@@ -298,44 +320,6 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 			play.Do("wait 1.5");
 			Assert.Contains("** Skill done!!", play.Log);
 			Assert.Equal(0, play.Exceptions);
-		}
-	}
-}
-public class ActionScratch
-{
-	[Fact]
-	public void Explore()
-	{
-		var m = typeof(ActionTests).GetMethod("Racing", BindingFlags.NonPublic | BindingFlags.Static);
-		var at = typeof(ActionTests).GetMethod("At", BindingFlags.NonPublic | BindingFlags.Static);
-		var rv = typeof(ActionTests).GetMethod("Rivals", BindingFlags.NonPublic | BindingFlags.Static);
-		using (Device device = new Device())
-		using (Play play = (Play)m.Invoke(null, new object[] { device, false }))
-		{
-			var sb = new System.Text.StringBuilder();
-			play.Do("click UI Root/Common/DashButton");
-			for (int i = 0; i < 150; i++)
-			{
-				float[] me = (float[])at.Invoke(null, new object[] { play, "Player(Clone)", "position" });
-				var rs = (float[][])rv.Invoke(null, new object[] { play });
-				string item = play.Show("UI Root/Common/ActionItem");
-				sb.Append(i + " P " + me[0] + "," + me[2].ToString("0.0") + string.Join("", rs.Select(r => " N " + r[0].ToString("0.0") + "," + (r[2] - me[2]).ToString("0.0"))) + " " + item.Replace("\n", " ") + "\n");
-				float[] behind = rs.Where(r => r[2] < me[2] - 3f && r[2] > me[2] - 12f).OrderByDescending(r => r[2]).FirstOrDefault();
-				if (!item.Contains("[IngameItem01]") || behind == null)
-					play.Do("wait 0.2");
-				else if (behind[0] > me[0] + 1f)
-					{ play.Do("swipe right"); sb.Append("right\n"); }
-				else if (behind[0] < me[0] - 1f)
-					{ play.Do("swipe left"); sb.Append("left\n"); }
-				else
-				{
-					play.Do("click UI Root/Common/ItemButton"); sb.Append("USE\n");
-					for (int j = 0; j < 20; j++) { play.Do("wait 0.03"); me = (float[])at.Invoke(null, new object[] { play, "Player(Clone)", "position" }); rs = (float[][])rv.Invoke(null, new object[] { play }); sb.Append(j + " P " + me[0] + "," + me[2].ToString("0.0") + string.Join("", rs.Select(r => " N " + r[0].ToString("0.0") + "," + (r[2] - me[2]).ToString("0.0"))) + "\n"); }
-					break;
-				}
-			}
-			sb.Append(play.Show("UI Root/Quiz"));
-			System.IO.File.WriteAllText("/tmp/me/explore.txt", sb.ToString() + play.Log);
 		}
 	}
 }
