@@ -43,7 +43,11 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 	// Where an object of the run stands: x across the lanes, y the height, z along the road.
 	static float[] At(Play play, string path, string property = "position")
 	{
-		object go = play.Call("UnityEngine", "UnityEngine.GameObject", "Find", path);
+		return Vector(play.Call("UnityEngine", "UnityEngine.GameObject", "Find", path), property);
+	}
+
+	static float[] Vector(object go, string property)
+	{
 		object t = go.GetType().GetProperty("transform").GetValue(go);
 		object v = t.GetType().GetProperty(property).GetValue(t);
 		return new[] { "x", "y", "z" }.Select(f => (float)v.GetType().GetField(f).GetValue(v)).ToArray();
@@ -57,16 +61,11 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 		return At(play, path)[2] - z;
 	}
 
-	// Where the rivals stand (x, y, z), as the screen shows them.
+	// Where the rivals stand, as the screen shows them.
 	static float[][] Rivals(Play play)
 	{
 		object[] all = (object[])play.Call("UnityEngine", "UnityEngine.GameObject", "FindGameObjectsWithTag", "NPC");
-		return all.Where(o => (string)o.GetType().GetProperty("name").GetValue(o) == "NPC(Clone)").Select(o =>
-		{
-			object t = o.GetType().GetProperty("transform").GetValue(o);
-			object v = t.GetType().GetProperty("position").GetValue(t);
-			return new[] { "x", "y", "z" }.Select(f => (float)v.GetType().GetField(f).GetValue(v)).ToArray();
-		}).ToArray();
+		return all.Where(o => (string)o.GetType().GetProperty("name").GetValue(o) == "NPC(Clone)").Select(o => Vector(o, "position")).ToArray();
 	}
 
 	// Into a lane with no rival close ahead, as a player steers before a dash.
