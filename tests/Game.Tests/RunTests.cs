@@ -58,6 +58,8 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 			Until(play, "UI Root/ResultWindow", "RankLbl");
 			Assert.DoesNotContain("데미지AHurdleActionL", play.Log);
 			Assert.Contains("데미지ABarricadeMove", play.Log);
+			// The crash effect's sound, by its table number (effect 104 → sound 1004).
+			Assert.Contains("[audio] play ingame_crash_effect_01", play.Log);
 			Assert.Contains("[GameServer] /MissionResult 0", play.Log);
 			// The result window shows the rank and rewards that the server gave.
 			GameServer.UserRecord user = device.Server.Users.Single();
