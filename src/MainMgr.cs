@@ -326,24 +326,7 @@ public class MainMgr : PlatformSceneBase
 	// for the last mission.
 	void SetItemRows()
 	{
-		List<MTB_PRODUCT_MST> products = MetaData.instance.mMetaStoreData.meta_product_list.FindAll(p => p.product_kind.Equals(5));
-		for (int i = 0; i < products.Count; i++)
-		{
-			int itemIdx = products[i].item_idx;
-			if (!MetaData.instance.mMetaMissionData.meta_mission_instance_list.Exists(p => p.item_idx.Equals(itemIdx)))
-			{
-				continue;
-			}
-
-			GameObject go = Instantiate(ItemRow) as GameObject;
-			go.transform.parent = ItemGrid.transform;
-			go.transform.localScale = Vector3.one;
-			go.transform.localPosition = Vector3.zero;
-			go.name = products[i].product_idx.ToString();
-			go.SetActive(true);
-			go.GetComponent<InGameItemData>().SetInGameItemData(products[i], i);
-		}
-		ItemGrid.Reposition();
+		InGameItemData.SetItemRows(ItemRow, ItemGrid, itemIdx => MetaData.instance.mMetaMissionData.meta_mission_instance_list.Exists(p => p.item_idx.Equals(itemIdx)));
 	}
 
 	public void OnClickItem()
