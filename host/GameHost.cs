@@ -110,17 +110,11 @@ public class GameHost
 		return true;
 	}
 
-	// An active object by its path from a root object ("Root/Child/Leaf"), or by its name alone.
-	public static GameObject Find(string path)
-	{
-		return GameObject.Find(path);
-	}
-
 	// A tap on a UI object, as the UI kit delivers it: the "OnClick" message, which a button turns
 	// into its onClick delegates.
 	public bool Click(string path)
 	{
-		GameObject go = Find(path);
+		GameObject go = GameObject.Find(path);
 		if (go == null && GUI.Tap(path))
 		{
 			Frames(3);
@@ -156,7 +150,7 @@ public class GameHost
 			Frames(6);
 			return;
 		}
-		GameObject go = Find(parts[1]);
+		GameObject go = GameObject.Find(parts[1]);
 		if (go == null)
 		{
 			Console.Out.WriteLine("no active object " + parts[1]);
@@ -175,7 +169,7 @@ public class GameHost
 	// An input field's text, as the device's keyboard leaves it.
 	public bool Type(string path, string text)
 	{
-		GameObject go = Find(path);
+		GameObject go = GameObject.Find(path);
 		UILabel label = go == null ? null : go.GetComponentInChildren<UILabel>();
 		if (label == null)
 		{
@@ -194,7 +188,7 @@ public class GameHost
 		StringBuilder sb = new StringBuilder();
 		if (path.Length > 0)
 		{
-			GameObject go = Find(path);
+			GameObject go = GameObject.Find(path);
 			if (go == null)
 				sb.Append("no active object ").Append(path).Append('\n');
 			else

@@ -31,6 +31,30 @@ public static partial class Scenes
 		return icons;
 	}
 
+	// The four theme buttons (a ThemeItemData each) that call the lobby's OnClickTheme.
+	static void Themes(Transform parent, MonoBehaviour target)
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			int idx = i;
+			GameObject theme = New("Theme" + i, parent, false);
+			theme.AddComponent<BoxCollider>();
+			Add<ThemeItemData>(theme, d => d.ThemeIdx = idx);
+			theme.SetActive(true);
+			Button(theme, target, "OnClickTheme");
+		}
+	}
+
+	// The choice between this account and the one a sign-in belongs to.
+	static void ConnectPopup(PlatformSceneBase s, Transform parent)
+	{
+		s.ConnectPopup = New("ConnectPopup", parent);
+		s.ThisAccountLbl = Label(s.ConnectPopup.transform, "ThisAccountLbl");
+		s.OtherAccountLbl = Label(s.ConnectPopup.transform, "OtherAccountLbl");
+		Button(s.ConnectPopup.transform, "SelectThis", s, "OnClickSelectThis");
+		Button(s.ConnectPopup.transform, "SelectOther", s, "OnClickSelectOther");
+	}
+
 	// The lobby's character stage: one closed spline through the three places (front, right, left),
 	// which the three areas walk a third apart; MainBGMgr moves them, so they don't move by themselves.
 	static Spline Track(Transform parent)
@@ -78,15 +102,7 @@ public static partial class Scenes
 			m.MissionNameLbl = Label(m.MissionInfo.transform, "MissionNameLbl");
 			m.MissionExplainLbl = Label(m.MissionInfo.transform, "MissionExplainLbl");
 			m.ThemeNameLbl = Label(m.MissionInfo.transform, "ThemeNameLbl");
-			for (int i = 0; i < 4; i++)
-			{
-				int idx = i;
-				GameObject theme = New("Theme" + i, m.MissionInfo.transform, false);
-				theme.AddComponent<BoxCollider>();
-				Add<ThemeItemData>(theme, d => d.ThemeIdx = idx);
-				theme.SetActive(true);
-				Button(theme, m, "OnClickTheme");
-			}
+			Themes(m.MissionInfo.transform, m);
 			Button(m.MissionInfo.transform, "MissionStart", m, "OnClickMissionStart");
 			Button(m.MissionObjs.transform, "MissionBack", m, "OnClickMissionBack");
 			m.InGameItems = ItemIcons(New("Items", t).transform, 8);
@@ -114,11 +130,7 @@ public static partial class Scenes
 			Button(m.DeckWindow.transform, "DeckClose", m, "OnClickDeckClose");
 			m.GoogleButton = Button(t, "Google", m, "OnClickGoogle").gameObject;
 			m.FacebookButton = Button(t, "Facebook", m, "OnClickFacebook").gameObject;
-			m.ConnectPopup = New("ConnectPopup", t);
-			m.ThisAccountLbl = Label(m.ConnectPopup.transform, "ThisAccountLbl");
-			m.OtherAccountLbl = Label(m.ConnectPopup.transform, "OtherAccountLbl");
-			Button(m.ConnectPopup.transform, "SelectThis", m, "OnClickSelectThis");
-			Button(m.ConnectPopup.transform, "SelectOther", m, "OnClickSelectOther");
+			ConnectPopup(m, t);
 			m.NotPlayReward = Child<NotPlayRewardPopup>(t, "NotPlayReward", null, false);
 			Button(m.NotPlayReward.transform, "Close", m.NotPlayReward, "CloseNotPlayRewardPopup");
 		});
@@ -160,15 +172,7 @@ public static partial class Scenes
 		Transform r = root.transform;
 		foreach (string b in new[] { "NextCharacter", "PrevCharacter", "HellMode", "Item", "Start", "Back" })
 			Button(r, b, inf, "OnClick" + b);
-		for (int i = 0; i < 4; i++)
-		{
-			int idx = i;
-			GameObject theme = New("Theme" + i, r, false);
-			theme.AddComponent<BoxCollider>();
-			Add<ThemeItemData>(theme, d => d.ThemeIdx = idx);
-			theme.SetActive(true);
-			Button(theme, inf, "OnClickTheme");
-		}
+		Themes(r, inf);
 		root.SetActive(true);
 	}
 }

@@ -13,11 +13,7 @@ public static partial class Scenes
 			s.SoundLbl = Label(Button(t, "Sound", s, "OnClickSound").transform, "SoundLbl");
 			s.GoogleLbl = Label(Button(t, "Google", s, "OnClickGoogle").transform, "GoogleLbl");
 			s.FacebookLbl = Label(Button(t, "Facebook", s, "OnClickFacebook").transform, "FacebookLbl");
-			s.ConnectPopup = New("ConnectPopup", t);
-			s.ThisAccountLbl = Label(s.ConnectPopup.transform, "ThisAccountLbl");
-			s.OtherAccountLbl = Label(s.ConnectPopup.transform, "OtherAccountLbl");
-			Button(s.ConnectPopup.transform, "SelectThis", s, "OnClickSelectThis");
-			Button(s.ConnectPopup.transform, "SelectOther", s, "OnClickSelectOther");
+			ConnectPopup(s, t);
 		});
 		Button(root.transform, "ButtonConfig", setting, "OnClickButtonConfig");
 		Button(root.transform, "Back", setting, "OnClickBack");

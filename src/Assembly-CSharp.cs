@@ -478,7 +478,7 @@ public enum TriggersType
 	BossTrigger = 2,
 	MissionCharactor1 = 3,
 	/// <summary>
-	/// Null is the last member (52), not 0, so default(TriggersType) is StartTrigger.
+	/// Null is 52, not 0, so default(TriggersType) is StartTrigger.
 	/// </summary>
 	MissionCharactor2 = 4,
 	NPCRandomTrigger = 5,

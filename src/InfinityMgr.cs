@@ -212,10 +212,6 @@ public class InfinityMgr : SceneBase
 	/// </summary>
 	public static void ChangeLayersRecursively(Transform trans, string name)
 	{
-		trans.gameObject.layer = LayerMask.NameToLayer(name);
-		foreach (Transform child in trans)
-		{
-			ChangeLayersRecursively(child, name);
-		}
+		CharacterUtil.ChangeLayersRecursively(trans, name);
 	}
 }

@@ -114,7 +114,7 @@ public class MainMgr : PlatformSceneBase
 
 		AchievementProcess.Instance.Load();
 		SetLeagueInfo();
-		SetPlatformButtons();
+		ShowPlatformState();
 
 		// Back from a mission run, the mission list is open again.
 		if (sceneMgr.isMissionDirect)
@@ -159,6 +159,18 @@ public class MainMgr : PlatformSceneBase
 	{
 		popup.SetActive(false);
 		SingleObject<SceneMgr>.instance.isPopupOpen = false;
+	}
+
+	// A row of a list: a copy of the template under the grid, named after its index.
+	GameObject AddRow(GameObject template, UIGrid grid, int idx)
+	{
+		GameObject go = Instantiate(template) as GameObject;
+		go.transform.parent = grid.transform;
+		go.transform.localScale = Vector3.one;
+		go.transform.localPosition = Vector3.zero;
+		go.name = idx.ToString();
+		go.SetActive(true);
+		return go;
 	}
 
 	/// <summary>
@@ -217,13 +229,8 @@ public class MainMgr : PlatformSceneBase
 		List<MTB_MISSION_MST> missions = MetaData.instance.mMetaMissionData.meta_mission_list;
 		for (int i = 0; i < missions.Count; i++)
 		{
-			GameObject go = Instantiate(MissionItem) as GameObject;
-			go.transform.parent = MissionGrid.transform;
-			go.transform.localScale = Vector3.one;
-			go.transform.localPosition = Vector3.zero;
-			go.name = missions[i].mission_idx.ToString();
-			go.SetActive(true);
-			go.GetComponent<MissionItemData>().SetMissionItemData(missions[i].mission_idx);
+			int idx = missions[i].mission_idx;
+			AddRow(MissionItem, MissionGrid, idx).GetComponent<MissionItemData>().SetMissionItemData(idx);
 		}
 		MissionGrid.Reposition();
 	}
@@ -301,10 +308,7 @@ public class MainMgr : PlatformSceneBase
 		tutorial.MissionThemeId = SelectThemeIdx;
 
 		LoadingCircle.instance.Show();
-		NetManager.Instance.netproto.MissionStartReq(deck, items, SelectMissionIdx, SelectThemeIdx, () =>
-		{
-			MissionStartProcess();
-		});
+		NetManager.Instance.netproto.MissionStartReq(deck, items, SelectMissionIdx, SelectThemeIdx, MissionStartProcess);
 	}
 
 	/// <summary>
@@ -405,13 +409,7 @@ public class MainMgr : PlatformSceneBase
 		{
 			for (int i = 0; i < rewards.Count; i++)
 			{
-				GameObject go = Instantiate(DailyItem) as GameObject;
-				go.transform.parent = DailyGrid.transform;
-				go.transform.localScale = Vector3.one;
-				go.transform.localPosition = Vector3.zero;
-				go.name = rewards[i].attend_day.ToString();
-				go.SetActive(true);
-				DailyItems.Add(go.GetComponent<DailyItemData>());
+				DailyItems.Add(AddRow(DailyItem, DailyGrid, rewards[i].attend_day).GetComponent<DailyItemData>());
 			}
 			DailyGrid.Reposition();
 		}
@@ -479,12 +477,7 @@ public class MainMgr : PlatformSceneBase
 			foreach (PacketCostume costume in character.costume_list)
 			{
 				int idx = costume.costume_id;
-				GameObject go = Instantiate(DeckItem) as GameObject;
-				go.transform.parent = DeckGrid.transform;
-				go.transform.localScale = Vector3.one;
-				go.transform.localPosition = Vector3.zero;
-				go.name = idx.ToString();
-				go.SetActive(true);
+				GameObject go = AddRow(DeckItem, DeckGrid, idx);
 				go.GetComponent<UISprite>().spriteName = "CharPic" + string.Format("{0:D4}", idx);
 				go.transform.Find("Select").GetComponent<UISprite>().enabled = false;
 				EventDelegate.Set(go.GetComponent<UIButton>().onClick, () => OnClickDeckCostume(go, idx));
@@ -578,15 +571,10 @@ public class MainMgr : PlatformSceneBase
 	#endregion
 
 	#region Platform sign-in
-	void SetPlatformButtons()
+	protected override void ShowPlatformState()
 	{
 		GoogleButton.SetActive(!GlobalData.instance.isGoogleLogin);
 		FacebookButton.SetActive(!GlobalData.instance.isFacebookLogin);
-	}
-
-	protected override void ShowPlatformState()
-	{
-		SetPlatformButtons();
 	}
 
 	protected override void OpenConnectPopup()

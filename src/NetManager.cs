@@ -17,10 +17,6 @@ public delegate void Callback<T>(T result);
 /// </summary>
 public class NetError
 {
-	public ERROR_TYPE ErrorType;
-
-	public HTTP_ERROR_CODE ErrorCode;
-
 	public string ErrorInfo;
 }
 
@@ -90,7 +86,7 @@ public class NetManager : MonoBehaviour
 		NetError error = null;
 		if (!string.IsNullOrEmpty(www.error) || www.bytes.Length == 0)
 		{
-			error = new NetError { ErrorType = ERROR_TYPE.HTTP_ERROR, ErrorCode = HTTP_ERROR_CODE.UNKNOWN_ERROR, ErrorInfo = www.error };
+			error = new NetError { ErrorInfo = www.error };
 		}
 		else
 		{
@@ -100,7 +96,7 @@ public class NetManager : MonoBehaviour
 			}
 			catch (Exception e)
 			{
-				error = new NetError { ErrorType = ERROR_TYPE.API_ERROR, ErrorCode = HTTP_ERROR_CODE.REQUEST_INVALID, ErrorInfo = e.Message };
+				error = new NetError { ErrorInfo = e.Message };
 			}
 		}
 		if (error != null)

@@ -3218,8 +3218,7 @@ public class NetProtoGame : MonoBehaviour
     /// <summary>
     /// Each meta download saves the whole response, encrypted, under the table's path, stores the
     /// data, lowers MetaDataCount and sets the table's Complete flag. Failures leave the flag unset
-    /// and MetaDataCount raised. When the count is back at 0 every download is stored, and "Version"
-    /// becomes this build's 8, so the next start reads the cache for tables whose version is current.
+    /// and MetaDataCount raised.
     /// </summary>
     public void MetaSystemReq()
     {
@@ -3236,7 +3235,6 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaSystemData = res.app_data;
                      MetaDataCount--;
                      GlobalData.instance.MetaSystemComplete = true;
-                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3267,7 +3265,6 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaCharacterData = res.app_data;
                      MetaDataCount--;
                      GlobalData.instance.MetaCharacterComplete = true;
-                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3391,7 +3388,6 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaStoreData = res.app_data;
                      MetaDataCount--;
                      GlobalData.instance.MetaStoreComplete = true;
-                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3432,7 +3428,6 @@ public class NetProtoGame : MonoBehaviour
                      MetaDataCount--;
                      GlobalData.instance.MetaUnlimitComplete = true;
                      onComplete();
-                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3462,7 +3457,6 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaMissionData = res.app_data;
                      MetaDataCount--;
                      GlobalData.instance.MetaMissionComplete = true;
-                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3492,7 +3486,6 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaSkillData = res.app_data;
                      MetaDataCount--;
                      GlobalData.instance.MetaSkillComplete = true;
-                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {
@@ -3523,7 +3516,6 @@ public class NetProtoGame : MonoBehaviour
                      MetaData.instance.mMetaContentsData.SetAIData();
                      MetaDataCount--;
                      GlobalData.instance.MetaContentsComplete = true;
-                     if (MetaDataCount == 0) EncryptedPlayerPrefs.SetInt("Version", 8);
                  }
                  else
                  {

@@ -77,14 +77,17 @@ public abstract class PlatformSceneBase : SceneBase
 		NetManager.Instance.netproto.Platform = type;
 
 		LoadingCircle.instance.Show();
-		if (type.Equals(PlatformType.Google))
+		NetManager.Instance.netproto.PlatformLoginReq((ePLATFORM_TYPE)type, id, key, PlatformLoginDone());
+	}
+
+	// The end of the sign-in being connected: Google's or Facebook's.
+	System.Action PlatformLoginDone()
+	{
+		if (ConnectPlatform.Equals(PlatformType.Google))
 		{
-			NetManager.Instance.netproto.PlatformLoginReq((ePLATFORM_TYPE)type, id, key, PlatformLoginProcessGoogle);
+			return PlatformLoginProcessGoogle;
 		}
-		else
-		{
-			NetManager.Instance.netproto.PlatformLoginReq((ePLATFORM_TYPE)type, id, key, PlatformLoginProcessFacebook);
-		}
+		return PlatformLoginProcessFacebook;
 	}
 
 	/// <summary>
@@ -137,15 +140,7 @@ public abstract class PlatformSceneBase : SceneBase
 		ClickSound();
 		CloseConnectPopup();
 		LoadingCircle.instance.Show();
-		string thisId = UserData.instance.get_userid();
-		if (ConnectPlatform.Equals(PlatformType.Google))
-		{
-			NetManager.Instance.netproto.PlatformSelectReq((ePLATFORM_TYPE)ConnectPlatform, PlatformId, PlatformKey, thisId, OtherAccount.user_id, false, PlatformLoginProcessGoogle);
-		}
-		else
-		{
-			NetManager.Instance.netproto.PlatformSelectReq((ePLATFORM_TYPE)ConnectPlatform, PlatformId, PlatformKey, thisId, OtherAccount.user_id, false, PlatformLoginProcessFacebook);
-		}
+		NetManager.Instance.netproto.PlatformSelectReq((ePLATFORM_TYPE)ConnectPlatform, PlatformId, PlatformKey, UserData.instance.get_userid(), OtherAccount.user_id, false, PlatformLoginDone());
 	}
 
 	/// <summary>

@@ -75,7 +75,7 @@ public class RMMode_Boss : RMMode
             CameraController.instance.followBehind = true;
 
             InGameManager.instance.bGameStart = true;
-            // Clearing GameMode ends this mode once the player is back on map 0; the boss stays behind.
+            // Clearing GameMode ends this mode once the player is back on map 0; the boss is removed.
             InGameManager.instance.GameMode = null;
             Destroy(_bossGO);
         }

@@ -51,12 +51,22 @@ public class RoadUnit : MonoBehaviour
 		return w.Length - 2;
 	}
 
+	/// <summary>
+	/// The point at tm, and the unit direction of the way there.
+	/// </summary>
+	private Vector3 PointAt(Vector3[] w, float length, float tm, out Vector3 tangent)
+	{
+		float t;
+		int i = Locate(w, length, tm, out t);
+		tangent = (w[i + 1] - w[i]).normalized;
+		return Vector3.Lerp(w[i], w[i + 1], t);
+	}
+
 	public Vector3 Interpolate(float tm)
 	{
-		float length, t;
-		Vector3[] w = WorldPoints(out length);
-		int i = Locate(w, length, tm, out t);
-		return Vector3.Lerp(w[i], w[i + 1], t);
+		float length;
+		Vector3 tangent;
+		return PointAt(WorldPoints(out length), length, tm, out tangent);
 	}
 
 	/// <summary>
@@ -64,10 +74,10 @@ public class RoadUnit : MonoBehaviour
 	/// </summary>
 	public Vector3 GetTangent(float tm)
 	{
-		float length, t;
-		Vector3[] w = WorldPoints(out length);
-		int i = Locate(w, length, tm, out t);
-		return (w[i + 1] - w[i]).normalized;
+		float length;
+		Vector3 tangent;
+		PointAt(WorldPoints(out length), length, tm, out tangent);
+		return tangent;
 	}
 
 	/// <summary>
@@ -114,23 +124,24 @@ public class RoadUnit : MonoBehaviour
 	public Vector3 Move(ref float tm, ref int dir, float distance)
 	{
 		float length;
-		WorldPoints(out length);
+		Vector3 tangent;
+		Vector3[] w = WorldPoints(out length);
 		float s = tm * length + dir * distance;
 
 		if (s > length)
 		{
 			tm = 1f;
 			dir = -1;
-			return Interpolate(1f) + GetTangent(1f) * (s - length);
+			return PointAt(w, length, 1f, out tangent) + tangent * (s - length);
 		}
 		if (s < 0f)
 		{
 			tm = 0f;
 			dir = 1;
-			return Interpolate(0f) + GetTangent(0f) * s;
+			return PointAt(w, length, 0f, out tangent) + tangent * s;
 		}
 
 		tm = length > 0f ? s / length : 0f;
-		return Interpolate(tm);
+		return PointAt(w, length, tm, out tangent);
 	}
 }

@@ -73,6 +73,9 @@ public class TitleMgr : SceneBase
 		{
 			yield return null;
 		}
+		// Every table is stored now: the cache holds this build's (8) tables, so the next start reads
+		// those whose version is current (NetProtoGame.SendVersionCheckReq tests "Version" against 8).
+		EncryptedPlayerPrefs.SetInt("Version", 8);
 		LoadingCircle.instance.Close();
 
 		if (EncryptedPlayerPrefs.HasKey("user_id"))

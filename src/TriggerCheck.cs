@@ -102,8 +102,8 @@ public class TriggerCheck : MonoBehaviour
         {
             NPCController nc = other.gameObject.transform.root.GetComponent<NPCController>();
 
-            // Range test on the enum order; every type declared between T_N and T_RI reports NPC
-            // exits.
+            // Range test on the enum order; every type declared between RunAway5303 and
+            // RunAway5406 reports NPC exits.
             if (triggerType >= TriggersType.RunAway5303 && triggerType <= TriggersType.RunAway5406)
             {
 
@@ -150,8 +150,7 @@ public class TriggerCheck : MonoBehaviour
         }
         else if (triggerType >= TriggersType.NPC0Trigger && triggerType <= TriggersType.NPC6Trigger)
         {
-            // The offset from spawnTrigger1 picks the pool slot, e.g. spawnTrigger3 gives 2 if the
-            // six values are consecutive.
+            // The offset from NPC0Trigger picks the pool slot, e.g. NPC2Trigger gives 2.
             InGameManager.instance.spawnToPool("Char", (int)triggerType - (int)(TriggersType.NPC0Trigger));
         }
         else if (triggerType == TriggersType.Custom)

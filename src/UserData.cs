@@ -66,7 +66,6 @@ public class UserData
 	public int SignTrainerLevel;
 	public bool isTrainerLevelChange;
 	public bool isTrainerRewardRetry;
-	private bool m_isTrainerGraded = false;
 
 	/// <summary>
 	/// The account id that Register (or PlatformSelect) stored.
@@ -87,7 +86,7 @@ public class UserData
 	/// <summary>
 	/// Sets TrainerLevel from the league points against the system table's training steps
 	/// (below trainning_lv1: level 1, below trainning_lv2: level 2, else 3); outside the trainer
-	/// league the training is over (level 3). A rise after the first grading marks a level change.
+	/// league the training is over (level 3).
 	/// </summary>
 	public void SetTrainerGrade()
 	{
@@ -104,13 +103,7 @@ public class UserData
 				level = eTRAINER_LEVEL.T_LEVEL2;
 		}
 
-		if (m_isTrainerGraded && level > TrainerLevel)
-		{
-			isTrainerLevelChange = true;
-		}
-
 		TrainerLevel = level;
-		m_isTrainerGraded = true;
 	}
 
 	/// <summary>
@@ -132,21 +125,8 @@ public class UserData
 
 		isTrainerRewardRetry = due.Count > 1;
 
-		if (due.Count == 0)
-			return;
-
-		switch (due[0])
-		{
-			case eEARLY_REWARD.TRAINING_1:
-				Trainer1Process();
-				break;
-			case eEARLY_REWARD.TRAINING_2:
-				Trainer2Process();
-				break;
-			case eEARLY_REWARD.TRAINING_3:
-				Trainer3Process();
-				break;
-		}
+		if (due.Count > 0)
+			TrainerRewardProcess(due[0]);
 	}
 
 	public void Trainer1Process()

@@ -26,14 +26,12 @@ namespace UnityEngine
 				return copy;
 			}
 			Dictionary<object, object> map = new Dictionary<object, object>();
-			List<Component> added = new List<Component>();
+			// Each original component and its copy.
+			List<KeyValuePair<Component, Component>> added = new List<KeyValuePair<Component, Component>>();
 			GameObject root = CopyTree(go, map, added);
 			root.name = go.name + "(Clone)";
-			foreach (Component c in added)
-				CopyFields(FindKey(map, c), c, map, false);
-			root.transform.localPosition = go.transform.localPosition;
-			root.transform.localRotation = go.transform.localRotation;
-			root.transform.localScale = go.transform.localScale;
+			foreach (KeyValuePair<Component, Component> c in added)
+				CopyFields(c.Key, c.Value, map, false);
 			if (parent != null)
 				root.transform.SetParent(parent, false);
 			else if (go.transform.parent != null && !go.m_IsAsset)
@@ -41,20 +39,12 @@ namespace UnityEngine
 				root.transform.position = go.transform.position;
 				root.transform.rotation = go.transform.rotation;
 			}
-			foreach (Component c in added)
-				Runtime.ComponentAdded(c);
+			foreach (KeyValuePair<Component, Component> c in added)
+				Runtime.ComponentAdded(c.Value);
 			return original is GameObject ? root : (Object)map[original];
 		}
 
-		static object FindKey(Dictionary<object, object> map, object value)
-		{
-			foreach (KeyValuePair<object, object> kv in map)
-				if (ReferenceEquals(kv.Value, value))
-					return kv.Key;
-			return null;
-		}
-
-		static GameObject CopyTree(GameObject src, Dictionary<object, object> map, List<Component> added)
+		static GameObject CopyTree(GameObject src, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> added)
 		{
 			GameObject dst = new GameObject(src.name, false);
 			dst.m_ActiveSelf = src.m_ActiveSelf;
@@ -75,7 +65,7 @@ namespace UnityEngine
 					((Behaviour)copy).m_Enabled = b.m_Enabled;
 				dst.m_Components.Add(copy);
 				map[c] = copy;
-				added.Add(copy);
+				added.Add(new KeyValuePair<Component, Component>(c, copy));
 			}
 			foreach (Transform child in src.transform.m_Children)
 			{

@@ -355,8 +355,7 @@ namespace UnityEngine
 
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
-			Vector3 v = WorldToViewportPoint(p);
-			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
+			return ViewportToScreenPoint(WorldToViewportPoint(p));
 		}
 
 		public Vector3 WorldToViewportPoint(Vector3 p)
@@ -377,7 +376,7 @@ namespace UnityEngine
 
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
-			return ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z));
+			return ViewportToWorldPoint(ScreenToViewportPoint(p));
 		}
 
 		public Vector3 ScreenToViewportPoint(Vector3 p)

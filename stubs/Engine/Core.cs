@@ -135,7 +135,7 @@ namespace UnityEngine
 			logMessageReceived?.Invoke(text, "", type);
 		}
 
-		static string Setting(string name, string fallback)
+		internal static string Setting(string name, string fallback)
 		{
 			string v = Environment.GetEnvironmentVariable(name);
 			return string.IsNullOrEmpty(v) ? fallback : v;
@@ -347,7 +347,7 @@ namespace UnityEngine
 		// The device's id: the GAME_DEVICE_ID setting.
 		public static string deviceUniqueIdentifier
 		{
-			get { string v = Environment.GetEnvironmentVariable("GAME_DEVICE_ID"); return string.IsNullOrEmpty(v) ? "00000000-device-0001" : v; }
+			get { return Application.Setting("GAME_DEVICE_ID", "00000000-device-0001"); }
 		}
 
 		public static string deviceModel { get { return "Stand-in Device"; } }
@@ -417,7 +417,7 @@ namespace UnityEngine
 		// Resources beside the program.
 		public static string Folder
 		{
-			get { string v = Environment.GetEnvironmentVariable("GAME_RESOURCES"); return string.IsNullOrEmpty(v) ? Path.Combine(AppContext.BaseDirectory, "Resources") : v; }
+			get { return Application.Setting("GAME_RESOURCES", Path.Combine(AppContext.BaseDirectory, "Resources")); }
 		}
 
 		public static Object Load(string path)

@@ -206,11 +206,8 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name, params Type[] components) : this(name, false)
 		{
-			this.name = name;
-			m_Components.Add(new Transform { m_GameObject = this });
-			Runtime.AddGameObject(this);
 			foreach (Type type in components)
 				AddComponent(type);
 		}
@@ -375,13 +372,13 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			Messages.Send(this, methodName, value, true);
+			Messages.Send(this, methodName, value);
 		}
 
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			for (Transform t = transform; t != null; t = t.parent)
-				Messages.Send(t.gameObject, methodName, value, true);
+				Messages.Send(t.gameObject, methodName, value);
 		}
 
 		public void SendMessageUpwards(string methodName, SendMessageOptions options)
@@ -392,7 +389,7 @@ namespace UnityEngine
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			foreach (Transform t in transform.GetComponentsInChildren<Transform>(false))
-				Messages.Send(t.gameObject, methodName, parameter, true);
+				Messages.Send(t.gameObject, methodName, parameter);
 		}
 
 		public void BroadcastMessage(string methodName, SendMessageOptions options)

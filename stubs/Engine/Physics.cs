@@ -484,22 +484,25 @@ namespace UnityEngine
 					r.transform.position += r.velocity * dt;
 			}
 			List<Collider> all = Colliders();
-			List<Collider> moving = all.FindAll(c => c.attachedRigidbody != null);
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
-			Dictionary<Collider, Bounds> boxes = new Dictionary<Collider, Bounds>();
-			foreach (Collider c in all)
-				boxes[c] = c.bounds;
-			foreach (Collider a in moving)
+			Bounds[] boxes = new Bounds[all.Count];
+			Rigidbody[] bodies = new Rigidbody[all.Count];
+			for (int i = 0; i < all.Count; i++)
 			{
-				foreach (Collider b in all)
+				boxes[i] = all[i].bounds;
+				bodies[i] = all[i].attachedRigidbody;
+			}
+			for (int i = 0; i < all.Count; i++)
+			{
+				if (bodies[i] == null)
+					continue;
+				for (int j = 0; j < all.Count; j++)
 				{
-					if (a == b || a.attachedRigidbody == b.attachedRigidbody)
-						continue;
 					// Each pair once: a moving one against a still one, or two moving ones in list order.
-					if (b.attachedRigidbody != null && moving.IndexOf(b) < moving.IndexOf(a))
+					if (i == j || bodies[i] == bodies[j] || (bodies[j] != null && j < i))
 						continue;
-					if (boxes[a].Intersects(boxes[b]))
-						now.Add(new KeyValuePair<Collider, Collider>(a, b));
+					if (boxes[i].Intersects(boxes[j]))
+						now.Add(new KeyValuePair<Collider, Collider>(all[i], all[j]));
 				}
 			}
 			foreach (KeyValuePair<Collider, Collider> pair in now)

@@ -418,6 +418,14 @@ namespace UnityEngine
 			return s_Behaviours.FindAll(b => !b.m_Destroyed && b.m_Enabled && b.gameObject.activeInHierarchy);
 		}
 
+		// The message to each started script that is still active and enabled when its turn comes.
+		static void CallStarted(string message)
+		{
+			foreach (MonoBehaviour b in Live())
+				if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled)
+					Messages.Call(b, message);
+		}
+
 		// One frame of the player loop.
 		public static void Step()
 		{
@@ -432,13 +440,9 @@ namespace UnityEngine
 					Messages.Call(b, "Start");
 				}
 			}
-			foreach (MonoBehaviour b in Live())
-				if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled)
-					Messages.Call(b, "FixedUpdate");
+			CallStarted("FixedUpdate");
 			Physics.Step();
-			foreach (MonoBehaviour b in Live())
-				if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled)
-					Messages.Call(b, "Update");
+			CallStarted("Update");
 			foreach (Invocation i in s_Invokes.ToArray())
 			{
 				if (Time.time < i.Time || !s_Invokes.Contains(i))
@@ -453,12 +457,8 @@ namespace UnityEngine
 			StepCoroutines(false);
 			Animator.StepEvents();
 			Animation.StepEvents();
-			foreach (MonoBehaviour b in Live())
-				if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled)
-					Messages.Call(b, "LateUpdate");
-			foreach (MonoBehaviour b in Live())
-				if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled)
-					Messages.Call(b, "OnGUI");
+			CallStarted("LateUpdate");
+			CallStarted("OnGUI");
 			GUI.EndFrame();
 			s_InEndOfFrame = true;
 			StepCoroutines(true);
@@ -574,7 +574,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static void Send(GameObject go, string name, object arg, bool require)
+		internal static void Send(GameObject go, string name, object arg)
 		{
 			if (!go.activeInHierarchy && !go.m_IsAsset)
 				return;

@@ -396,7 +396,7 @@ namespace GameServer
 			{
 				return Fail("1202");
 			}
-			Gain g = TakeAchievement(u, a);
+			Gain g = TakeAchievements(u, new List<Achievement_Info> { a });
 			return Ok(new ResponseAchievementReward
 			{
 				app_data = new AppDataAchievementReward
@@ -413,18 +413,7 @@ namespace GameServer
 		private Response AchievementAllReward(UserRecord u, RequestAchievementAllReward req)
 		{
 			List<Achievement_Info> list = m_Contents.meta_ach_mst_list.Select(m => AchInfo(u, m)).Where(a => a.is_complete && !a.is_reward).ToList();
-			Gain g = new Gain();
-			foreach (Achievement_Info a in list)
-			{
-				Gain one = TakeAchievement(u, a);
-				g.gold += one.gold;
-				g.rcash += one.rcash;
-				g.lpoint += one.lpoint;
-				g.rshoes += one.rshoes;
-				g.items.AddRange(one.items);
-				g.costumes.AddRange(one.costumes);
-				g.characters.AddRange(one.characters.Where(c => !g.characters.Contains(c)));
-			}
+			Gain g = TakeAchievements(u, list);
 			return Ok(new ResponseAchievementAllReward
 			{
 				app_data = new AppDataAchievementAllReward
@@ -436,15 +425,18 @@ namespace GameServer
 			});
 		}
 
-		private Gain TakeAchievement(UserRecord u, Achievement_Info a)
+		private Gain TakeAchievements(UserRecord u, List<Achievement_Info> list)
 		{
 			Gain g = new Gain();
-			foreach (MTB_ACHIEVEMENT_REWARD row in m_Contents.meta_ach_reward_list.FindAll(p => p.achievement_idx == a.achievement_id))
+			foreach (Achievement_Info a in list)
 			{
-				Give(u, row.achievement_reward_type, row.achievement_reward_target_idx, row.achievement_reward_amount, g);
+				foreach (MTB_ACHIEVEMENT_REWARD row in m_Contents.meta_ach_reward_list.FindAll(p => p.achievement_idx == a.achievement_id))
+				{
+					Give(u, row.achievement_reward_type, row.achievement_reward_target_idx, row.achievement_reward_amount, g);
+				}
+				a.is_reward = true;
+				a.update_date = Now;
 			}
-			a.is_reward = true;
-			a.update_date = Now;
 			return g;
 		}
 		#endregion

@@ -426,12 +426,7 @@ namespace GameServer
 			s.lv++;
 			s.status = eSKILL_STATUS_TYPE.ABLE;
 			s.mark_date = Now;
-			return Ok(new ResponseSkillLvUpCommit { app_data = SkillAnswer(u, charId, costumeId, target, s) });
-		}
-
-		private AppDataSkillLvUpCommit SkillAnswer(UserRecord u, int charId, int costumeId, eSKILL_TARGET_TYPE target, PacketSkill s)
-		{
-			return new AppDataSkillLvUpCommit { character_id = charId, costume_id = costumeId, target_type = target, skill_id = s.skill_id, skill_lv = s.lv, mark_time = s.mark_date, gold_qty = u.money.gold_qty, rcash_qty = u.money.rcash_qty };
+			return Ok(new ResponseSkillLvUpCommit { app_data = new AppDataSkillLvUpCommit { character_id = charId, costume_id = costumeId, target_type = target, skill_id = s.skill_id, skill_lv = s.lv, mark_time = s.mark_date, gold_qty = u.money.gold_qty, rcash_qty = u.money.rcash_qty } });
 		}
 		#endregion
 
@@ -774,9 +769,9 @@ namespace GameServer
 			BuyItemOnStoreResult res = new BuyItemOnStoreResult { addCharacter = new List<PacketCharacter>(), AddCostume = new List<AddCostumeInfo>() };
 			switch (product.product_kind)
 			{
-				case 0: u.money.gold_qty = Math.Min(u.money.gold_qty + item.item_value_1, Game.gold_max); break;
-				case 1: u.money.rcash_qty = Math.Min(u.money.rcash_qty + item.item_value_1, Game.rcash_max); break;
-				case 2: u.money.rshoes.cnt = Math.Min(u.money.rshoes.cnt + item.item_value_1, Game.rshoes_max); break;
+				case 0: Give(u, (int)eITEM_MAIN_CATE.GOLD, 0, item.item_value_1, null); break;
+				case 1: Give(u, (int)eITEM_MAIN_CATE.RCASH, 0, item.item_value_1, null); break;
+				case 2: Give(u, (int)eITEM_MAIN_CATE.RSHOES, 0, item.item_value_1, null); break;
 				case 3:
 					List<MTB_COSTUME_MST> pool = m_Character.meta_costume_list.FindAll(p => p.cos_state == 1);
 					for (int i = 0; i < count; i++)

@@ -7,8 +7,6 @@ public class WebViewObject : MonoBehaviour
 {
 	readonly List<string> m_History = new List<string>();
 
-	Action<string> m_Callback;
-
 	public string Url
 	{
 		get { return m_History.Count > 0 ? m_History[m_History.Count - 1] : null; }
@@ -19,7 +17,6 @@ public class WebViewObject : MonoBehaviour
 	// The callback gets the page's messages (Unity.call); no page runs here, so none come.
 	public void Init(Action<string> cb)
 	{
-		m_Callback = cb;
 		Debug.Log("[webview] init");
 	}
 

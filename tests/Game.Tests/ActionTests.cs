@@ -2,38 +2,22 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Xunit;
+using static RunTests;
 
 public class ActionTests
 {
-	// The battle mission (2) on the second theme: its map (MissionBattleCity) is the action tests'
-	// straight with a coin, the magnet and coins in the side lanes, the running shoes and a chest.
-	const string StartCity = @"wait 5
-click Main3D/Mission
-click Main3D/MissionObjs/MissionGrid/2
-click Main3D/MissionObjs/MissionInfo/Theme1
-click Main3D/MissionObjs/MissionInfo/MissionStart";
-
 	const string Common = "UI Root/Common";
 
 	const string Runner = "Player(Clone)";
 
-	static void Until(Play play, string path, string text)
-	{
-		for (int i = 0; i < 600 && !play.Show(path).Contains(text); i++)
-			play.Do("wait 0.1");
-		Assert.Contains(text, play.Show(path));
-	}
-
-	// A returning player (run tutorial done) in the race on the action map, the clock started; auto
-	// play (on for a new trainer) is turned off unless asked for.
+	// A returning player (battle tutorial done) in the race on the action map, the clock started; auto
+	// play (on for a new trainer) is turned off unless asked for. The map is the battle mission's (2) on
+	// the second theme (MissionBattleCity): a straight with a coin, the magnet and coins in the side
+	// lanes, the running shoes and a chest.
 	static Play Racing(Device device, bool auto = false, int shoes = 50)
 	{
-		using (Play first = device.Start())
-			first.Do(TitleTests.Register);
-		device.Server.Users.Single().user_reward.battle_tutorial = true;
-		device.Server.Users.Single().money.rshoes.cnt = shoes;
-		Play play = device.Start();
-		play.Do(StartCity);
+		Play play = TitleTests.Again(device, u => { u.user_reward.battle_tutorial = true; u.money.rshoes.cnt = shoes; });
+		Start(play, 2, 1);
 		Until(play, "UI Root/Quiz/PassedTimeLbl", "Time 0");
 		if (!auto)
 			play.Do("click " + Common + "/AutoButton");
@@ -68,11 +52,12 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 		return all.Where(o => (string)o.GetType().GetProperty("name").GetValue(o) == "NPC(Clone)").Select(o => Vector(o, "position")).ToArray();
 	}
 
-	// Into a lane with no rival close ahead, as a player steers before a dash.
-	static void FreeLane(Play play)
+	// Into a lane with no rival from behind to ahead of the runner (close ahead by default, as a player
+	// steers before a dash).
+	static void FreeLane(Play play, float behind = 3f, float ahead = 60f)
 	{
 		float[] me = At(play, Runner);
-		float lane = new[] { me[0], 0f, -2f, 2f }.First(x => !Rivals(play).Any(r => Math.Abs(r[0] - x) < 1f && r[2] > me[2] - 3f && r[2] < me[2] + 60f));
+		float lane = new[] { me[0], 0f, -2f, 2f }.First(x => !Rivals(play).Any(r => Math.Abs(r[0] - x) < 1f && r[2] > me[2] - behind && r[2] < me[2] + ahead));
 		for (int i = 0; i < 4 && Math.Abs(At(play, Runner)[0] - lane) > 1f; i++)
 			play.Do("swipe " + (lane > At(play, Runner)[0] ? "right" : "left") + "\nwait 0.4");
 	}
@@ -224,10 +209,7 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 			play.Do("click " + Common + "/DashButton");
 			for (int i = 0; i < 300 && !Rivals(play).Any(r => r[2] > At(play, Runner)[2] - 8f); i++)
 				play.Do("wait 0.1");
-			float[] at = At(play, Runner);
-			float lane = new[] { at[0], 0f, -2f, 2f }.First(x => !Rivals(play).Any(r => Math.Abs(r[0] - x) < 1f));
-			for (int i = 0; i < 4 && Math.Abs(At(play, Runner)[0] - lane) > 1f; i++)
-				play.Do("swipe " + (lane > At(play, Runner)[0] ? "right" : "left") + "\nwait 0.4");
+			FreeLane(play, float.PositiveInfinity, float.PositiveInfinity);
 			play.Do("click " + Common + "/BackJumpButton\nwait 2");
 			// The player lines up with a rival ahead and taps attack when its sight turns red.
 			for (int i = 0; i < 150 && !play.Log.Contains("ingame_out_effect_01"); i++)
@@ -245,8 +227,9 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 			}
 			// The rival had one step left: it is out and runs on as the next character of its deck.
 			Assert.Contains("ingame_out_effect_01", play.Log);
-			Assert.NotEqual(cards, play.Show("UI Root/Quiz"));
-			Assert.True(play.Show("UI Root/Quiz").Contains("CharIcon0008") || play.Show("UI Root/Quiz").Contains("CharIcon0003"), cards + play.Show("UI Root/Quiz") + play.Log.Substring(Math.Max(0, play.Log.Length - 5000)));
+			string quiz = play.Show("UI Root/Quiz");
+			Assert.NotEqual(cards, quiz);
+			Assert.True(quiz.Contains("CharIcon0008") || quiz.Contains("CharIcon0003"));
 			Assert.Equal(0, play.Exceptions);
 		}
 	}

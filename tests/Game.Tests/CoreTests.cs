@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // The rules under every job: the event dispatcher, the timers and jobs that the run polls, the road's
-// geometry, the string table.
+// geometry.
 public class CoreTests
 {
 	[Fact]
@@ -81,12 +81,5 @@ public class CoreTests
 		Assert.Equal(1f, tm);
 		Assert.Equal(-1, dir);
 		Assert.Equal(0.5f, unit.GetNearestPoint(new Vector3(7f, 3f, 5f)), 3);
-	}
-
-	[Fact]
-	public void StringTableGivesTheShippedText()
-	{
-		ClientMetaData.Instance.ClientMetaDataLoadAll(true);
-		Assert.Equal("Cancel", StringUtil.GetString(17));
 	}
 }

@@ -2,36 +2,22 @@ using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Xunit;
+using static RunTests;
 
 // The endless run (issue 14), from the lobby's endless choice, by a player whose tutorials are done.
 public class EndlessTests
 {
-	const string Lobby = @"wait 5
-click Main3D/Infinity
+	const string Lobby = @"click Main3D/Infinity
 wait 1
 ";
 
 	const string Revival = "UI Root/Infinity/RevivalWindow";
 
-	// Waits, as a player watches the screen, until the object under path shows the text.
-	static void Until(Play play, string path, string text)
-	{
-		for (int i = 0; i < 600 && !play.Show(path).Contains(text); i++)
-			play.Do("wait 0.1");
-		Assert.Contains(text, play.Show(path));
-	}
-
 	// A registered player whose run and battle tutorials are done, with the R-cash given, at the
 	// next start.
 	static Play Returning(Device device, long rcash)
 	{
-		using (Play first = device.Start())
-			first.Do(TitleTests.Register);
-		UserRecord user = device.Server.Users.Single();
-		user.user_reward.run_tutorial = true;
-		user.user_reward.battle_tutorial = true;
-		user.money.rcash_qty = rcash;
-		return device.Start();
+		return TitleTests.Again(device, u => { u.user_reward.run_tutorial = true; u.user_reward.battle_tutorial = true; u.money.rcash_qty = rcash; });
 	}
 
 	// Into the run: the runner is off after the start camera, the controls are the player's a
@@ -133,7 +119,7 @@ wait 1
 			// challenge's 5 (complete_try_idx_list).
 			Assert.Equal(user.best_distance / 100 + 5, user.league.league_point - lp);
 			// Out of the run: the first-play reward, then the endless lobby with the new money.
-			play.Do("click UI Root/ResultWindow/Exit\nwait 2\nclick UI Root/EarlyRewardWindow/Open\nwait 3\nclick UI Root/EarlyRewardWindow/Exit\nwait 5");
+			play.Do("click UI Root/ResultWindow/Exit\n" + FirstReward);
 			Assert.Contains("Infinity3D", play.Show());
 			string goods = play.Show("Goods(Clone)");
 			Assert.Contains("GoldPointLbl \"" + user.money.gold_qty.ToString("#,##0") + "\"", goods);

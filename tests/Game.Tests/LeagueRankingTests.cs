@@ -2,31 +2,12 @@ using System.Linq;
 using GALBENO.PACKET;
 using GameServer;
 using Xunit;
+using static LobbyTests;
 
 // The league and ranking screens, and the reward popups of the lobby: the practice reward, the league
 // promotion, the trainer level-up with its early-reward reveal.
 public class LeagueRankingTests
 {
-	// A label's text as the screen shows it.
-	static string Text(Play play, string path)
-	{
-		string line = play.Show(path).Trim();
-		return line.Substring(line.IndexOf('"')).Trim('"');
-	}
-
-	// A new player registers; the data is set on the server, then the game starts again and logs in.
-	static Play Again(Device device, System.Action<UserRecord> data)
-	{
-		using (Play first = device.Start())
-		{
-			first.Do(TitleTests.Register);
-		}
-		data(device.Server.Users.Single());
-		Play play = device.Start();
-		play.Do("wait 5");
-		return play;
-	}
-
 	[Fact]
 	public void LeagueScreenShowsTheTierTheRewardTableAndTheHallOfFame()
 	{
@@ -75,7 +56,7 @@ public class LeagueRankingTests
 		using (Play play = device.Start())
 		{
 			play.Do(TitleTests.Register + "\nclick Main3D/Ranking\nwait 2");
-			play.Call("Services", "GooglePlayGames.PlayGamesPlatform", "SetSignedInUser", "g-1");
+			SettingTests.SignInGoogle(play, "g-1");
 			play.Do("click Ranking3D/Leaderboard\nwait 0.1");
 			Assert.Contains("[playgames] show leaderboard LEADERBOARD_ID_PLACEHOLDER\n", play.Log.Replace("\r", ""));
 			Assert.Equal(0, play.Exceptions);
@@ -86,7 +67,7 @@ public class LeagueRankingTests
 	public void PracticeRewardShowsWhatTheTeamEarnedAsARival()
 	{
 		using (Device device = new Device())
-		using (Play play = Again(device, u => u.npc_reward = new PacketNpcReward { play_count = 3, play_first = 1, total_first = 4, gold_qty = 300, rcash_qty = 7, league_point = 20 }))
+		using (Play play = TitleTests.Again(device, u => u.npc_reward = new PacketNpcReward { play_count = 3, play_first = 1, total_first = 4, gold_qty = 300, rcash_qty = 7, league_point = 20 }))
 		{
 			Assert.Contains("3 races", Text(play, "Main3D/NotPlayReward/DesLbl"));
 			Assert.Equal("300", Text(play, "Main3D/NotPlayReward/GoldLbl"));
@@ -101,7 +82,7 @@ public class LeagueRankingTests
 	public void PromotionAtLoginShowsTheLeaguePopup()
 	{
 		using (Device device = new Device())
-		using (Play play = Again(device, u => { u.league.league_point = 90; u.npc_reward = new PacketNpcReward { play_count = 1, league_point = 20 }; }))
+		using (Play play = TitleTests.Again(device, u => { u.league.league_point = 90; u.npc_reward = new PacketNpcReward { play_count = 1, league_point = 20 }; }))
 		{
 			Assert.Equal(eLEAGUE_TYPE.ROOKIE, device.Server.Users.Single().league.league_type);
 			Assert.Equal("You have been promoted to the Rookie league!", Text(play, "SceneMgr/LeagueRankUp/LeagueUpDesLbl"));
@@ -116,7 +97,7 @@ public class LeagueRankingTests
 	public void TrainerLevelUpOpensTheRewardRevealAndTheRewardIsGiven()
 	{
 		using (Device device = new Device())
-		using (Play play = Again(device, u => u.league.league_point = 40))
+		using (Play play = TitleTests.Again(device, u => u.league.league_point = 40))
 		{
 			Assert.Equal("Training 1/3 cleared!", Text(play, "SceneMgr/TrainerLevelUp/TrainerDesLbl"));
 			play.Do("click SceneMgr/TrainerLevelUp/Close\nclick SceneMgr/EarlyRewardWindow/Open\nwait 3");
@@ -134,7 +115,7 @@ public class LeagueRankingTests
 	public void LeavingTheTrainerLeagueGivesTheDueRewardsInTurnAndTheItemOneLeadsToTheShop()
 	{
 		using (Device device = new Device())
-		using (Play play = Again(device, u => u.league.league_point = 110))
+		using (Play play = TitleTests.Again(device, u => u.league.league_point = 110))
 		{
 			play.Do("click SceneMgr/LeagueRankUp/OK");
 			for (int i = 0; i < 2; i++)

@@ -11,7 +11,7 @@ public class LobbyTests
 	const string Lobby = TitleTests.Register + "\nclick Main3D/DailyWindow/DailyClose";
 
 	// A label's text as the screen shows it.
-	static string Text(Play play, string path)
+	public static string Text(Play play, string path)
 	{
 		string line = play.Show(path).Trim();
 		return line.Substring(line.IndexOf('"')).Trim('"');

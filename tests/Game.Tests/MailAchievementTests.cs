@@ -125,7 +125,7 @@ public class MailAchievementTests
 			Held(d, AchievementType.RankTop).is_complete = true;
 			using (Play p = d.Start())
 			{
-				p.Call("Services", "GooglePlayGames.PlayGamesPlatform", "SetSignedInUser", "g-runner");
+				SettingTests.SignInGoogle(p, "g-runner");
 				p.Do("wait 5\nclick Main3D/Achievement\nwait 1\nclick Achievement3D/RResult\nclick " + Legend + "/16/PlusBtn\nwait 1");
 				Assert.Contains("[playgames] achievement ach_16 progress 100", p.Log);
 				Assert.Contains("[GameServer] /AchievementGoogleComplete 0", p.Log);

@@ -2,45 +2,11 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using GameServer;
 using Xunit;
+using static RunTests;
 
 // The mission kinds and the tutorials (issue 16), from the lobby's choice.
 public class MissionKindTests
 {
-	// Waits, as a player watches the screen, until the object under path shows the text.
-	static string Until(Play play, string path, string text, int tenths = 600)
-	{
-		for (int i = 0; i < tenths && !play.Show(path).Contains(text); i++)
-			play.Do("wait 0.1");
-		string shown = play.Show(path);
-		Assert.Contains(text, shown);
-		return shown;
-	}
-
-	// A player whose battle (mission) tutorial is done, at the next start.
-	static Play Returning(Device device)
-	{
-		using (Play first = device.Start())
-			first.Do(TitleTests.Register);
-		device.Server.Users.Single().user_reward.battle_tutorial = true;
-		return device.Start();
-	}
-
-	static void Start(Play play, int mission, int theme = 0)
-	{
-		play.Do("wait 5\nclick Main3D/Mission\nclick Main3D/MissionObjs/MissionGrid/" + mission + "\nclick Main3D/MissionObjs/MissionInfo/Theme" + theme + "\nclick Main3D/MissionObjs/MissionInfo/MissionStart");
-	}
-
-	// The result window's rank is the one that went to the server.
-	static void Result(Device device, Play play, int tenths = 600)
-	{
-		string result = Until(play, "UI Root/ResultWindow", "RankLbl", tenths);
-		Assert.Contains("[GameServer] /MissionResult 0", play.Log);
-		UserRecord user = device.Server.Users.Single();
-		int rank = user.first_win_count == 1 ? 1 : user.second_win_count == 1 ? 2 : 3;
-		Assert.Contains("RankLbl \"" + rank + "\"", result);
-		Assert.Equal(0, play.Exceptions);
-	}
-
 	// Goes through a tutorial as its messages ask: each shown step gets its action (a tap on the message
 	// when none is named), the last one a touch on the screen.
 	static void Tutorial(Play play, string messages, int last, params string[] actions)
@@ -74,7 +40,7 @@ public class MissionKindTests
 			Tutorial(play, "Mission", 31, "8:swipe right", "11:click UI Root/Common/BackJumpButton", "18:click UI Root/Common/DashButton",
 				"20:click UI Root/Common/AttackButton", "26:click UI Root/Common/ItemButton", "29:swipe left", "30:click UI Root/Common/AttackButton");
 			Assert.Contains("[GameServer] /EarlyReward 0", play.Log);
-			play.Do("wait 2\nclick UI Root/EarlyRewardWindow/Open\nwait 3\nclick UI Root/EarlyRewardWindow/Exit\nwait 3");
+			play.Do(FirstReward);
 			// On to the button layout before the first real mission; the server holds the tutorial done.
 			Assert.Contains("Config3D", play.Show());
 			UserRecord user = device.Server.Users.Single();
@@ -96,7 +62,7 @@ public class MissionKindTests
 			Until(play, "UI Root/Tutorial", "Welcome to the endless run!");
 			Tutorial(play, "Infinity", 9, "2:swipe left", "4:swipe right", "6:swipe up", "8:swipe down");
 			Assert.Contains("[GameServer] /EarlyReward 0", play.Log);
-			play.Do("wait 2\nclick UI Root/EarlyRewardWindow/Open\nwait 3\nclick UI Root/EarlyRewardWindow/Exit\nwait 3");
+			play.Do(FirstReward);
 			Assert.Contains("Config3D", play.Show());
 			UserRecord user = device.Server.Users.Single();
 			Assert.True(user.user_reward.run_tutorial);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 // The network and data layers under every job: requests to the server stand-in and their answers,
@@ -33,26 +34,19 @@ public class NetworkTests
 	public void ServerErrorCodeReachesTheGamesMessage()
 	{
 		using (Device device = new Device())
+		using (Play play = TitleTests.Again(device, u => u.password = "changed elsewhere"))
 		{
-			using (Play play = device.Start())
-				play.Do(TitleTests.Register);
-			device.Server.Users.Single().password = "changed elsewhere";
-			using (Play play = device.Start())
-			{
-				play.Do("wait 5");
-				Assert.Contains("[GameServer] /Login 106", play.Log);
-				Assert.DoesNotContain("Main3D", play.Show());
-				Assert.Contains("MSG \"" + StringOf(play, 82106), play.Show("SceneMgr/MsgPopupWindow"));
-			}
+			Assert.Contains("[GameServer] /Login 106", play.Log);
+			Assert.DoesNotContain("Main3D", play.Show());
+			Assert.Contains("MSG \"" + StringOf(82106), play.Show("SceneMgr/MsgPopupWindow"));
 		}
 	}
 
-	static string StringOf(Play play, int key)
+	// The shipped string table's text for the key.
+	static string StringOf(int key)
 	{
-		string table = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "ClientMeta", "MTB_LOCAL_STRING.json"));
-		int at = table.IndexOf("\"string_key\": " + key + ",");
-		int start = table.IndexOf("\"string_value\": \"", at) + 17;
-		return table.Substring(start, table.IndexOf('"', start) - start);
+		JToken table = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "ClientMeta", "MTB_LOCAL_STRING.json")));
+		return (string)table["bsonList"].First(t => (int)t["string_key"] == key)["string_value"];
 	}
 
 	[Fact]
@@ -65,7 +59,7 @@ public class NetworkTests
 			device.Server.Stop();
 			play.Do("wait 1\nclick Downloader/UI_Patch/LangSelectPopUp/en\nclick SceneMgr/MsgPopupWindow1/ConfirmBtn\nwait 1");
 			Assert.Contains("/VersionCheck", play.Log);
-			Assert.Contains("MSG \"" + StringOf(play, 1020), play.Show("SceneMgr/MsgPopupWindow"));
+			Assert.Contains("MSG \"" + StringOf(1020), play.Show("SceneMgr/MsgPopupWindow"));
 			device.Server.Start(port, Path.Combine(device.Folder, "server"));
 			play.Do("click SceneMgr/MsgPopupWindow/ConfirmBtn\nwait 3");
 			Assert.Contains("[GameServer] /VersionCheck 0", play.Log);

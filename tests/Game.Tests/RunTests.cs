@@ -1,30 +1,44 @@
 using System.Linq;
 using Xunit;
 
+// The run, and the steps that the other run tests share.
 public class RunTests
 {
-	// The battle mission (2) on the first theme, from the lobby.
-	public const string StartBattle = @"wait 5
-click Main3D/Mission
-click Main3D/MissionObjs/MissionGrid/2
-click Main3D/MissionObjs/MissionInfo/Theme0
-click Main3D/MissionObjs/MissionInfo/MissionStart";
-
-	// Waits, as a player watches the screen, until the object under path shows the text.
-	static void Until(Play play, string path, string text)
+	// Starts the lobby's mission (its place in the grid) on a theme.
+	public static void Start(Play play, int mission, int theme = 0)
 	{
-		for (int i = 0; i < 600 && !play.Show(path).Contains(text); i++)
-			play.Do("wait 0.1");
-		Assert.Contains(text, play.Show(path));
+		play.Do("click Main3D/Mission\nclick Main3D/MissionObjs/MissionGrid/" + mission + "\nclick Main3D/MissionObjs/MissionInfo/Theme" + theme + "\nclick Main3D/MissionObjs/MissionInfo/MissionStart");
 	}
 
-	// A player whose run tutorial is done (the server says so at the next login).
-	static Play Returning(Device device)
+	// The first-play reward's reveal, then the screen it leads to.
+	public const string FirstReward = "wait 2\nclick UI Root/EarlyRewardWindow/Open\nwait 3\nclick UI Root/EarlyRewardWindow/Exit\nwait 5";
+
+	// Waits, as a player watches the screen, until the object under path shows the text; what it shows.
+	public static string Until(Play play, string path, string text, int tenths = 600)
 	{
-		using (Play first = device.Start())
-			first.Do(TitleTests.Register);
-		device.Server.Users.Single().user_reward.battle_tutorial = true;
-		return device.Start();
+		for (int i = 0; i < tenths && !play.Show(path).Contains(text); i++)
+			play.Do("wait 0.1");
+		string shown = play.Show(path);
+		Assert.Contains(text, shown);
+		return shown;
+	}
+
+	// A player whose battle (mission) tutorial is done (the server says so at the next login), in the lobby.
+	public static Play Returning(Device device)
+	{
+		return TitleTests.Again(device, u => u.user_reward.battle_tutorial = true);
+	}
+
+	// The result window's rank is the one that went to the server; what the window shows.
+	public static string Result(Device device, Play play, int tenths = 600)
+	{
+		string result = Until(play, "UI Root/ResultWindow", "RankLbl", tenths);
+		Assert.Contains("[GameServer] /MissionResult 0", play.Log);
+		GameServer.UserRecord user = device.Server.Users.Single();
+		int rank = user.first_win_count == 1 ? 1 : user.second_win_count == 1 ? 2 : 3;
+		Assert.Contains("RankLbl \"" + rank + "\"", result);
+		Assert.Equal(0, play.Exceptions);
+		return result;
 	}
 
 	[Fact]
@@ -34,7 +48,8 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 		using (Play play = Returning(device))
 		{
 			long gold = device.Server.Users.Single().money.gold_qty;
-			play.Do(StartBattle);
+			// The battle mission on the first theme.
+			Start(play, 2);
 			// Matching shows the player and the two rivals the server chose, then loading starts the run.
 			Until(play, "Matching3D", "UserNicknameLbl \"Runner\"");
 			string matching = play.Show("Matching3D");
@@ -55,21 +70,17 @@ click Main3D/MissionObjs/MissionInfo/MissionStart";
 			// The coin row before the hurdle: jump it, then run into the barricade.
 			Until(play, "UI Root/Common/Gold", "6");
 			play.Do("swipe up");
-			Until(play, "UI Root/ResultWindow", "RankLbl");
+			// The result window shows the rank (Result) and rewards that the server gave.
+			string result = Result(device, play);
 			Assert.DoesNotContain("데미지AHurdleActionL", play.Log);
 			Assert.Contains("데미지ABarricadeMove", play.Log);
 			// The crash effect's sound, by its table number (effect 104 → sound 1004).
 			Assert.Contains("[audio] play ingame_crash_effect_01", play.Log);
-			Assert.Contains("[GameServer] /MissionResult 0", play.Log);
-			// The result window shows the rank and rewards that the server gave.
 			GameServer.UserRecord user = device.Server.Users.Single();
-			string result = play.Show("UI Root/ResultWindow");
 			Assert.Equal(1, user.die_count);
 			Assert.Contains("GoldLbl \"" + (user.money.gold_qty - gold).ToString("#,##0") + "\"", result);
-			int rank = user.first_win_count == 1 ? 1 : user.second_win_count == 1 ? 2 : 3;
-			Assert.Contains("RankLbl \"" + rank + "\"", result);
 			// Out of the run: the first-play reward, then the lobby with the new money.
-			play.Do("click UI Root/ResultWindow/Exit\nwait 2\nclick UI Root/EarlyRewardWindow/Open\nwait 3\nclick UI Root/EarlyRewardWindow/Exit\nwait 5");
+			play.Do("click UI Root/ResultWindow/Exit\n" + FirstReward);
 			Assert.Contains("GoldPointLbl \"" + user.money.gold_qty.ToString("#,##0") + "\"", play.Show("Goods(Clone)"));
 			Assert.Contains("Main3D", play.Show());
 			Assert.Equal(0, play.Exceptions);

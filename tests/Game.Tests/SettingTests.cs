@@ -10,7 +10,7 @@ click Setting3D/ButtonConfig
 wait 2";
 
 	// The sign-in stand-in's player, set in the game's load context of this start (a test's own call).
-	static void SignInGoogle(Play play, string id)
+	public static void SignInGoogle(Play play, string id)
 	{
 		play.Call("Services", "GooglePlayGames.PlayGamesPlatform", "SetSignedInUser", id);
 	}

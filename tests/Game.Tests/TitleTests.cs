@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using GameServer;
 using Xunit;
 
 public class TitleTests
@@ -14,6 +16,18 @@ click Title3D/RegisterWindow/CostumeGrid/2
 type Title3D/RegisterWindow/NickInput Runner
 click Title3D/RegisterWindow/StartButton
 wait 5";
+
+	// A new player registers; the data is set on the server, then the game starts again, logs in and
+	// is in the lobby.
+	public static Play Again(Device device, Action<UserRecord> data)
+	{
+		using (Play first = device.Start())
+			first.Do(Register);
+		data(device.Server.Users.Single());
+		Play play = device.Start();
+		play.Do("wait 5");
+		return play;
+	}
 
 	[Fact]
 	public void NewPlayerRegistersAndTheNextStartLogsIn()

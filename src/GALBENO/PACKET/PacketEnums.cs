@@ -92,7 +92,6 @@ namespace GALBENO.PACKET
 
 	public enum eCHARACTER_STATUS_TYPE
 	{
-		NONE = 0,
 	}
 
 	public enum eRANK_TYPE
@@ -149,13 +148,8 @@ namespace GALBENO.PACKET
 		ITEM = 4,
 	}
 
-	/// <summary>
-	/// League mail or notice.
-	/// </summary>
 	public enum eMAIL_TYPE
 	{
-		LEAGUE = 0,
-		NOTICE = 1,
 	}
 
 	public enum eMAIL_REWARD_TYPE
@@ -191,28 +185,23 @@ namespace GALBENO.PACKET
 	/// </summary>
 	public enum eACHIEVEMENT_VIEW_TYPE
 	{
-		NONE = 0,
 		DELETED = 1,
 	}
 
 	public enum eITEM_STORE_TYPE
 	{
-		NONE = 0,
 	}
 
 	public enum eLEVEL_TYPE
 	{
-		NONE = 0,
 	}
 
 	public enum eLUCKY_TYPE
 	{
-		NONE = 0,
 	}
 
 	public enum eMENU_TYPE
 	{
-		NONE = 0,
 	}
 
 	public enum eUSE_ROUTE
@@ -224,22 +213,18 @@ namespace GALBENO.PACKET
 
 	public enum eSKILL_CATEGORY_TYPE
 	{
-		NONE = 0,
 	}
 
 	public enum eSKILL_MONEY_TYPE
 	{
-		NONE = 0,
 	}
 
 	public enum eSINARIO_MODE_TYPE
 	{
-		NONE = 0,
 	}
 
 	public enum eSINARIO_MISSION_TYPE
 	{
-		NONE = 0,
 	}
 
 	public enum eLEAGUE_PROMOTION_TYPE
@@ -250,12 +235,10 @@ namespace GALBENO.PACKET
 
 	public enum eFRIEND_LIST_TYPE
 	{
-		NONE = 0,
 	}
 
 	public enum eACT_DAILY_RESET_TYPE
 	{
-		NONE = 0,
 	}
 
 	/// <summary>
@@ -283,11 +266,9 @@ namespace GALBENO.PACKET
 	/// </summary>
 	public enum eRAND_MARK_STATE
 	{
-		NONE = 0,
 	}
 
 	public enum eLABEL_TYPE
 	{
-		NONE = 0,
 	}
 }

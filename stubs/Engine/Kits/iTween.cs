@@ -64,7 +64,7 @@ public class iTween : MonoBehaviour
 		if (look == null)
 			return;
 		Vector3 point = look is Transform ? ((Transform)look).position : (Vector3)look;
-		float lookTime = args.Contains("looktime") ? Convert.ToSingle(args["looktime"]) : 0f;
+		float lookTime = Float(args, "looktime", 0f);
 		Quaternion to = Quaternion.LookRotation(point - target.transform.position);
 		target.transform.rotation = lookTime > 0f ? Quaternion.Slerp(target.transform.rotation, to, Time.deltaTime / lookTime) : to;
 	}
@@ -85,13 +85,18 @@ public class iTween : MonoBehaviour
 		t.m_Args = args;
 		t.m_Path = path;
 		t.m_Local = local;
-		t.m_Time = args.Contains("time") ? Convert.ToSingle(args["time"]) : 1f;
-		float speed = args.Contains("speed") ? Convert.ToSingle(args["speed"]) : 0f;
+		t.m_Time = Float(args, "time", 1f);
+		float speed = Float(args, "speed", 0f);
 		if (speed > 0f)
 			t.m_Time = Length(path) / speed;
-		t.m_Delay = args.Contains("delay") ? Convert.ToSingle(args["delay"]) : 0f;
+		t.m_Delay = Float(args, "delay", 0f);
 		t.m_Ease = (EaseType)Parse(typeof(EaseType), args["easetype"], EaseType.easeOutExpo);
 		t.m_Loop = (LoopType)Parse(typeof(LoopType), args["looptype"], LoopType.none);
+	}
+
+	static float Float(Hashtable args, string key, float fallback)
+	{
+		return args.Contains(key) ? Convert.ToSingle(args[key]) : fallback;
 	}
 
 	static object Parse(Type type, object value, object fallback)
