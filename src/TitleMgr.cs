@@ -45,8 +45,9 @@ public class TitleMgr : SceneBase
 	IEnumerator Start()
 	{
 		// The patch step (RMMgrPatch: the language pack on a first start, then the packages) is done
-		// when it has marked its last step.
-		while (AdsSystem.s_patchTime < 2 || RMMgrPatch.Instance.IsAdjustLangpack)
+		// when it has marked its last step; after it SceneMgr loads every character model that the
+		// lobby shows, counting each in ModelCount.
+		while (AdsSystem.s_patchTime < 2 || RMMgrPatch.Instance.IsAdjustLangpack || sceneManager.ModelCount < sceneManager.Models.Length)
 		{
 			yield return null;
 		}

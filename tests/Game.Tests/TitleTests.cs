@@ -52,6 +52,33 @@ wait 5";
 		}
 	}
 
+	// A costume bought in Member3D leads the deck: the next start goes on to the lobby once every
+	// character model is loaded, so the lobby shows the deck.
+	[Fact]
+	public void NextStartWithABoughtCostumeFirstInTheDeckShowsTheDeck()
+	{
+		using (Device device = new Device())
+		{
+			using (Play play = device.Start())
+			{
+				play.Do(Register.Replace("Grid/0", "Grid/4").Replace("Grid/1", "Grid/5").Replace("Grid/2", "Grid/6"));
+				play.Do("click Main3D/DailyWindow/DailyClose\nclick Main3D/Member\nwait 2\nclick Member3D/Next\nwait 1\nclick Member3D/Next\nwait 1");
+				play.Do("click Member3D/CostumeScroll/CostumeGrid/13\nclick Member3D/BuyCostumeBtn\nwait 1\nclick Member3D/Back\nwait 2");
+				play.Do("click Main3D/Deck\nclick Main3D/DeckWindow/DeckGrid/13\nclick Main3D/DeckWindow/DeckGrid/4\nclick Main3D/DeckWindow/DeckGrid/5\nclick Main3D/DeckWindow/DeckOK\nwait 1");
+			}
+			Assert.Equal(new[] { 13, 4, 5 }, device.Server.Users.Single().deck);
+			using (Play play = device.Start())
+			{
+				play.Do("wait 5");
+				Assert.Equal("Ji Sporty", LobbyTests.Text(play, "Main3D/Stage/CenterCharNameLbl"));
+				Assert.Equal("Kang Classic", LobbyTests.Text(play, "Main3D/Stage/LeftCharNameLbl"));
+				Assert.Equal("Haha Classic", LobbyTests.Text(play, "Main3D/Stage/RightCharNameLbl"));
+				Assert.DoesNotContain("/LoadingBug", play.Log);
+				Assert.Equal(0, play.Exceptions);
+			}
+		}
+	}
+
 	[Fact]
 	public void RefusedNicknameGetsTheMessageAndNoRegisterRequest()
 	{
