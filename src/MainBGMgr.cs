@@ -100,8 +100,6 @@ public class MainBGMgr : MonoBehaviour
     }
     void OnEnable()
     {
-        if (LeftAreaCharacter == null)
-            return;
         // The stage on screen is the one the lobby and the member screen change.
         instance = this;
 			// Rebuilds the models on every enable; ChangeMainCharacter only refreshes the labels
