@@ -137,7 +137,7 @@ public static partial class Scenes
 		SceneMgr sm = Add<SceneMgr>(root, s =>
 		{
 			s.Loading = circle;
-			s.NoticePopup = Child<UI_Notice>(root.transform, "NoticePopup", null, false).gameObject;
+			s.NoticePopup = Child<UI_Notice>(root.transform, "NoticePopup", n => n.Today = Label(n.transform, "Today"), false).gameObject;
 			s.QuitWindow = New("QuitWindow", root.transform, false);
 			s.TrainerLevelUp = New("TrainerLevelUp", root.transform, false);
 			s.TrainerDesLbl = Label(s.TrainerLevelUp.transform, "TrainerDesLbl");
@@ -147,7 +147,8 @@ public static partial class Scenes
 		sm.CurPopup = null;
 		Transform notice = sm.NoticePopup.transform;
 		Button(notice, "Close", sm, "CloseNoticePanel");
-		Button(notice, "Today", sm, "CloseNoticePanelToday");
+		// The "not again today" label is on its button.
+		Button(notice.GetComponent<UI_Notice>().Today.gameObject, sm, "CloseNoticePanelToday");
 		Button(notice, "Back", sm, "OnClickPageBack");
 		Button(notice, "Home", sm, "OnHomeBtn");
 		Button(sm.QuitWindow.transform, "Quit", sm, "OnClickQuit");
