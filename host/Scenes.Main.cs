@@ -1,5 +1,6 @@
 // The lobby scenes: Main3D (the lobby) and Infinity3D (the endless-mode lobby).
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
@@ -14,20 +15,18 @@ public static partial class Scenes
 		return goods.gameObject;
 	}
 
-	// A run-item row of the item window.
-	static GameObject ItemRow(Transform parent)
+	// The quick-pick icon of each item that the mode can use, by item index; a tap picks the item or
+	// opens the shop's item tab.
+	static GameObject[] ItemIcons(Transform parent, List<int> items)
 	{
-		InGameItemData row = Child<InGameItemData>(parent, "ItemRow", null, false);
-		Button(row.gameObject, row, "OnClickCehck");
-		Button(row.BuyButton, row, "OnClickBuyItem");
-		return row.gameObject;
-	}
-
-	static GameObject[] ItemIcons(Transform parent, int count)
-	{
-		GameObject[] icons = new GameObject[count];
-		for (int i = 0; i < count; i++)
-			icons[i] = New("Item" + i, parent);
+		GameObject[] icons = new GameObject[8];
+		foreach (int idx in items)
+		{
+			InstanceItemData icon = Child<InstanceItemData>(parent, "Item" + idx, d => d.Index = idx);
+			icon.CheckSp.spriteName = "ItemCheck";
+			Button(icon.gameObject, icon, "OnClickItem");
+			icons[idx] = icon.gameObject;
+		}
 		return icons;
 	}
 
@@ -105,11 +104,7 @@ public static partial class Scenes
 			Themes(m.MissionInfo.transform, m);
 			Button(m.MissionInfo.transform, "MissionStart", m, "OnClickMissionStart");
 			Button(m.MissionObjs.transform, "MissionBack", m, "OnClickMissionBack");
-			m.InGameItems = ItemIcons(New("Items", t).transform, 8);
-			m.ItemWindow = New("ItemWindow", t);
-			m.ItemGrid = New("ItemGrid", m.ItemWindow.transform).AddComponent<UIGrid>();
-			m.ItemRow = ItemRow(m.ItemWindow.transform);
-			Button(m.ItemWindow.transform, "ItemClose", m, "OnClickItemClose");
+			m.InGameItems = ItemIcons(New("Items", t).transform, MetaData.instance.mMetaMissionData.meta_mission_instance_list.ConvertAll(p => p.item_idx));
 			m.DailyWindow = New("DailyWindow", t);
 			m.DailyGrid = New("DailyGrid", m.DailyWindow.transform).AddComponent<UIGrid>();
 			DailyItemData daily = Child<DailyItemData>(m.DailyWindow.transform, "DailyItem", null, false);
@@ -135,7 +130,7 @@ public static partial class Scenes
 			Button(m.NotPlayReward.transform, "Close", m.NotPlayReward, "CloseNotPlayRewardPopup");
 		});
 		Transform r = root.transform;
-		foreach (string screen in new[] { "Mission", "Infinity", "Member", "Shop", "League", "Ranking", "Mailbox", "Achievement", "Setting", "Item", "Daily", "Deck" })
+		foreach (string screen in new[] { "Mission", "Infinity", "Member", "Shop", "League", "Ranking", "Mailbox", "Achievement", "Setting", "Daily", "Deck" })
 			Button(r, screen, main, "OnClick" + screen);
 		SceneMgr sm = SingleObject<SceneMgr>.instance;
 		Button(r, "Event", sm, "OnOpenEventPage");
@@ -163,14 +158,10 @@ public static partial class Scenes
 			Transform t = root.transform;
 			m.Goods = Goods();
 			m.Character = New("Character", t).AddComponent<MakeCharacter>();
-			m.InGameItems = ItemIcons(New("Items", t).transform, 8);
-			m.ItemWindow = New("ItemWindow", t);
-			m.ItemGrid = New("ItemGrid", m.ItemWindow.transform).AddComponent<UIGrid>();
-			m.ItemRow = ItemRow(m.ItemWindow.transform);
-			Button(m.ItemWindow.transform, "ItemClose", m, "OnClickItemClose");
+			m.InGameItems = ItemIcons(New("Items", t).transform, MetaData.instance.mMetaUnlimitData.meta_unlimit_instance_list.ConvertAll(p => p.item_idx));
 		});
 		Transform r = root.transform;
-		foreach (string b in new[] { "NextCharacter", "PrevCharacter", "HellMode", "Item", "Start", "Back" })
+		foreach (string b in new[] { "NextCharacter", "PrevCharacter", "HellMode", "Start", "Back" })
 			Button(r, b, inf, "OnClick" + b);
 		Themes(r, inf);
 		root.SetActive(true);

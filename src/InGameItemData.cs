@@ -64,30 +64,6 @@ public class InGameItemData
     }
 
     /// <summary>
-    /// The lobbies' item window: a row per item product that the run can use.
-    /// </summary>
-    public static void SetItemRows(GameObject row, UIGrid grid, System.Predicate<int> usable)
-    {
-        System.Collections.Generic.List<MTB_PRODUCT_MST> products = MetaData.instance.mMetaStoreData.meta_product_list.FindAll(p => p.product_kind.Equals(5));
-        for (int i = 0; i < products.Count; i++)
-        {
-            if (!usable(products[i].item_idx))
-            {
-                continue;
-            }
-
-            GameObject go = Instantiate(row) as GameObject;
-            go.transform.parent = grid.transform;
-            go.transform.localScale = Vector3.one;
-            go.transform.localPosition = Vector3.zero;
-            go.name = products[i].product_idx.ToString();
-            go.SetActive(true);
-            go.GetComponent<InGameItemData>().SetInGameItemData(products[i], i);
-        }
-        grid.Reposition();
-    }
-
-    /// <summary>
     /// Count is also used for the row's stripe: even rows get ShopList00 and odd rows ShopList01,
     /// e.g. 0, 2, 4 alternate with 1, 3, 5.
     /// </summary>

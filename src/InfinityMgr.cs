@@ -16,12 +16,9 @@ public class InfinityMgr : SceneBase
 	public UILabel ThemeNameLbl;
 	public UILabel HellModeLbl;
 
-	// Items picked for the run, and the icon of each picked item by item index.
+	// Items picked for the run, and the quick-pick icon (an InstanceItemData) of each item by item index.
 	public List<int> UseItemList = new List<int>();
 	public GameObject[] InGameItems;
-	public GameObject ItemWindow;
-	public UIGrid ItemGrid;
-	public GameObject ItemRow;
 
 	private static GoodsMgr goodsinstance;
 	public GameObject Goods;
@@ -42,17 +39,9 @@ public class InfinityMgr : SceneBase
 			Instantiate(Goods);
 		}
 
-		ItemWindow.SetActive(false);
-		for (int i = 0; i < InGameItems.Length; i++)
-		{
-			if (InGameItems[i] != null)
-			{
-				InGameItems[i].SetActive(false);
-			}
-		}
-
 		SelectThemeIdx = MainMgr.FirstOpenTheme();
-		SetItemRows();
+		// The items picked for the last run that are still owned stay picked; their icons start checked.
+		UseItemList = UserData.instance.RunUseItemList.FindAll(MainMgr.HasItem);
 	}
 
 	void OnEnable()
@@ -137,28 +126,6 @@ public class InfinityMgr : SceneBase
 		SetHellMode();
 	}
 
-	// A row per item product that a run can use; a row turns its item on again if it was picked for
-	// the last run.
-	void SetItemRows()
-	{
-		InGameItemData.SetItemRows(ItemRow, ItemGrid, itemIdx => MetaData.instance.mMetaUnlimitData.meta_unlimit_instance_list.Exists(p => p.item_idx.Equals(itemIdx)));
-	}
-
-	public void OnClickItem()
-	{
-		ClickSound();
-		ItemWindow.SetActive(true);
-		SingleObject<SceneMgr>.instance.isPopupOpen = true;
-		SingleObject<SceneMgr>.instance.CurPopup = ItemWindow;
-	}
-
-	public void OnClickItemClose()
-	{
-		ClickSound();
-		ItemWindow.SetActive(false);
-		SingleObject<SceneMgr>.instance.isPopupOpen = false;
-	}
-
 	/// <summary>
 	/// Starts an endless run with the chosen runner, theme and items.
 	/// </summary>
@@ -194,15 +161,10 @@ public class InfinityMgr : SceneBase
 	}
 
 	/// <summary>
-	/// The back button and key: the item window closes first, else back to the lobby.
+	/// The back button and key: back to the lobby.
 	/// </summary>
 	public void OnClickBack()
 	{
-		if (ItemWindow.activeSelf)
-		{
-			OnClickItemClose();
-			return;
-		}
 		ClickSound();
 		SingleObject<SceneMgr>.instance.OnSceneChangeCallBack(eScene.Main3D);
 	}

@@ -28,12 +28,9 @@ public class MainMgr : PlatformSceneBase
 	public UILabel MissionExplainLbl;
 	public UILabel ThemeNameLbl;
 
-	// Items picked for the mission, and the icon of each picked item by item index.
+	// Items picked for the mission, and the quick-pick icon (an InstanceItemData) of each item by item index.
 	public List<int> UseItemList = new List<int>();
 	public GameObject[] InGameItems;
-	public GameObject ItemWindow;
-	public UIGrid ItemGrid;
-	public GameObject ItemRow;
 
 	// Daily reward.
 	public GameObject DailyWindow;
@@ -77,23 +74,16 @@ public class MainMgr : PlatformSceneBase
 			Instantiate(Goods);
 		}
 
-		// The panels and popups start closed; the item icons show only the picked items.
+		// The panels and popups start closed.
 		MissionObjs.SetActive(false);
 		MissionInfo.SetActive(false);
-		ItemWindow.SetActive(false);
 		DailyWindow.SetActive(false);
 		DeckWindow.SetActive(false);
 		ConnectPopup.SetActive(false);
-		for (int i = 0; i < InGameItems.Length; i++)
-		{
-			if (InGameItems[i] != null)
-			{
-				InGameItems[i].SetActive(false);
-			}
-		}
 
 		SelectThemeIdx = FirstOpenTheme();
-		SetItemRows();
+		// The items picked for the last mission that are still owned stay picked; their icons start checked.
+		UseItemList = UserData.instance.MissionUseItemList.FindAll(HasItem);
 	}
 
 	void OnEnable()
@@ -326,23 +316,10 @@ public class MainMgr : PlatformSceneBase
 	#endregion
 
 	#region Items
-	// A row per item product that a mission can use; a row turns its item on again if it was picked
-	// for the last mission.
-	void SetItemRows()
+	// At least one of the item is owned.
+	public static bool HasItem(int itemIdx)
 	{
-		InGameItemData.SetItemRows(ItemRow, ItemGrid, itemIdx => MetaData.instance.mMetaMissionData.meta_mission_instance_list.Exists(p => p.item_idx.Equals(itemIdx)));
-	}
-
-	public void OnClickItem()
-	{
-		ClickSound();
-		OpenPopup(ItemWindow);
-	}
-
-	public void OnClickItemClose()
-	{
-		ClickSound();
-		ClosePopup(ItemWindow);
+		return UserData.instance.UserInfo.user.item_list.Exists(p => p.item_id.Equals(itemIdx) && p.cnt > 0);
 	}
 	#endregion
 

@@ -68,19 +68,24 @@ public class ShopTests
 		}
 	}
 
+	// An item none of which is owned: its quick-pick icon opens the shop's item tab; the bought item is
+	// picked, a tap unpicks and picks it, and the run starts with it.
 	[Fact]
-	public void RunItemBoughtIsInTheRunsItemList()
+	public void RunItemBoughtFromItsIconIsPickedForTheRun()
 	{
 		using (Device d = new Device())
 		using (Play p = d.Start())
 		{
 			p.Do(TitleTests.Register);
-			p.Do(Shop + "\nclick Shop3D/Tabs/InstanceItem\nclick Shop3D/InstanceItemGrid/501/BuyButton\nwait 1");
+			p.Do("click Main3D/Infinity\nwait 2\nclick Infinity3D/Items/Item1\nwait 1\nclick Shop3D/InstanceItemGrid/501/BuyButton\nwait 1");
 			Assert.Contains("CountLbl \"Owned : 1\"", p.Show("Shop3D/InstanceItemGrid/501"));
-			Assert.Equal(1, User(d).item_list.Single(i => i.item_id == 1).cnt);
-			p.Do("click SceneMgr/AlarmWindow\nclick Shop3D/Back\nwait 1\nclick Main3D/Infinity\nwait 2\nclick Infinity3D/Item\nclick Infinity3D/ItemWindow/ItemGrid/501");
-			Assert.Contains("CountLbl \"Owned : 1\"", p.Show("Infinity3D/ItemWindow/ItemGrid/501"));
-			Assert.Contains("SwitchLbl \"On\"", p.Show("Infinity3D/ItemWindow/ItemGrid/501"));
+			p.Do("click SceneMgr/AlarmWindow\nclick Shop3D/Back\nwait 1");
+			Assert.Contains("CheckSp [ItemCheck]", p.Show("Infinity3D/Items/Item1"));
+			p.Do("click Infinity3D/Items/Item1");
+			Assert.DoesNotContain("ItemCheck", p.Show("Infinity3D/Items/Item1"));
+			p.Do("click Infinity3D/Items/Item1\nclick Infinity3D/Start\nwait 1");
+			Assert.Contains("[GameServer] /UnlimitStart 0", p.Log);
+			Assert.Equal(0, User(d).item_list.Single(i => i.item_id == 1).cnt);
 			Assert.Equal(0, p.Exceptions);
 		}
 	}
