@@ -1,4 +1,4 @@
-// The settings scenes: Setting3D (sound, sign-in, the way to the button layout) and Config3D (the button layout).
+// The settings scenes: Setting3D (sound, vibration, sign-in, the way to the button layout) and Config3D (the button layout).
 using UnityEngine;
 
 public static partial class Scenes
@@ -11,6 +11,7 @@ public static partial class Scenes
 			Transform t = root.transform;
 			s.MusicLbl = Label(Button(t, "Music", s, "OnClickMusic").transform, "MusicLbl");
 			s.SoundLbl = Label(Button(t, "Sound", s, "OnClickSound").transform, "SoundLbl");
+			s.VibrationLbl = Label(Button(t, "Vibration", s, "OnClickVibration").transform, "VibrationLbl");
 			s.GoogleLbl = Label(Button(t, "Google", s, "OnClickGoogle").transform, "GoogleLbl");
 			s.FacebookLbl = Label(Button(t, "Facebook", s, "OnClickFacebook").transform, "FacebookLbl");
 			ConnectPopup(s, t);

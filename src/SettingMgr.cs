@@ -3,8 +3,9 @@ using GALBENO.PACKET;
 using GooglePlayGames;
 
 /// <summary>
-/// The settings scene (Setting3D): music and sound on or off, the button layout screen, and the
-/// Google/Facebook sign-in with the choice between this account and the one the sign-in belongs to.
+/// The settings scene (Setting3D): music, sound and vibration on or off, the button layout screen,
+/// and the Google/Facebook sign-in with the choice between this account and the one the sign-in
+/// belongs to.
 /// </summary>
 public class SettingMgr : PlatformSceneBase
 {
@@ -12,6 +13,7 @@ public class SettingMgr : PlatformSceneBase
 
 	public UILabel MusicLbl;
 	public UILabel SoundLbl;
+	public UILabel VibrationLbl;
 	public UILabel GoogleLbl;
 	public UILabel FacebookLbl;
 
@@ -33,6 +35,7 @@ public class SettingMgr : PlatformSceneBase
 	{
 		MusicLbl.text = SoundPlayer.musicVolume > 0f ? "On" : "Off";
 		SoundLbl.text = SoundPlayer.soundVolume > 0f ? "On" : "Off";
+		VibrationLbl.text = PlayerPrefs.GetInt("rm_set_vibration") == 1 ? "On" : "Off";
 		GoogleLbl.text = GlobalData.instance.isGoogleLogin ? "On" : "Off";
 		FacebookLbl.text = GlobalData.instance.isFacebookLogin ? "On" : "Off";
 	}
@@ -48,6 +51,14 @@ public class SettingMgr : PlatformSceneBase
 	{
 		SoundPlayer.soundVolume = SoundPlayer.soundVolume > 0f ? 0f : 1f;
 		ClickSound();
+		SetOptionLabels();
+	}
+
+	// A hit in the run vibrates the device while this is 1.
+	public void OnClickVibration()
+	{
+		ClickSound();
+		PlayerPrefs.SetInt("rm_set_vibration", PlayerPrefs.GetInt("rm_set_vibration") == 1 ? 0 : 1);
 		SetOptionLabels();
 	}
 

@@ -115,6 +115,32 @@ wait 2";
 		}
 	}
 
+	// Vibration turned on stays on at the next start, and a hit in a run vibrates.
+	[Fact]
+	public void VibrationTurnedOnStaysOnAndAHitInARunVibrates()
+	{
+		using (Device d = new Device())
+		{
+			using (Play p = RunTests.Returning(d))
+			{
+				p.Do("click Main3D/Setting\nwait 2\nclick Setting3D/Vibration");
+				Assert.Contains("VibrationLbl \"On\"", p.Show("Setting3D"));
+			}
+			using (Play p = d.Start())
+			{
+				p.Do("wait 5\nclick Main3D/Setting\nwait 2");
+				Assert.Contains("VibrationLbl \"On\"", p.Show("Setting3D"));
+				p.Do("click Setting3D/Back\nwait 2");
+				RunTests.Start(p, 2);
+				RunTests.Until(p, "UI Root/Quiz/PassedTimeLbl", "Time 0");
+				Assert.DoesNotContain("[engine] vibrate", p.Log);
+				p.Do("click UI Root/Common/AutoButton\nwait 10");
+				Assert.Contains("[engine] vibrate", p.Log);
+				Assert.Equal(0, p.Exceptions);
+			}
+		}
+	}
+
 	[Fact]
 	public void PausingTheAppTellsTheServer()
 	{
