@@ -475,8 +475,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The run's gold (capped at umode_max_gold) and shoes (umode_max_rshoes) as reported, R-cash and
-		/// league points of the completed challenges (times hell_plus_try_reward in hell mode), league points
+		/// The run's gold (capped at umode_max_gold) and shoes (umode_max_rshoes) as reported, gold, R-cash
+		/// and league points of the completed challenges (times hell_plus_try_reward in hell mode), league points
 		/// for the distance (one per 100 m times the league's correction), the league's bonus percents,
 		/// the best distance and its ranking.
 		/// </summary>
@@ -493,7 +493,11 @@ namespace GameServer
 			{
 				foreach (MTB_CHALLENGE_REWARD_MST reward in m_Unlimit.meta_challenge_reward_list.FindAll(p => p.try_idx == tryIdx))
 				{
-					if (reward.try_reward_type == eITEM_MAIN_CATE.RCASH)
+					if (reward.try_reward_type == eITEM_MAIN_CATE.GOLD)
+					{
+						gold += (int)(reward.try_reward_amount * factor);
+					}
+					else if (reward.try_reward_type == eITEM_MAIN_CATE.RCASH)
 					{
 						rcash += (int)(reward.try_reward_amount * factor);
 					}

@@ -101,6 +101,7 @@ wait 1
 
 			// The next barricade: 20 R-cash wanted, none left: the game's message, no request.
 			Until(play, Revival, "RevivalCostLbl \"20\"");
+			string counter = play.Show("UI Root/Common/Gold");
 			Assert.Contains("HaveRCashLbl \"0\"", play.Show(Revival));
 			play.Do("click " + Revival + "/RevivalBtn\nwait 0.5");
 			Assert.Contains("Not enough R-cash to revive.", play.Show("SceneMgr/MsgPopupWindow"));
@@ -112,6 +113,8 @@ wait 1
 			string result = play.Show("UI Root/ResultWindow");
 			Assert.Contains("InfinityDistanceLbl \"" + user.best_distance.ToString("#,##0") + " M\"", result);
 			Assert.Contains("GoldLbl \"" + (user.money.gold_qty - gold).ToString("#,##0") + "\"", result);
+			// The gold is the run's counter: the coins and the cleared challenge's 100 gold.
+			Assert.Contains("Gold \"" + (user.money.gold_qty - gold) + "\"", counter);
 			Assert.Contains("LeaguePointLbl \"" + (user.league.league_point - lp) + "\"", result);
 			Assert.Contains("OtherLbl \"Challenges cleared: 1\"", result);
 			Assert.True(user.best_distance > 3 * 192);
