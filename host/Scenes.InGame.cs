@@ -163,6 +163,9 @@ public static partial class Scenes
 			m.CharacterSkillUpSp = Widget<UISprite>(r, "CharacterSkillUpSp");
 			m.m_AutoButton = common.AutoButton;
 			m.AutoBackgroundSp = Widget<UISprite>(common.AutoButton.transform, "AutoBackgroundSp");
+			// The scene's look of the button, auto on: a mission run sets it by the trainer level, an
+			// endless run (auto on for trainer levels 1 and 2) keeps it until the button is tapped.
+			m.AutoBackgroundSp.spriteName = "IngameAuto01";
 			m.BackJumpButton = common.BackJumpButton;
 			m.DashButton = common.DashButton;
 			m.ItemButton = common.ItemButton;
