@@ -12,8 +12,6 @@ public class WebViewObject : MonoBehaviour
 		get { return m_History.Count > 0 ? m_History[m_History.Count - 1] : null; }
 	}
 
-	public bool Visible { get; private set; }
-
 	// The callback gets the page's messages (Unity.call); no page runs here, so none come.
 	public void Init(Action<string> cb)
 	{
@@ -33,7 +31,6 @@ public class WebViewObject : MonoBehaviour
 
 	public void SetVisibility(bool v)
 	{
-		Visible = v;
 		Debug.Log("[webview] " + (v ? "shown" : "hidden"));
 	}
 

@@ -20,26 +20,15 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface ILocalUser
 	{
-		bool authenticated { get; }
-
 		void Authenticate(Action<bool> callback);
 	}
 
 	public interface ISocialPlatform
 	{
 		ILocalUser localUser { get; }
-
-		void ReportProgress(string achievementID, double progress, Action<bool> callback);
-
-		void ReportScore(long score, string board, Action<bool> callback);
-
-		void ShowAchievementsUI();
-
-		void ShowLeaderboardUI();
 	}
 
-	// The engine's own platform. Sign-in fails unless a test sets SignInAvailable; a report is logged and
-	// answers whether the user is signed in.
+	// The engine's own platform. Sign-in fails unless a test sets SignInAvailable.
 	public class Local : ISocialPlatform
 	{
 		public static bool SignInAvailable;
@@ -49,30 +38,6 @@ namespace UnityEngine.SocialPlatforms
 		public ILocalUser localUser
 		{
 			get { return m_User; }
-		}
-
-		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-		{
-			Debug.Log("[social] report progress " + achievementID + " " + progress + (m_User.authenticated ? "" : " (not signed in)"));
-			if (callback != null)
-				callback(m_User.authenticated);
-		}
-
-		public void ReportScore(long score, string board, Action<bool> callback)
-		{
-			Debug.Log("[social] report score " + score + " to " + board + (m_User.authenticated ? "" : " (not signed in)"));
-			if (callback != null)
-				callback(m_User.authenticated);
-		}
-
-		public void ShowAchievementsUI()
-		{
-			Debug.Log("[social] show achievements");
-		}
-
-		public void ShowLeaderboardUI()
-		{
-			Debug.Log("[social] show leaderboard");
 		}
 	}
 
