@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		public static float time { get { return s_Time; } }
 
-		public static float timeSinceLevelLoad { get { return s_Time; } }
-
 		public static float deltaTime { get { return s_Delta; } }
 
 		public static float smoothDeltaTime { get { return s_Delta; } }
@@ -52,13 +50,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class UnityException : Exception
-	{
-		public UnityException() { }
-
-		public UnityException(string message) : base(message) { }
-	}
-
 	public class MissingReferenceException : Exception
 	{
 		public MissingReferenceException() { }
@@ -66,7 +57,7 @@ namespace UnityEngine
 		public MissingReferenceException(string message) : base(message) { }
 	}
 
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
 	public static class Debug
 	{
@@ -83,44 +74,22 @@ namespace UnityEngine
 
 		public static void Log(object message) { Write(LogType.Log, message); }
 
-		public static void Log(object message, Object context) { Write(LogType.Log, message); }
-
-		public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
-
 		public static void LogWarning(object message) { Write(LogType.Warning, message); }
 
-		public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
-
-		public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
-
 		public static void LogError(object message) { Write(LogType.Error, message); }
-
-		public static void LogError(object message, Object context) { Write(LogType.Error, message); }
 
 		public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
 
 		public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
 
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-
 		public static void DebugBreak() { }
-
-		public static void Break() { }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Icelandic = 19, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18 }
-
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
@@ -158,11 +127,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-
-		public static string temporaryCachePath { get { return persistentDataPath; } }
 
 		public static RuntimePlatform platform
 		{
@@ -178,30 +143,12 @@ namespace UnityEngine
 
 		public static bool isPlaying { get { return true; } }
 
-		public static bool isMobilePlatform { get { return true; } }
-
-		public static bool runInBackground { get; set; }
-
-		public static int targetFrameRate { get; set; }
-
-		public static string version { get { return "1.0.8"; } }
-
-		public static string bundleIdentifier { get { return "com.game.client"; } }
-
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-
 		public static string loadedLevelName { get { return Runtime.LoadedLevelName; } }
-
-		public static int loadedLevel { get { return Runtime.LoadedLevel; } }
 
 		public static bool isLoadingLevel { get; internal set; }
 
-		// URLs the game asked the device to open (a browser or store page), in order.
-		public static readonly List<string> OpenedURLs = new List<string>();
-
 		public static void OpenURL(string url)
 		{
-			OpenedURLs.Add(url);
 			Debug.Log("[engine] open URL " + url);
 		}
 
@@ -220,13 +167,9 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) { Request(name, false, true); }
 
-		public static void LoadLevelAdditive(string name) { Request(name, true, true); }
-
 		public static AsyncOperation LoadLevelAsync(string name) { return Request(name, false, false); }
 
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Request(name, true, false); }
-
-		public static void CaptureScreenshot(string filename) { }
 	}
 
 	public static class PlayerPrefs
@@ -312,8 +255,6 @@ namespace UnityEngine
 			return v == null ? defaultValue : int.Parse(v);
 		}
 
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
 		public static float GetFloat(string key, float defaultValue)
 		{
 			string v = Get(key, 'f');
@@ -351,19 +292,7 @@ namespace UnityEngine
 		}
 
 		public static string deviceModel { get { return "Stand-in Device"; } }
-
-		public static string deviceName { get { return "stand-in"; } }
-
-		public static string operatingSystem { get { return "Android OS 6.0 / API-23"; } }
-
-		public static int systemMemorySize { get { return 2048; } }
-
-		public static int graphicsMemorySize { get { return 512; } }
-
-		public static int processorCount { get { return Environment.ProcessorCount; } }
 	}
-
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 
 	public static class Screen
 	{
@@ -372,20 +301,6 @@ namespace UnityEngine
 		public static int height { get; set; } = 720;
 
 		public static float dpi { get { return 320f; } }
-
-		public static int sleepTimeout { get; set; }
-
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-
-		public static bool fullScreen { get; set; } = true;
-
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
-	}
-
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Handheld
@@ -400,8 +315,6 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
 		public TextAsset() { }
-
-		public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
 	}
 
 	public class ResourceRequest : AsyncOperation
@@ -423,11 +336,6 @@ namespace UnityEngine
 		public static Object Load(string path)
 		{
 			return Load(path, typeof(Object));
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
 		}
 
 		public static Object Load(string path, Type type)
@@ -465,11 +373,6 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static ResourceRequest LoadAsync(string path)
-		{
-			return LoadAsync(path, typeof(Object));
-		}
-
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object
 		{
 			return LoadAsync(path, typeof(T));
@@ -480,22 +383,10 @@ namespace UnityEngine
 			return new ResourceRequest { asset = Load(path, type), m_Progress = 1f, m_Done = true };
 		}
 
-		public static Object[] LoadAll(string path)
-		{
-			return new Object[0];
-		}
-
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			return new T[0];
-		}
-
 		public static AsyncOperation UnloadUnusedAssets()
 		{
 			return new AsyncOperation { m_Progress = 1f, m_Done = true };
 		}
-
-		public static void UnloadAsset(Object asset) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
@@ -507,73 +398,9 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0;
-
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; }
+		public RequireComponent(Type requiredComponent) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class DisallowMultipleComponent : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class AddComponentMenu : Attribute
-	{
-		public AddComponentMenu(string menuName) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TooltipAttribute : Attribute
-	{
-		public TooltipAttribute(string tooltip) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HeaderAttribute : Attribute
-	{
-		public HeaderAttribute(string header) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute
-	{
-		public RangeAttribute(float min, float max) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SpaceAttribute : Attribute
-	{
-		public SpaceAttribute() { }
-
-		public SpaceAttribute(float height) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class MultilineAttribute : Attribute
-	{
-		public MultilineAttribute() { }
-
-		public MultilineAttribute(int lines) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TextAreaAttribute : Attribute
-	{
-		public TextAreaAttribute() { }
-
-		public TextAreaAttribute(int minLines, int maxLines) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Method)]
-	public sealed class ContextMenu : Attribute
-	{
-		public ContextMenu(string itemName) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Method)]
-	public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
 }

@@ -4,17 +4,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+	public enum TouchPhase { Began = 0, Moved = 1, Ended = 3 }
 
 	public struct Touch
 	{
 		public int fingerId { get; set; }
 
 		public Vector2 position { get; set; }
-
-		public Vector2 deltaPosition { get; set; }
-
-		public float deltaTime { get; set; }
 
 		public int tapCount { get; set; }
 
@@ -30,7 +26,6 @@ namespace UnityEngine
 			public readonly List<Touch> Touches = new List<Touch>();
 			public bool MouseDown;
 			public bool MouseUp;
-			public bool MouseHeld;
 			public Vector3 Mouse;
 		}
 
@@ -39,10 +34,6 @@ namespace UnityEngine
 		static Frame s_Current = new Frame();
 
 		static Vector3 s_Mouse;
-
-		public static bool multiTouchEnabled { get; set; }
-
-		public static int QueuedFrames { get { return s_Queue.Count; } }
 
 		public static void Enqueue(Frame frame)
 		{
@@ -63,10 +54,9 @@ namespace UnityEngine
 			for (int i = 0; i <= frames; i++)
 			{
 				Vector2 p = Vector2.Lerp(from, to, (float)i / frames);
-				Vector2 prev = i == 0 ? p : Vector2.Lerp(from, to, (float)(i - 1) / frames);
 				TouchPhase phase = i == 0 ? TouchPhase.Began : i == frames ? TouchPhase.Ended : TouchPhase.Moved;
-				Frame f = new Frame { Mouse = p, MouseDown = i == 0, MouseUp = i == frames, MouseHeld = i < frames };
-				f.Touches.Add(new Touch { fingerId = 0, position = p, deltaPosition = p - prev, deltaTime = Time.deltaTime, tapCount = 1, phase = phase });
+				Frame f = new Frame { Mouse = p, MouseDown = i == 0, MouseUp = i == frames };
+				f.Touches.Add(new Touch { fingerId = 0, position = p, tapCount = 1, phase = phase });
 				Enqueue(f);
 			}
 		}
@@ -93,35 +83,17 @@ namespace UnityEngine
 
 		public static int touchCount { get { return s_Current.Touches.Count; } }
 
-		public static Touch[] touches { get { return s_Current.Touches.ToArray(); } }
-
 		public static Touch GetTouch(int index) { return s_Current.Touches[index]; }
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Current.MouseDown; }
 
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Current.MouseUp; }
 
-		public static bool GetMouseButton(int button) { return button == 0 && (s_Current.MouseHeld || s_Current.MouseDown); }
-
 		public static bool GetKeyDown(KeyCode key) { return s_Current.Keys.Contains(key); }
 
 		public static bool GetKeyUp(KeyCode key) { return s_Current.Keys.Contains(key); }
 
 		public static bool GetKey(KeyCode key) { return s_Current.Keys.Contains(key); }
-
-		public static bool GetKeyDown(string name) { return s_Current.Keys.Exists(k => k.ToString().ToLowerInvariant() == name.ToLowerInvariant()); }
-
-		public static bool GetKey(string name) { return GetKeyDown(name); }
-
-		public static bool anyKeyDown { get { return s_Current.Keys.Count > 0 || s_Current.MouseDown; } }
-
-		public static bool anyKey { get { return anyKeyDown; } }
-
-		public static float GetAxis(string axis) { return 0f; }
-
-		public static bool GetButtonDown(string button) { return false; }
-
-		public static Vector3 acceleration { get { return Vector3.zero; } }
 	}
 
 	public enum KeyCode

@@ -7,11 +7,9 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+	public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class Object
 	{
@@ -36,11 +34,6 @@ namespace UnityEngine
 		}
 
 		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID()
-		{
-			return m_InstanceID;
-		}
 
 		static bool IsNull(Object o)
 		{
@@ -109,11 +102,6 @@ namespace UnityEngine
 			Destroy(obj, 0f);
 		}
 
-		public static void DestroyObject(Object obj, float t)
-		{
-			Destroy(obj, t);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -138,11 +126,6 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return Cloner.Clone(original, parent);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Instantiate((Object)original);
@@ -151,11 +134,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			return (T)Instantiate((Object)original, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)Instantiate((Object)original, parent);
 		}
 
 		public static Object FindObjectOfType(Type type)
@@ -168,11 +146,6 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			return (T)FindObjectOfType(typeof(T));
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return Runtime.FindAll(type).ToArray();
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -195,8 +168,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 
 		public int layer { get; set; }
-
-		public bool isStatic { get; set; }
 
 		public GameObject() : this("New Game Object")
 		{
@@ -247,12 +218,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
 		public void SetActive(bool value)
 		{
 			if (m_ActiveSelf == value)
@@ -262,12 +227,6 @@ namespace UnityEngine
 			bool now = activeInHierarchy;
 			if (was != now)
 				Runtime.ActivationChanged(this, now);
-		}
-
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in transform.GetComponentsInChildren<Transform>(true))
-				t.gameObject.SetActive(state);
 		}
 
 		public bool CompareTag(string tag)
@@ -302,14 +261,6 @@ namespace UnityEngine
 			return (T)(object)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-				if (!c.m_Destroyed && c.GetType().Name == type)
-					return c;
-			return null;
-		}
-
 		public Component[] GetComponents(Type type)
 		{
 			return m_Components.FindAll(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray();
@@ -320,39 +271,14 @@ namespace UnityEngine
 			return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c);
 		}
 
-		public Component GetComponentInChildren(Type type)
-		{
-			return transform.GetComponentInChildren(type);
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return transform.GetComponentInChildren<T>();
 		}
 
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			return transform.GetComponentInChildren<T>(includeInactive);
-		}
-
 		public T[] GetComponentsInChildren<T>()
 		{
 			return transform.GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			return transform.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			return transform.GetComponentsInChildren(type, includeInactive);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return transform.GetComponentInParent<T>();
 		}
 
 		public void SendMessage(string methodName)
@@ -365,11 +291,6 @@ namespace UnityEngine
 			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			Messages.Send(this, methodName, value);
@@ -379,22 +300,6 @@ namespace UnityEngine
 		{
 			for (Transform t = transform; t != null; t = t.parent)
 				Messages.Send(t.gameObject, methodName, value);
-		}
-
-		public void SendMessageUpwards(string methodName, SendMessageOptions options)
-		{
-			SendMessageUpwards(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (Transform t in transform.GetComponentsInChildren<Transform>(false))
-				Messages.Send(t.gameObject, methodName, parameter);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
 		}
 
 		public static GameObject Find(string name)
@@ -417,34 +322,6 @@ namespace UnityEngine
 		{
 			return Runtime.AllGameObjects(false).FindAll(g => g.tag == tag).ToArray();
 		}
-
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshFilter>();
-			go.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere)
-				go.AddComponent<SphereCollider>();
-			else if (type == PrimitiveType.Capsule)
-				go.AddComponent<CapsuleCollider>();
-			else
-				go.AddComponent<BoxCollider>();
-			return go;
-		}
-
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-
-		public Collider collider { get { return GetComponent<Collider>(); } }
-
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-
-		public Animation animation { get { return GetComponent<Animation>(); } }
-
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-
-		public Camera camera { get { return GetComponent<Camera>(); } }
-
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
 	public class Component : Object
@@ -476,55 +353,13 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-
-		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-
-		public Component GetComponentInChildren(Type type) { return transform.GetComponentInChildren(type); }
-
-		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(false); }
-
-		public T GetComponentInChildren<T>(bool includeInactive) { return transform.GetComponentInChildren<T>(includeInactive); }
-
 		public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(false); }
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
-
-		public Component[] GetComponentsInChildren(Type type) { return transform.GetComponentsInChildren(type, false); }
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return transform.GetComponentsInChildren(type, includeInactive); }
-
 		public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
-
-		public T[] GetComponentsInParent<T>() { return transform.GetComponentsInParent<T>(); }
 
 		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
 
 		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-
-		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessageUpwards(methodName, value, options); }
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
-
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-
-		public Collider collider { get { return GetComponent<Collider>(); } }
-
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-
-		public Animation animation { get { return GetComponent<Animation>(); } }
-
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-
-		public Camera camera { get { return GetComponent<Camera>(); } }
-
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
 	public class Behaviour : Component
@@ -577,16 +412,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutine(routine);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Runtime.StopCoroutines(this, c => c.m_Routine == routine);
-		}
-
 		public void StopCoroutine(Coroutine routine)
 		{
 			Runtime.StopCoroutines(this, c => c == routine);
@@ -602,34 +427,14 @@ namespace UnityEngine
 			Runtime.StopCoroutines(this, c => true);
 		}
 
-		public void Invoke(string methodName, float time)
-		{
-			Runtime.AddInvoke(this, methodName, time, -1f);
-		}
-
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Runtime.AddInvoke(this, methodName, time, repeatRate);
 		}
 
-		public void CancelInvoke()
-		{
-			Runtime.CancelInvoke(this, null);
-		}
-
 		public void CancelInvoke(string methodName)
 		{
 			Runtime.CancelInvoke(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return Runtime.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Runtime.IsInvoking(this, methodName);
 		}
 
 		public static void print(object message)

@@ -11,53 +11,19 @@ namespace UnityEngine
 		// The project's layers, by the numbers its scenes would give them.
 		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Ground", "Player", "NPC", "Prab", "Section", "Lod", "Noway" };
 
-		public int value;
-
 		public static int NameToLayer(string name)
 		{
 			return Array.IndexOf(s_Names, name);
 		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
-		}
-
-		public static int GetMask(params string[] names)
-		{
-			int mask = 0;
-			foreach (string n in names)
-				if (NameToLayer(n) >= 0)
-					mask |= 1 << NameToLayer(n);
-			return mask;
-		}
-
-		public static implicit operator int(LayerMask m) { return m.value; }
-
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	}
 
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
-	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-
-	public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
-
-	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
-
-	public class PhysicMaterial : Object
-	{
-	}
 
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
 
 		public bool isTrigger { get; set; }
-
-		public PhysicMaterial material { get; set; }
-
-		public PhysicMaterial sharedMaterial { get; set; }
 
 		public Rigidbody attachedRigidbody
 		{
@@ -81,11 +47,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 ClosestPointOnBounds(Vector3 position)
-		{
-			return bounds.ClosestPoint(position);
-		}
-
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
@@ -93,7 +54,7 @@ namespace UnityEngine
 			if (!bounds.IntersectRay(ray, out d) || d > maxDistance)
 				return false;
 			d = Mathf.Max(d, 0f);
-			hitInfo = new RaycastHit { m_Collider = this, point = ray.GetPoint(d), distance = d, normal = -ray.direction };
+			hitInfo = new RaycastHit { m_Collider = this, point = ray.GetPoint(d), distance = d };
 			return true;
 		}
 	}
@@ -141,41 +102,18 @@ namespace UnityEngine
 	{
 		public Mesh sharedMesh { get; set; }
 
-		public bool convex { get; set; }
-
 		internal override Bounds LocalBox { get { return sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one); } }
-	}
-
-	public class CharacterController : Collider
-	{
-		public bool isGrounded { get { return true; } }
-
-		public void Move(Vector3 motion) { transform.position += motion; }
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
 
-		public Vector3 angularVelocity { get; set; }
-
 		public float mass { get; set; } = 1f;
-
-		public float drag { get; set; }
-
-		public float angularDrag { get; set; }
 
 		public bool useGravity { get; set; } = true;
 
 		public bool isKinematic { get; set; }
-
-		public bool detectCollisions { get; set; } = true;
-
-		public RigidbodyConstraints constraints { get; set; }
-
-		public CollisionDetectionMode collisionDetectionMode { get; set; }
-
-		public RigidbodyInterpolation interpolation { get; set; }
 
 		public Vector3 position
 		{
@@ -183,15 +121,7 @@ namespace UnityEngine
 			set { transform.position = value; }
 		}
 
-		public Quaternion rotation
-		{
-			get { return transform.rotation; }
-			set { transform.rotation = value; }
-		}
-
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
 
 		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
 
@@ -210,45 +140,16 @@ namespace UnityEngine
 				velocity += force / m * Time.deltaTime;
 		}
 
-		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-
-		public void AddTorque(Vector3 torque) { }
-
 		public void AddTorque(Vector3 torque, ForceMode mode) { }
-
-		public void AddExplosionForce(float force, Vector3 position, float radius) { AddForce((transform.position - position).normalized * force, ForceMode.Impulse); }
-
-		public void MovePosition(Vector3 position) { transform.position = position; }
-
-		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
-
-		public void Sleep() { velocity = Vector3.zero; }
-
-		public void WakeUp() { }
-
-		public bool IsSleeping() { return velocity == Vector3.zero; }
 	}
 
 	public class Joint : Component
 	{
-		public Rigidbody connectedBody { get; set; }
-
-		public Vector3 anchor { get; set; }
-
-		public Vector3 axis { get; set; }
-
 		public float breakForce { get; set; } = Mathf.Infinity;
 	}
 
 	public class HingeJoint : Joint
 	{
-		public bool useSpring { get; set; }
-
-		public bool useLimits { get; set; }
-
-		public bool useMotor { get; set; }
-
-		public float angle { get { return 0f; } }
 	}
 
 	public struct RaycastHit
@@ -257,28 +158,16 @@ namespace UnityEngine
 
 		public Vector3 point { get; set; }
 
-		public Vector3 normal { get; set; }
-
 		public float distance { get; set; }
 
 		public Collider collider { get { return m_Collider; } }
 
 		public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
-
-		public Rigidbody rigidbody { get { return m_Collider == null ? null : m_Collider.attachedRigidbody; } }
-
-		public Vector2 textureCoord { get { return Vector2.zero; } }
 	}
 
 	public class ContactPoint
 	{
-		public Vector3 point { get; set; }
-
 		public Vector3 normal { get; set; }
-
-		public Collider thisCollider { get; set; }
-
-		public Collider otherCollider { get; set; }
 	}
 
 	public class Collision
@@ -287,22 +176,12 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return collider.gameObject; } }
 
-		public Transform transform { get { return collider.transform; } }
-
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-
-		public Vector3 relativeVelocity { get; internal set; }
-
 		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
 	}
 
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = -5;
-
-		public const int AllLayers = -1;
-
-		public const int IgnoreRaycastLayer = 4;
 
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
@@ -321,65 +200,15 @@ namespace UnityEngine
 			return all;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction)
-		{
-			RaycastHit hit;
-			return Raycast(new Ray(origin, direction), out hit, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-		{
-			RaycastHit hit;
-			return Raycast(new Ray(origin, direction), out hit, maxDistance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-		{
-			RaycastHit hit;
-			return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers);
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray)
-		{
-			RaycastHit hit;
-			return Raycast(ray, out hit, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Ray ray, float maxDistance)
-		{
-			RaycastHit hit;
-			return Raycast(ray, out hit, maxDistance, DefaultRaycastLayers);
 		}
 
 		public static bool Raycast(Ray ray, float maxDistance, int layerMask)
 		{
 			RaycastHit hit;
 			return Raycast(ray, out hit, maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-		{
-			return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -392,21 +221,6 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Ray ray)
 		{
 			return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
-		{
-			return RaycastAll(ray, maxDistance, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-		{
-			return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
-		{
-			return RaycastAll(new Ray(origin, direction), maxDistance, DefaultRaycastLayers);
 		}
 
 		// Hits nearest first; triggers count, as the engine's default does.
@@ -425,49 +239,11 @@ namespace UnityEngine
 			return hits.ToArray();
 		}
 
-		public static bool Linecast(Vector3 start, Vector3 end)
-		{
-			RaycastHit hit;
-			return Linecast(start, end, out hit, DefaultRaycastLayers);
-		}
-
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
-		{
-			RaycastHit hit;
-			return Linecast(start, end, out hit, layerMask);
-		}
-
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
-		{
-			return Linecast(start, end, out hitInfo, DefaultRaycastLayers);
-		}
-
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
 		{
 			Vector3 d = end - start;
 			return Raycast(new Ray(start, d), out hitInfo, d.magnitude, layerMask);
 		}
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius)
-		{
-			return OverlapSphere(position, radius, AllLayers);
-		}
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
-		{
-			return Colliders().FindAll(c => (layerMask & (1 << c.gameObject.layer)) != 0 && (c.bounds.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
-		}
-
-		public static bool CheckSphere(Vector3 position, float radius)
-		{
-			return OverlapSphere(position, radius).Length > 0;
-		}
-
-		public static void IgnoreCollision(Collider a, Collider b) { }
-
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
-
-		public static void IgnoreLayerCollision(int a, int b, bool ignore) { }
 
 		// Moves the rigidbodies and sends the contact messages for this frame.
 		internal static void Step()

@@ -39,8 +39,6 @@ namespace UnityEngine
 
 		public static bool QuitRequested;
 
-		internal static bool s_InEndOfFrame;
-
 		// Forgets every object, coroutine and pending load: a fresh start of the player.
 		public static void Reset()
 		{
@@ -387,11 +385,6 @@ namespace UnityEngine
 			s_Invokes.RemoveAll(i => i.Owner == (object)b && (method == null || i.Method == method));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour b, string method)
-		{
-			return s_Invokes.Exists(i => i.Owner == (object)b && (method == null || i.Method == method));
-		}
-
 		class Invocation
 		{
 			public MonoBehaviour Owner;
@@ -460,9 +453,7 @@ namespace UnityEngine
 			CallStarted("LateUpdate");
 			CallStarted("OnGUI");
 			GUI.EndFrame();
-			s_InEndOfFrame = true;
 			StepCoroutines(true);
-			s_InEndOfFrame = false;
 			foreach (KeyValuePair<Object, float> d in s_Destroy.ToArray())
 			{
 				if (Time.time >= d.Value)
@@ -630,33 +621,6 @@ namespace UnityEngine
 		public void Reset() { }
 	}
 
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-
-		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-
-		public override bool keepWaiting { get { return !m_Predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-
-		public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-
-		public override bool keepWaiting { get { return m_Predicate(); } }
-	}
-
-	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float m_Until;
-
-		public WaitForSecondsRealtime(float time) { m_Until = Time.realtimeSinceStartup + time; }
-
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_Until; } }
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		internal string m_Scene;
@@ -670,7 +634,5 @@ namespace UnityEngine
 		public float progress { get { return m_Progress; } }
 
 		public bool isDone { get { return m_Done; } }
-
-		public int priority { get; set; }
 	}
 }

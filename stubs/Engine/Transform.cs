@@ -20,24 +20,22 @@ namespace UnityEngine
 
 		Vector3 m_LocalScale = Vector3.one;
 
-		public bool hasChanged { get; set; }
-
 		public Vector3 localPosition
 		{
 			get { return m_LocalPosition; }
-			set { m_LocalPosition = value; hasChanged = true; }
+			set { m_LocalPosition = value; }
 		}
 
 		public Quaternion localRotation
 		{
 			get { return m_LocalRotation; }
-			set { m_LocalRotation = value; hasChanged = true; }
+			set { m_LocalRotation = value; }
 		}
 
 		public Vector3 localScale
 		{
 			get { return m_LocalScale; }
-			set { m_LocalScale = value; hasChanged = true; }
+			set { m_LocalScale = value; }
 		}
 
 		public Vector3 localEulerAngles
@@ -113,11 +111,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform p)
-		{
-			SetParent(p, true);
-		}
-
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == m_Parent)
@@ -164,35 +157,6 @@ namespace UnityEngine
 			return m_Children[index];
 		}
 
-		public int GetSiblingIndex()
-		{
-			return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			if (m_Parent == null)
-				return;
-			m_Parent.m_Children.Remove(this);
-			m_Parent.m_Children.Insert(Mathf.Clamp(index, 0, m_Parent.m_Children.Count), this);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform c in m_Children.ToArray())
-				c.SetParent(null, true);
-		}
-
 		public bool IsChildOf(Transform p)
 		{
 			for (Transform t = this; t != null; t = t.m_Parent)
@@ -233,31 +197,6 @@ namespace UnityEngine
 			return m_Children.ToArray().GetEnumerator();
 		}
 
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
-		}
-
 		public void Rotate(Vector3 eulers)
 		{
 			Rotate(eulers, Space.Self);
@@ -270,16 +209,6 @@ namespace UnityEngine
 				localRotation = m_LocalRotation * q;
 			else
 				rotation = q * rotation;
-		}
-
-		public void Rotate(float x, float y, float z)
-		{
-			Rotate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Rotate(float x, float y, float z, Space relativeTo)
-		{
-			Rotate(new Vector3(x, y, z), relativeTo);
 		}
 
 		public void Rotate(Vector3 axis, float angle)
@@ -296,13 +225,6 @@ namespace UnityEngine
 				rotation = q * rotation;
 		}
 
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
 		public void LookAt(Transform target)
 		{
 			LookAt(target.position, Vector3.up);
@@ -311,11 +233,6 @@ namespace UnityEngine
 		public void LookAt(Transform target, Vector3 worldUp)
 		{
 			LookAt(target.position, worldUp);
-		}
-
-		public void LookAt(Vector3 worldPosition)
-		{
-			LookAt(worldPosition, Vector3.up);
 		}
 
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -345,21 +262,6 @@ namespace UnityEngine
 			return rotation * d;
 		}
 
-		public Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return Quaternion.Inverse(rotation) * d;
-		}
-
-		public Vector3 TransformVector(Vector3 v)
-		{
-			return localToWorldMatrix.MultiplyVector(v);
-		}
-
-		public Vector3 InverseTransformVector(Vector3 v)
-		{
-			return worldToLocalMatrix.MultiplyVector(v);
-		}
-
 		internal void Collect(List<Transform> into, bool includeInactive)
 		{
 			if (!includeInactive && !gameObject.activeInHierarchy && !gameObject.m_IsAsset)
@@ -370,24 +272,18 @@ namespace UnityEngine
 					c.Collect(into, includeInactive);
 		}
 
-		public new Component GetComponentInChildren(Type type)
-		{
-			Component[] all = GetComponentsInChildren(type, false);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public new T GetComponentInChildren<T>()
+		public T GetComponentInChildren<T>()
 		{
 			return GetComponentInChildren<T>(false);
 		}
 
-		public new T GetComponentInChildren<T>(bool includeInactive)
+		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			T[] all = GetComponentsInChildren<T>(includeInactive);
 			return all.Length > 0 ? all[0] : default(T);
 		}
 
-		public new Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Transform> ts = new List<Transform>();
 			Collect(ts, includeInactive);
@@ -397,7 +293,7 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public new T[] GetComponentsInChildren<T>(bool includeInactive)
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c);
 		}
@@ -411,14 +307,6 @@ namespace UnityEngine
 					return c;
 			}
 			return default(T);
-		}
-
-		public new T[] GetComponentsInParent<T>()
-		{
-			List<T> found = new List<T>();
-			for (Transform t = this; t != null; t = t.m_Parent)
-				found.AddRange(t.gameObject.GetComponents<T>());
-			return found.ToArray();
 		}
 	}
 }
