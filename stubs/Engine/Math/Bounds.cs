@@ -18,8 +18,6 @@ namespace UnityEngine
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 
-		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-
 		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
 
 		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
@@ -37,45 +35,10 @@ namespace UnityEngine
 			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
 		}
 
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.min);
-			Encapsulate(bounds.max);
-		}
-
-		public void Expand(float amount)
-		{
-			amount *= 0.5f;
-			m_Extents += new Vector3(amount, amount, amount);
-		}
-
-		public void Expand(Vector3 amount)
-		{
-			m_Extents += amount * 0.5f;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = min, hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
-
 		public bool Intersects(Bounds bounds)
 		{
 			Vector3 lo = min, hi = max, oLo = bounds.min, oHi = bounds.max;
 			return lo.x <= oHi.x && hi.x >= oLo.x && lo.y <= oHi.y && hi.y >= oLo.y && lo.z <= oHi.z && hi.z >= oLo.z;
-		}
-
-		public Vector3 ClosestPoint(Vector3 point)
-		{
-			Vector3 lo = min, hi = max;
-			return new Vector3(Mathf.Clamp(point.x, lo.x, hi.x), Mathf.Clamp(point.y, lo.y, hi.y), Mathf.Clamp(point.z, lo.z, hi.z));
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
 		}
 
 		// Slab test. distance is where the ray enters the box: negative when it starts inside.
@@ -108,16 +71,6 @@ namespace UnityEngine
 			}
 			distance = tNear;
 			return true;
-		}
-
-		public static bool operator ==(Bounds lhs, Bounds rhs)
-		{
-			return lhs.center == rhs.center && lhs.extents == rhs.extents;
-		}
-
-		public static bool operator !=(Bounds lhs, Bounds rhs)
-		{
-			return !(lhs == rhs);
 		}
 
 		public override bool Equals(object other)

@@ -72,19 +72,6 @@ namespace UnityEngine
 
 		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
 
-		public static Matrix4x4 identity
-		{
-			get
-			{
-				Matrix4x4 m = new Matrix4x4();
-				m.m00 = 1f;
-				m.m11 = 1f;
-				m.m22 = 1f;
-				m.m33 = 1f;
-				return m;
-			}
-		}
-
 		// Translation * Rotation * Scale.
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
@@ -149,31 +136,12 @@ namespace UnityEngine
 				+ e(0, 2) * (e(1, 0) * e(2, 1) - e(1, 1) * e(2, 0));
 		}
 
-		// Full transform with the divide by w.
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			float x = m00 * p.x + m01 * p.y + m02 * p.z + m03;
-			float y = m10 * p.x + m11 * p.y + m12 * p.z + m13;
-			float z = m20 * p.x + m21 * p.y + m22 * p.z + m23;
-			float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-			w = 1f / w;
-			return new Vector3(x * w, y * w, z * w);
-		}
-
 		public Vector3 MultiplyPoint3x4(Vector3 p)
 		{
 			return new Vector3(
 				m00 * p.x + m01 * p.y + m02 * p.z + m03,
 				m10 * p.x + m11 * p.y + m12 * p.z + m13,
 				m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		}
-
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
 		public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
@@ -183,15 +151,6 @@ namespace UnityEngine
 				for (int c = 0; c < 4; c++)
 					m[r, c] = lhs[r, 0] * rhs[0, c] + lhs[r, 1] * rhs[1, c] + lhs[r, 2] * rhs[2, c] + lhs[r, 3] * rhs[3, c];
 			return m;
-		}
-
-		public static Vector4 operator *(Matrix4x4 lhs, Vector4 v)
-		{
-			return new Vector4(
-				lhs.m00 * v.x + lhs.m01 * v.y + lhs.m02 * v.z + lhs.m03 * v.w,
-				lhs.m10 * v.x + lhs.m11 * v.y + lhs.m12 * v.z + lhs.m13 * v.w,
-				lhs.m20 * v.x + lhs.m21 * v.y + lhs.m22 * v.z + lhs.m23 * v.w,
-				lhs.m30 * v.x + lhs.m31 * v.y + lhs.m32 * v.z + lhs.m33 * v.w);
 		}
 
 		public static bool operator ==(Matrix4x4 lhs, Matrix4x4 rhs)

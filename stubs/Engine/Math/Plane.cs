@@ -17,44 +17,11 @@ namespace UnityEngine
 			m_Distance = -Vector3.Dot(m_Normal, inPoint);
 		}
 
-		public Plane(Vector3 inNormal, float d)
-		{
-			m_Normal = inNormal.normalized;
-			m_Distance = d;
-		}
-
-		public Plane(Vector3 a, Vector3 b, Vector3 c)
-		{
-			m_Normal = Vector3.Cross(b - a, c - a).normalized;
-			m_Distance = -Vector3.Dot(m_Normal, a);
-		}
-
 		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
 		public float GetDistanceToPoint(Vector3 point)
 		{
 			return Vector3.Dot(m_Normal, point) + m_Distance;
-		}
-
-		public bool GetSide(Vector3 point)
-		{
-			return GetDistanceToPoint(point) > 0f;
-		}
-
-		// enter is the distance along the ray to the plane; false when parallel or behind the origin.
-		public bool Raycast(Ray ray, out float enter)
-		{
-			float along = Vector3.Dot(ray.direction, m_Normal);
-			float toPlane = -GetDistanceToPoint(ray.origin);
-			if (Mathf.Approximately(along, 0f))
-			{
-				enter = 0f;
-				return false;
-			}
-			enter = toPlane / along;
-			return enter > 0f;
 		}
 
 		public override string ToString()

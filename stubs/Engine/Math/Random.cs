@@ -58,45 +58,5 @@ namespace UnityEngine
 		{
 			return min + (max - min) * value;
 		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (p.sqrMagnitude <= 1f)
-						return p;
-				}
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 p = insideUnitSphere;
-					float sqr = p.sqrMagnitude;
-					if (sqr > 1E-04f)
-						return p / (float)Math.Sqrt(sqr);
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (p.sqrMagnitude <= 1f)
-						return p;
-				}
-			}
-		}
 	}
 }

@@ -20,30 +20,10 @@ namespace UnityEngine
 			m_Height = height;
 		}
 
-		public Rect(Vector2 position, Vector2 size)
-		{
-			m_XMin = position.x;
-			m_YMin = position.y;
-			m_Width = size.x;
-			m_Height = size.y;
-		}
-
 		public float x { get { return m_XMin; } set { m_XMin = value; } }
 		public float y { get { return m_YMin; } set { m_YMin = value; } }
 		public float width { get { return m_Width; } set { m_Width = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
-
-		public Vector2 position
-		{
-			get { return new Vector2(m_XMin, m_YMin); }
-			set { m_XMin = value.x; m_YMin = value.y; }
-		}
-
-		public Vector2 size
-		{
-			get { return new Vector2(m_Width, m_Height); }
-			set { m_Width = value.x; m_Height = value.y; }
-		}
 
 		public Vector2 center
 		{
@@ -76,31 +56,9 @@ namespace UnityEngine
 			set { m_Height = value - m_YMin; }
 		}
 
-		public Vector2 min
-		{
-			get { return new Vector2(xMin, yMin); }
-			set { xMin = value.x; yMin = value.y; }
-		}
-
-		public Vector2 max
-		{
-			get { return new Vector2(xMax, yMax); }
-			set { xMax = value.x; yMax = value.y; }
-		}
-
 		public bool Contains(Vector2 point)
 		{
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			return Contains(new Vector2(point.x, point.y));
-		}
-
-		public bool Overlaps(Rect other)
-		{
-			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
 		}
 
 		public static bool operator ==(Rect lhs, Rect rhs)

@@ -18,28 +18,6 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-				}
-			}
-		}
-
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
 		public static Vector2 up { get { return new Vector2(0f, 1f); } }
@@ -62,17 +40,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Set(float newX, float newY)
-		{
-			x = newX;
-			y = newY;
-		}
-
-		public void Normalize()
-		{
-			this = normalized;
-		}
-
 		public static float Dot(Vector2 lhs, Vector2 rhs)
 		{
 			return lhs.x * rhs.x + lhs.y * rhs.y;
@@ -87,47 +54,6 @@ namespace UnityEngine
 		{
 			t = Mathf.Clamp01(t);
 			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		}
-
-		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-		{
-			Vector2 delta = target - current;
-			float dist = delta.magnitude;
-			if (dist <= maxDistanceDelta || dist == 0f)
-				return target;
-			return current + delta / dist * maxDistanceDelta;
-		}
-
-		public static float Angle(Vector2 from, Vector2 to)
-		{
-			return Vector3.Angle(from, to);
-		}
-
-		public static Vector2 Scale(Vector2 a, Vector2 b)
-		{
-			return new Vector2(a.x * b.x, a.y * b.y);
-		}
-
-		public static Vector2 Min(Vector2 a, Vector2 b)
-		{
-			return new Vector2(Math.Min(a.x, b.x), Math.Min(a.y, b.y));
-		}
-
-		public static Vector2 Max(Vector2 a, Vector2 b)
-		{
-			return new Vector2(Math.Max(a.x, b.x), Math.Max(a.y, b.y));
-		}
-
-		public static Vector2 ClampMagnitude(Vector2 vector, float maxLength)
-		{
-			if (vector.sqrMagnitude > maxLength * maxLength)
-				return vector.normalized * maxLength;
-			return vector;
-		}
-
-		public static implicit operator Vector2(Vector3 v)
-		{
-			return new Vector2(v.x, v.y);
 		}
 
 		public static implicit operator Vector3(Vector2 v)
@@ -145,17 +71,7 @@ namespace UnityEngine
 			return new Vector2(a.x - b.x, a.y - b.y);
 		}
 
-		public static Vector2 operator -(Vector2 a)
-		{
-			return new Vector2(-a.x, -a.y);
-		}
-
 		public static Vector2 operator *(Vector2 a, float d)
-		{
-			return new Vector2(a.x * d, a.y * d);
-		}
-
-		public static Vector2 operator *(float d, Vector2 a)
 		{
 			return new Vector2(a.x * d, a.y * d);
 		}
@@ -163,16 +79,6 @@ namespace UnityEngine
 		public static Vector2 operator /(Vector2 a, float d)
 		{
 			return new Vector2(a.x / d, a.y / d);
-		}
-
-		public static bool operator ==(Vector2 lhs, Vector2 rhs)
-		{
-			return (lhs - rhs).sqrMagnitude < kEpsilon * kEpsilon;
-		}
-
-		public static bool operator !=(Vector2 lhs, Vector2 rhs)
-		{
-			return !(lhs == rhs);
 		}
 
 		public override bool Equals(object other)

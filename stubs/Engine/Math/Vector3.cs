@@ -20,13 +20,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-			z = 0f;
-		}
-
 		public float this[int index]
 		{
 			get
@@ -55,10 +48,8 @@ namespace UnityEngine
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
@@ -84,13 +75,6 @@ namespace UnityEngine
 			if (mag > kEpsilon)
 				return value / mag;
 			return zero;
-		}
-
-		public void Scale(Vector3 scale)
-		{
-			x *= scale.x;
-			y *= scale.y;
-			z *= scale.z;
 		}
 
 		public static Vector3 Scale(Vector3 a, Vector3 b)
@@ -142,24 +126,6 @@ namespace UnityEngine
 			return (float)Math.Acos(cos) * Mathf.Rad2Deg;
 		}
 
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float sqr = Dot(onNormal, onNormal);
-			if (sqr < Mathf.Epsilon)
-				return zero;
-			return onNormal * (Dot(vector, onNormal) / sqr);
-		}
-
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-		{
-			return vector - Project(vector, planeNormal);
-		}
-
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-		{
-			return inDirection - 2f * Dot(inNormal, inDirection) * inNormal;
-		}
-
 		public static Vector3 Min(Vector3 a, Vector3 b)
 		{
 			return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
@@ -168,68 +134,6 @@ namespace UnityEngine
 		public static Vector3 Max(Vector3 a, Vector3 b)
 		{
 			return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			if (vector.sqrMagnitude > maxLength * maxLength)
-				return vector.normalized * maxLength;
-			return vector;
-		}
-
-		// Spherical interpolation of directions, with the lengths interpolated linearly.
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float lenA = a.magnitude;
-			float lenB = b.magnitude;
-			if (lenA < kEpsilon || lenB < kEpsilon)
-				return LerpUnclamped(a, b, t);
-			Vector3 dirA = a / lenA;
-			Vector3 dirB = b / lenB;
-			float angle = Angle(dirA, dirB);
-			if (angle < 1E-03f)
-				return LerpUnclamped(a, b, t);
-			Vector3 axis = Cross(dirA, dirB);
-			if (axis.sqrMagnitude < 1E-10f)
-			{
-				axis = Cross(dirA, right);
-				if (axis.sqrMagnitude < 1E-10f)
-					axis = Cross(dirA, up);
-			}
-			Vector3 dir = Quaternion.AngleAxis(angle * t, axis) * dirA;
-			return dir * (lenA + (lenB - lenA) * t);
-		}
-
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, float.PositiveInfinity, Time.deltaTime);
-		}
-
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-		}
-
-		// Critically damped spring towards target, never overshooting it.
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-		{
-			smoothTime = Math.Max(0.0001f, smoothTime);
-			float omega = 2f / smoothTime;
-			float k = omega * deltaTime;
-			float decay = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k);
-			Vector3 goal = target;
-			Vector3 change = ClampMagnitude(current - target, maxSpeed * smoothTime);
-			target = current - change;
-			Vector3 temp = (currentVelocity + omega * change) * deltaTime;
-			currentVelocity = (currentVelocity - omega * temp) * decay;
-			Vector3 output = target + (change + temp) * decay;
-			if (Dot(goal - current, output - goal) > 0f)
-			{
-				output = goal;
-				currentVelocity = zero;
-			}
-			return output;
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b)
