@@ -1,6 +1,6 @@
 // Stand-in for the game engine's built-in components and assets: renderers, camera, light, audio,
 // animation, particles, textures, materials, meshes, asset bundles and WWW. Nothing is drawn or
-// played; each keeps the state that scripts set and read (a sound "plays" for its clip's length).
+// played; each keeps the state that scripts set and read.
 using System;
 using System.Collections;
 using System.Collections.Generic;

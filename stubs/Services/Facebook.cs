@@ -29,6 +29,12 @@ public static class FB
 		get { return s_UserId ?? ""; }
 	}
 
+	// For a test's own call only: the player logged in as this user id (null: logged out).
+	public static void SetSignedInUser(string userId)
+	{
+		s_UserId = userId;
+	}
+
 	// Posts to the logged-in player's feed; fails when no one is logged in.
 	public static void Feed(string to = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", string mediaSource = "", string actionName = "", string actionLink = "", string reference = "", Dictionary<string, string[]> properties = null, FacebookDelegate callback = null)
 	{

@@ -1,4 +1,4 @@
-// Stand-in for the web view plug-in (WebViewObject): no browser here; it keeps the URL, its history and the visibility, and logs.
+// Stand-in for the web view plug-in (WebViewObject): no browser here; it keeps the URL and its history, and logs.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
