@@ -1,4 +1,4 @@
-// Stand-in for the web view plug-in (WebViewObject): no browser here; it keeps the URL, its history and the visibility, and logs.
+// Stand-in for the web view plug-in (WebViewObject): no browser here; it keeps the URL and its history, and logs.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,8 +11,6 @@ public class WebViewObject : MonoBehaviour
 	{
 		get { return m_History.Count > 0 ? m_History[m_History.Count - 1] : null; }
 	}
-
-	public bool Visible { get; private set; }
 
 	// The callback gets the page's messages (Unity.call); no page runs here, so none come.
 	public void Init(Action<string> cb)
@@ -33,7 +31,6 @@ public class WebViewObject : MonoBehaviour
 
 	public void SetVisibility(bool v)
 	{
-		Visible = v;
 		Debug.Log("[webview] " + (v ? "shown" : "hidden"));
 	}
 
