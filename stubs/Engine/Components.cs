@@ -721,18 +721,21 @@ namespace UnityEngine
 
 		public void Play(string state, int layer, float normalizedTime)
 		{
-			m_State = state;
-			m_Hash = StringToHash(state);
-			m_Start = Time.time - normalizedTime;
-			m_ShotStart = -1f;
-			Begin(m_Hash);
+			Enter(state, StringToHash(state), normalizedTime);
 		}
 
 		public void Play(int stateHash)
 		{
-			Play(stateHash.ToString());
-			m_Hash = stateHash;
-			Begin(stateHash);
+			Enter(stateHash.ToString(), stateHash, 0f);
+		}
+
+		void Enter(string state, int hash, float normalizedTime)
+		{
+			m_State = state;
+			m_Hash = hash;
+			m_Start = Time.time - normalizedTime;
+			m_ShotStart = -1f;
+			Begin(hash);
 		}
 
 		// The clip that the entered state plays, while it has events to fire.
