@@ -133,12 +133,7 @@ public class UserInfoConnector
 {
 	public List<InGameItem> Items = new List<InGameItem>()
 	{
-		new InGameItem(eInGameItemType.Clock, 10f, 0.2f),
-		new InGameItem(eInGameItemType.RecoveryPotion, 10f, 0.2f),
-		new InGameItem(eInGameItemType.Cintamani, 10f, 0.2f),
-		new InGameItem(eInGameItemType.Magnet, 10f, 0.2f),
 		new InGameItem(eInGameItemType.PowerPotion, 10f, 0.2f),
-		new InGameItem(eInGameItemType.Scale, 10f, 0.2f),
 	};
 }
 
