@@ -1312,7 +1312,7 @@ public class Util
 		return true;
 	}
 
-	// The log server is a setting (GAME_FTP), this machine without it; its account is GAME_FTP_USER/GAME_FTP_PASSWORD.
+	// The log server is a setting (GAME_FTP), this machine without it.
 	static readonly string FtpHost = Environment.GetEnvironmentVariable("GAME_FTP") ?? "127.0.0.1";
 
 	/// <summary>
@@ -1327,7 +1327,7 @@ public class Util
 			// ftp://ip:port/%uploadpath%/%deviceid%/%filepath%
 			FtpWebRequest request = (FtpWebRequest)FtpWebRequest.Create(new System.Uri(string.Format("ftp://{0}:20000/{1}/{2}", FtpHost, "log" , SystemInfo.deviceUniqueIdentifier)));
 			request.Method = WebRequestMethods.Ftp.MakeDirectory;
-			request.Credentials = new NetworkCredential(Environment.GetEnvironmentVariable("GAME_FTP_USER"), Environment.GetEnvironmentVariable("GAME_FTP_PASSWORD"));
+			request.Credentials = new NetworkCredential("FTP_USER", "FTP_PASSWORD");
 			RMDebug.Log(" ** FTP auth");
 			
 			FtpWebResponse response = (FtpWebResponse)request.GetResponse();
@@ -1349,7 +1349,7 @@ public class Util
 			// ftp://ip:port/%uploadpath%/%deviceid%/%filepath%
 			FtpWebRequest request = (FtpWebRequest)FtpWebRequest.Create(new System.Uri(string.Format("ftp://{0}:20000/{1}/{2}/{3}", FtpHost, "log", SystemInfo.deviceUniqueIdentifier, tar)));
 			request.Method = WebRequestMethods.Ftp.UploadFile;
-			request.Credentials = new NetworkCredential(Environment.GetEnvironmentVariable("GAME_FTP_USER"), Environment.GetEnvironmentVariable("GAME_FTP_PASSWORD"));
+			request.Credentials = new NetworkCredential("FTP_USER", "FTP_PASSWORD");
 			
 			// The whole file is read into memory before upload. File errors other than
 			// WebException are not caught here.
