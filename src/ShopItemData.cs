@@ -124,7 +124,7 @@ public class ShopItemData : MonoBehaviour
        
         switch (res.product_kind)
         {
-            default:
+            case (int)ShopTypeLBL.Item:
                 // The amount is formatted with thousands grouping before it is placed into the
                 // localized template, so 5000 appears as "5,000".
                 NameLbl.text = string.Format(ClientMetaData.Instance.MTB_LOCAL_STRING_DIC[MetaData.instance.mMetaStoreData.meta_item_data_list.Find(x => x.item_idx.Equals(res.item_idx)).item_name_pack_v].string_value, (string.Format("{0:#,###0}", MetaData.instance.mMetaStoreData.meta_item_data_list.Find(x => x.item_idx.Equals(res.item_idx)).item_value_1)));

@@ -24,9 +24,11 @@ public class ShopTests
 		{
 			p.Do(TitleTests.Register);
 			p.Do(Shop);
-			Assert.Contains("\"30 R-cash\"", p.Show("Shop3D/RCashGrid/100"));
+			// The R-cash and gold rows show their prices; the shoes' rows take their names from the
+			// item table.
+			Assert.Contains("CostLbl \"$0.99\"", p.Show("Shop3D/RCashGrid/100"));
 			p.Do("click Shop3D/Tabs/Gold");
-			Assert.Contains("\"1,000 Gold\"", p.Show("Shop3D/GoldGrid/200"));
+			Assert.Contains("CostLbl \"10\"", p.Show("Shop3D/GoldGrid/200"));
 			Assert.Equal("no active object Shop3D/RCashGrid\n", p.Show("Shop3D/RCashGrid"));
 			p.Do("click Shop3D/Tabs/RShoe");
 			Assert.Contains("\"10 Shoes\"", p.Show("Shop3D/RShoesGrid/400"));
