@@ -79,6 +79,45 @@ public class CharacterUtil
 	}
 
 	/// <summary>
+	/// The run's character for a costume the player owns: the costume's character (as its type, the
+	/// character's first costume), its name-tag grade as the level, the stats of the costume's star
+	/// grade (meta star table) and, for the skill button, the character's first linked skill at the
+	/// player's level. The passives work from the deck's skill list (RunPlayer.GetPassiveSkillValue).
+	/// </summary>
+	public static CharacterInfoConnector GetRunCharacterInfo(int costumeIdx)
+	{
+		PacketCharacter character = GetCharacterInfo(costumeIdx);
+		MTB_STAR_LVDATA stat = MetaData.instance.mMetaCharacterData.meta_star_lvdata_list.Find(p => p.star_lv.Equals(GetCostumeInfo(costumeIdx).star_grade));
+
+		CharacterInfoConnector info = new CharacterInfoConnector();
+		info.CharacterType = (eCharacterType)character.character_id;
+		info.Level = character.nametag_grade;
+		info.Stat = new CharacterStat();
+		info.Stat.Speed = stat.star_up_speed;
+		info.Stat.HP = stat.star_up_hp;
+		info.Stat.Attack = stat.star_up_attack;
+		info.Stat.Range = stat.star_up_range;
+		info.Stat.DashSpeed = stat.star_up_dash_speed;
+		info.Stat.DashTime = stat.star_up_dash_time;
+		info.Stat.Lucky = stat.star_up_lucky;
+
+		// The skill at its level row (skill_stat_0..2 as ValueX..Z), fired unless it is disabled. An
+		// empty slot (-1) has no row: the button keeps the default skill.
+		PacketSkill skill = character.skill_list[0];
+		MTB_SKILL_LVDATA row = MetaData.instance.mMetaSkillData.meta_skill_lvdata_list.Find(p => p.skill_idx.Equals(skill.skill_id) && p.skill_level.Equals(skill.lv));
+		if (row != null)
+		{
+			info.ActiveSkill = new CharacterSkill();
+			info.ActiveSkill.isUse = skill.status != eSKILL_STATUS_TYPE.DISABLE;
+			info.ActiveSkill.Level = skill.lv;
+			info.ActiveSkill.ValueX = (float)row.skill_stat_0;
+			info.ActiveSkill.ValueY = (float)row.skill_stat_1;
+			info.ActiveSkill.ValueZ = (float)row.skill_stat_2;
+		}
+		return info;
+	}
+
+	/// <summary>
 	/// The shoes' effect on a run: the value of the system table's band that holds the player's
 	/// shoe count (for example 0.8 with few shoes, 1.2 with many), 1 when no band holds it.
 	/// </summary>

@@ -2508,8 +2508,7 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
                     }
                     else
                     {
-                        // The default skill (no active skill of the character) keeps the base damage.
-                        damage = GameConnector.Instance.mCharacterInfo.ActiveSkill == null ? 50 : skill.getAttackDamage();
+                        damage = skill.getAttackDamage();
                         bPower = false;
                         skill.Finish();
 

@@ -177,6 +177,7 @@ public class InfinityMgr : SceneBase
 		GameConnector.Instance.GameInfo.UseItemList = items;
 		GameConnector.Instance.mStageInfo.MethdType = eGAME_METHOD.INFINITY;
 		GameConnector.Instance.MissionRunUserInfo.User = MainMgr.GetRunUser();
+		GameConnector.Instance.mCharacterInfo = CharacterUtil.GetRunCharacterInfo(costume);
 		UserData.instance.RunUseItemList = new List<int>(items);
 
 		// Kept for the first real run after the tutorial.

@@ -298,6 +298,7 @@ public class MainMgr : PlatformSceneBase
 		GameConnector.Instance.GameInfo.UseItemList = items;
 		GameConnector.Instance.mStageInfo.MethdType = (eGAME_METHOD)SelectMissionIdx;
 		GameConnector.Instance.MissionRunUserInfo.User = GetRunUser();
+		GameConnector.Instance.mCharacterInfo = CharacterUtil.GetRunCharacterInfo(deck[0]);
 		UserData.instance.MissionUseItemList = new List<int>(items);
 
 		// Kept for the first real mission after the tutorial.

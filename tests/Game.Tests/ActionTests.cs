@@ -14,9 +14,9 @@ public class ActionTests
 	// play (on for a new trainer) is turned off unless asked for. The map is the battle mission's (2) on
 	// the second theme (MissionBattleCity): a straight with a coin, the magnet and coins in the side
 	// lanes, the running shoes and a chest.
-	static Play Racing(Device device, bool auto = false, int shoes = 50)
+	static Play Racing(Device device, bool auto = false, int shoes = 50, Action<GameServer.UserRecord> data = null)
 	{
-		Play play = TitleTests.Again(device, u => { u.user_reward.battle_tutorial = true; u.money.rshoes.cnt = shoes; });
+		Play play = TitleTests.Again(device, u => { u.user_reward.battle_tutorial = true; u.money.rshoes.cnt = shoes; if (data != null) data(u); });
 		Start(play, 2, 1);
 		Until(play, "UI Root/Quiz/PassedTimeLbl", "Time 0");
 		if (!auto)
@@ -289,17 +289,18 @@ public class ActionTests
 	}
 
 	[Fact]
-	public void SkillButtonFiresTheActiveSkillUntilItsDuration()
+	public void SkillButtonFiresTheLeadersOwnSkillForItsTableDuration()
 	{
+		// The leader fires its own skill (not the default one's 20 seconds): its character's first
+		// linked skill, which the player has raised to level 2, lasts that row's 9 + 2 × 2 seconds.
 		using (Device device = new Device())
-		using (Play play = Racing(device))
+		using (Play play = Racing(device, data: u => u.character_list.Find(c => c.character_id == 0).skill_list[0].lv = 2))
 		{
-			// A runner without an active skill of its own fires the default one, for 20 seconds.
 			play.Do("click " + Common + "/SkillButton");
 			Assert.Contains("ingame_skill_effect_01", play.Log);
-			play.Do("wait 19");
+			play.Do("wait 12.5");
 			Assert.DoesNotContain("** Skill done!!", play.Log);
-			play.Do("wait 1.5");
+			play.Do("wait 1");
 			Assert.Contains("** Skill done!!", play.Log);
 			Assert.Equal(0, play.Exceptions);
 		}

@@ -57,6 +57,10 @@ namespace GALBENO.PACKET
         /// 코스튬 가격 데이터
         /// </summary>
         public List<MTB_COSTUME_MONEY_MST> meta_costume_money_list { get; set; }
+        /// <summary>
+        /// 캐릭터 성급별 능력치 데이터 (the run's stats by star grade)
+        /// </summary>
+        public List<MTB_STAR_LVDATA> meta_star_lvdata_list { get; set; }
     }
 
     /// <summary>
