@@ -149,11 +149,11 @@ public class MissionKindTests
 		using (Device device = new Device())
 		using (Play play = Returning(device))
 		{
-			// The third theme's battle road is longer than the 90 s the battle lasts.
+			// The third theme's battle road is longer than the 90 s the battle lasts (its boss fight
+			// included).
 			Start(play, 2, 2);
 			Until(play, "UI Root/Quiz", "Time 0");
-			play.Do("wait 85");
-			Assert.Contains("Time 8", play.Show("UI Root/Quiz/PassedTimeLbl"));
+			Until(play, "UI Root/Quiz/PassedTimeLbl", "Time 85", 1000);
 			string time = "";
 			for (int i = 0; i < 100 && !play.Show("UI Root/ResultWindow").Contains("RankLbl"); i++)
 			{
@@ -198,19 +198,19 @@ public class MissionKindTests
 		using (Device device = new Device())
 		using (Play play = Returning(device))
 		{
-			Start(play, 4);
+			// The battle on the third theme: its road's boss trigger, the arena and its boss ("NPC").
+			Start(play, 2, 2);
 			Until(play, "UI Root/Quiz", "Time 0");
 			play.Do("click UI Root/Common/AutoButton");
-			// The boss trigger: the arena and its boss ("NPC").
 			Until(play, "", "\nNPC\n");
 			// Off the middle lane, where its upper attack strikes, and jumping over its under attack.
 			play.Do("wait 3\nswipe right");
 			for (int i = 0; i < 300 && play.Show().Contains("\nNPC\n"); i++)
 				play.Do("swipe up\nwait 0.1");
-			// Whoever won, the fight is over and the run is back on its road.
+			// Whoever won, the fight is over and the battle goes on to its end (90 s).
 			Assert.DoesNotContain("\nNPC\n", play.Show());
 			Assert.Contains("*** BOSS MODE FINISHED", play.Log);
-			Result(device, play);
+			Result(device, play, 900);
 		}
 	}
 }
