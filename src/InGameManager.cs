@@ -1717,31 +1717,8 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
 		
 	}
 
-    /// <summary>
-    /// A relay team: the runner's deck, each member lasting as many steps as its name tag's grade.
-    /// </summary>
-    private List<CharacterInfoConnector> RelayTeam(GALBENO.PACKET.MissionUser user)
-    {
-        List<CharacterInfoConnector> team = new List<CharacterInfoConnector>();
-        foreach (GALBENO.PACKET.PacketDeck deck in user.deck_list)
-        {
-            CharacterInfoConnector member = new CharacterInfoConnector();
-            member.CharacterType = (eCharacterType)deck.costume_id;
-            member.Level = deck.nametag_grade;
-            member.Stat = new CharacterStat();
-            member.Stat.HP = deck.nametag_grade;
-            team.Add(member);
-        }
-        return team;
-    }
-
     private void initChaser()
     {
-        // -1: the stage has no chaser (as PreLoadCharactorModels reads it); the mission tables set none.
-        if (GameConnector.Instance.mStageInfo.Chaser_idx < 0)
-        {
-            return;
-        }
         GameObject chase = Instantiate(ResourceLoader.Instance.LoadObjectFromResources("ETC/NPC")) as GameObject;
         _chasePlayer = chase.GetComponent<NPCController>();
     }
@@ -1765,21 +1742,18 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
             case GALBENO.PACKET.eGAME_METHOD.NORMAL:
         
                 initPlayer();
-                InitNPC();
                 initChaser();
                 InGameDelegates.OnCheckTargetCondition = OnCheckTargetConditionNormal;
                 break;
 
             case GALBENO.PACKET.eGAME_METHOD.ITEM:
                 initPlayer();
-                InitNPC();
                 initChaser();
                 InGameDelegates.OnCheckTargetCondition = OnCheckTargetCondition_Item;
                 break;
 
             case GALBENO.PACKET.eGAME_METHOD.FIND:
                 initPlayer();
-                InitNPC();
                 InGameDelegates.OnCheckTargetCondition = OnCheckTargetConditionNormal;
                 break;
 
@@ -1787,16 +1761,9 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
             {
                 initPlayer();
 
-                // A mission run races the two rivals the server chose (Matching3D showed them), as
-                // the other kinds do, in the speed mode.
-                if (IsMissionMode())
-                {
-                    InitNPC();
-                    _rmMode = RMMode_Speed_A.CreateComponent(gameObject);
-                }
                 // NPCs queued through createNPC take priority. Otherwise two random NPCs are made
                 // whose indices differ from each other and from the player's character.
-                else if (0 < _lstNpcCreation.Count)
+                if (0 < _lstNpcCreation.Count)
                 {
                     for (int i = 0; i < _lstNpcCreation.Count; ++i)
                     {
@@ -1869,12 +1836,7 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
                 break;
 
             case GALBENO.PACKET.eGAME_METHOD.TEAM:
-                // A mission run's relay: the player and the first rival run first for the teams of
-                // their decks, and relay mode takes their runners over.
-                initPlayer(1);
-                InitNPC();
-                GameConnector.Instance.mPVPInfo.MyCharList = RelayTeam(GameConnector.Instance.MissionRunUserInfo.User);
-                GameConnector.Instance.mPVPInfo.EnemyCharList = RelayTeam(GameConnector.Instance.MissionRunUserInfo.NPC1);
+                // Relay mode builds its own runners. No Player is created here.
                 _rmMode = RMMode_Relay.CreateComponent(gameObject, GameConnector.Instance.mPVPInfo.MyCharList, GameConnector.Instance.mPVPInfo.EnemyCharList);
                 break;
             case GALBENO.PACKET.eGAME_METHOD.INFINITY: //무한미션
@@ -3889,8 +3851,10 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
 	/// </summary>
 	public bool IsMissionMode()
 	{
-		// Every kind the lobby starts (the mission table's method) is a mission run; MAX is the test run.
-		if (GameConnector.Instance.mStageInfo.MethdType != GALBENO.PACKET.eGAME_METHOD.MAX)
+		if (GameConnector.Instance.mStageInfo.MethdType == GALBENO.PACKET.eGAME_METHOD.INFINITY ||
+		   GameConnector.Instance.mStageInfo.MethdType == GALBENO.PACKET.eGAME_METHOD.QUIZ || 
+		   GameConnector.Instance.mStageInfo.MethdType == GALBENO.PACKET.eGAME_METHOD.CRASHGOURD ||
+		   GameConnector.Instance.mStageInfo.MethdType == GALBENO.PACKET.eGAME_METHOD.BATTLE)
 		{
 			return true;
 		}

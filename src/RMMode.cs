@@ -72,10 +72,7 @@ public class RMMode : MonoBehaviour
         oPlayer.SetActive(true);
 
         _curr_player = oPlayer.GetComponent<PlayerController>();
-        _curr_player.SetMissionUserInfo(GameConnector.Instance.MissionRunUserInfo.User);
         _curr_player.Spawn("Player", GameConnector.Instance.mCharacterInfo.CharacterType.GetHashCode(), pos, AutoCotrol.AIType.Basic, true, idleTime);
-        // The run's player is the one running now.
-        GameMgr.Player = _curr_player;
     }
 
     protected IEnumerator NPCSpawn(eCharacterType charType, Vector3 pos, float idleTime,AutoCotrol.AIType aiType = AutoCotrol.AIType.Dash)
@@ -90,8 +87,6 @@ public class RMMode : MonoBehaviour
         oPlayer.SetActive(true);
 
         _curr_npc = oPlayer.GetComponent<NPCController>();
-        // A mission run's rival team is the first rival's.
-        _curr_npc.SetMissionUserInfo(GameConnector.Instance.MissionRunUserInfo.NPC1);
         _curr_npc.Spawn("NPC", (int)charType, pos, aiType, true, idleTime);
 
         // Each NPC spawned by this mode gets the next ID, starting at 0.

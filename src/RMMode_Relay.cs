@@ -73,15 +73,6 @@ public class RMMode_Relay : RMMode
 
     private IEnumerator spawnInit()
     {
-        // A mission run has made its runners: its player and first rival run first for the teams.
-        if (GameMgr.Player != null)
-        {
-            _curr_player = GameMgr.Player;
-            _curr_npc = GameMgr._NPCPlayers[0];
-            _curr_player.setupStatus(_prop_players[_pcIndex++]);
-            _curr_npc.setupStatus(_prop_npcs[_npcIndex++]);
-            yield break;
-        }
         // Player goes first, then the rival, each with a 2 second idle; the cinematic only plays
         // once both exist.
         yield return StartCoroutine( changePC (new Vector3(2f, 0f, +10f), 2f));

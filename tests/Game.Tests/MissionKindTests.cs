@@ -169,30 +169,6 @@ public class MissionKindTests
 	}
 
 	[Fact]
-	public void SpeedMissionRunsToItsResult()
-	{
-		using (Device device = new Device())
-		using (Play play = Returning(device))
-		{
-			Start(play, 7);
-			Assert.Equal(3, Until(play, "", "CameraStart").Split('\n').Count(l => l == "Player(Clone)" || l == "NPC(Clone)"));
-			Result(device, play);
-		}
-	}
-
-	[Fact]
-	public void RelayMissionRunsToItsResult()
-	{
-		using (Device device = new Device())
-		using (Play play = Returning(device))
-		{
-			Start(play, 8);
-			Until(play, "UI Root/Quiz", "Time 0");
-			Result(device, play);
-		}
-	}
-
-	[Fact]
 	public void BossMissionFightsTheBossInItsArenaAndRunsToItsResult()
 	{
 		using (Device device = new Device())
