@@ -89,7 +89,8 @@ public class MissionKindTests
 		using (Device device = new Device())
 		using (Play play = Returning(device))
 		{
-			Start(play, 0);
+			// On the third theme, which shares the quiz map.
+			Start(play, 0, 2);
 			Until(play, "UI Root/Quiz", "Time 0");
 			play.Do("click UI Root/Common/AutoButton");
 			Answer(play, true);
@@ -118,7 +119,8 @@ public class MissionKindTests
 		using (Device device = new Device())
 		using (Play play = Returning(device))
 		{
-			Start(play, 1);
+			// On the second theme, which shares the gourd map.
+			Start(play, 1, 1);
 			Until(play, "UI Root/Quiz", "Time 0");
 			play.Do("click UI Root/Common/AutoButton");
 			// A coin lies 8 m before each gourd set: on taking it, a slide through the set's balls kicks
