@@ -75,16 +75,16 @@ public class MissionKindTests
 	// The quiz's questions are O (true, answered by a slide under the obstacle) or X (a jump over it).
 	static readonly string[] TrueQuestions = { "The sun rises in the east.", "Water freezes at zero degrees Celsius." };
 
-	static void Answer(Play play, bool right)
+	static void Answer(Play play)
 	{
 		string question = Until(play, "UI Root/Quiz/Question", "O or X?");
 		bool o = TrueQuestions.Any(q => question.Contains(q));
 		// The obstacle is a second on from the question.
-		play.Do("wait 0.6\nswipe " + (o == right ? "down" : "up") + "\nwait 0.6");
+		play.Do("wait 0.6\nswipe " + (o ? "down" : "up") + "\nwait 0.6");
 	}
 
 	[Fact]
-	public void QuizMissionShowsItsQuestionsAndARightAndAWrongAnswerCountAsTheyShould()
+	public void QuizMissionEndsAtItsFifthRightAnswer()
 	{
 		using (Device device = new Device())
 		using (Play play = Returning(device))
@@ -93,15 +93,18 @@ public class MissionKindTests
 			Start(play, 0, 2);
 			Until(play, "UI Root/Quiz", "Time 0");
 			play.Do("click UI Root/Common/AutoButton");
-			Answer(play, true);
-			string shown = play.Show("UI Root/Quiz");
-			Assert.Contains("AnswerOKSp [QuizAnswerO]", shown);
-			Assert.Contains("PointSp [IngameTextO01]", play.Show("UI Root/Quiz/User"));
-			// The answer shows until the question goes, a little before the next one (4 s apart).
-			play.Do("wait 2.2");
-			Answer(play, false);
-			Assert.Contains("AnswerFailSp [QuizAnswerX]", play.Show("UI Root/Quiz"));
-			Assert.Contains("PointSp [IngameTextO01]", play.Show("UI Root/Quiz/User"));
+			for (int right = 1; right <= 4; right++)
+			{
+				Answer(play);
+				Assert.Contains("AnswerOKSp [QuizAnswerO]", play.Show("UI Root/Quiz"));
+				Assert.Contains("PointSp [IngameTextO0" + right + "]", play.Show("UI Root/Quiz/User"));
+				// The answer shows until the question goes, a little before the next one (4 s apart).
+				play.Do("wait 2.2");
+			}
+			Assert.DoesNotContain("ingame_clear_bgm", play.Log);
+			Answer(play);
+			// The fifth right answer ends the race there, well before the goal (55 m on): the win's music.
+			Assert.Contains("[audio] play ingame_clear_bgm", play.Log);
 			Result(device, play);
 		}
 	}
