@@ -154,8 +154,8 @@ public class LobbyTests
 		{
 			play.Do(Lobby);
 			int shoes = device.Server.Users.Single().money.rshoes.cnt;
-			play.Do("click Main3D/Mission\nclick Main3D/MissionObjs/MissionGrid/4");
-			Assert.Equal("Race", Text(play, "Main3D/MissionObjs/MissionInfo/MissionNameLbl"));
+			play.Do("click Main3D/Mission\nclick Main3D/MissionObjs/MissionGrid/1");
+			Assert.Equal("Gourd Smash", Text(play, "Main3D/MissionObjs/MissionInfo/MissionNameLbl"));
 			Assert.Equal(0, play.Exceptions);
 			play.Do("click Main3D/MissionObjs/MissionInfo/MissionStart\nwait 1");
 			Assert.Contains("[GameServer] /MissionStart 0", play.Log);
