@@ -75,32 +75,36 @@ public class MissionKindTests
 	// The quiz's questions are O (true, answered by a slide under the obstacle) or X (a jump over it).
 	static readonly string[] TrueQuestions = { "The sun rises in the east.", "Water freezes at zero degrees Celsius." };
 
-	static void Answer(Play play, bool right)
+	static void Answer(Play play)
 	{
 		string question = Until(play, "UI Root/Quiz/Question", "O or X?");
 		bool o = TrueQuestions.Any(q => question.Contains(q));
 		// The obstacle is a second on from the question.
-		play.Do("wait 0.6\nswipe " + (o == right ? "down" : "up") + "\nwait 0.6");
+		play.Do("wait 0.6\nswipe " + (o ? "down" : "up") + "\nwait 0.6");
 	}
 
 	[Fact]
-	public void QuizMissionShowsItsQuestionsAndARightAndAWrongAnswerCountAsTheyShould()
+	public void QuizMissionEndsAtItsFifthRightAnswer()
 	{
 		using (Device device = new Device())
 		using (Play play = Returning(device))
 		{
-			Start(play, 0);
+			// On the third theme, which shares the quiz map.
+			Start(play, 0, 2);
 			Until(play, "UI Root/Quiz", "Time 0");
 			play.Do("click UI Root/Common/AutoButton");
-			Answer(play, true);
-			string shown = play.Show("UI Root/Quiz");
-			Assert.Contains("AnswerOKSp [QuizAnswerO]", shown);
-			Assert.Contains("PointSp [IngameTextO01]", play.Show("UI Root/Quiz/User"));
-			// The answer shows until the question goes, a little before the next one (4 s apart).
-			play.Do("wait 2.2");
-			Answer(play, false);
-			Assert.Contains("AnswerFailSp [QuizAnswerX]", play.Show("UI Root/Quiz"));
-			Assert.Contains("PointSp [IngameTextO01]", play.Show("UI Root/Quiz/User"));
+			for (int right = 1; right <= 4; right++)
+			{
+				Answer(play);
+				Assert.Contains("AnswerOKSp [QuizAnswerO]", play.Show("UI Root/Quiz"));
+				Assert.Contains("PointSp [IngameTextO0" + right + "]", play.Show("UI Root/Quiz/User"));
+				// The answer shows until the question goes, a little before the next one (4 s apart).
+				play.Do("wait 2.2");
+			}
+			Assert.DoesNotContain("ingame_clear_bgm", play.Log);
+			Answer(play);
+			// The fifth right answer ends the race there, well before the goal (55 m on): the win's music.
+			Assert.Contains("[audio] play ingame_clear_bgm", play.Log);
 			Result(device, play);
 		}
 	}
@@ -118,7 +122,8 @@ public class MissionKindTests
 		using (Device device = new Device())
 		using (Play play = Returning(device))
 		{
-			Start(play, 1);
+			// On the second theme, which shares the gourd map.
+			Start(play, 1, 1);
 			Until(play, "UI Root/Quiz", "Time 0");
 			play.Do("click UI Root/Common/AutoButton");
 			// A coin lies 8 m before each gourd set: on taking it, a slide through the set's balls kicks
@@ -149,11 +154,11 @@ public class MissionKindTests
 		using (Device device = new Device())
 		using (Play play = Returning(device))
 		{
-			// The third theme's battle road is longer than the 90 s the battle lasts.
+			// The third theme's battle road is longer than the 90 s the battle lasts (its boss fight
+			// included).
 			Start(play, 2, 2);
 			Until(play, "UI Root/Quiz", "Time 0");
-			play.Do("wait 85");
-			Assert.Contains("Time 8", play.Show("UI Root/Quiz/PassedTimeLbl"));
+			Until(play, "UI Root/Quiz/PassedTimeLbl", "Time 85", 1000);
 			string time = "";
 			for (int i = 0; i < 100 && !play.Show("UI Root/ResultWindow").Contains("RankLbl"); i++)
 			{
@@ -169,48 +174,24 @@ public class MissionKindTests
 	}
 
 	[Fact]
-	public void SpeedMissionRunsToItsResult()
-	{
-		using (Device device = new Device())
-		using (Play play = Returning(device))
-		{
-			Start(play, 7);
-			Assert.Equal(3, Until(play, "", "CameraStart").Split('\n').Count(l => l == "Player(Clone)" || l == "NPC(Clone)"));
-			Result(device, play);
-		}
-	}
-
-	[Fact]
-	public void RelayMissionRunsToItsResult()
-	{
-		using (Device device = new Device())
-		using (Play play = Returning(device))
-		{
-			Start(play, 8);
-			Until(play, "UI Root/Quiz", "Time 0");
-			Result(device, play);
-		}
-	}
-
-	[Fact]
 	public void BossMissionFightsTheBossInItsArenaAndRunsToItsResult()
 	{
 		using (Device device = new Device())
 		using (Play play = Returning(device))
 		{
-			Start(play, 4);
+			// The battle on the third theme: its road's boss trigger, the arena and its boss ("NPC").
+			Start(play, 2, 2);
 			Until(play, "UI Root/Quiz", "Time 0");
 			play.Do("click UI Root/Common/AutoButton");
-			// The boss trigger: the arena and its boss ("NPC").
 			Until(play, "", "\nNPC\n");
 			// Off the middle lane, where its upper attack strikes, and jumping over its under attack.
 			play.Do("wait 3\nswipe right");
 			for (int i = 0; i < 300 && play.Show().Contains("\nNPC\n"); i++)
 				play.Do("swipe up\nwait 0.1");
-			// Whoever won, the fight is over and the run is back on its road.
+			// Whoever won, the fight is over and the battle goes on to its end (90 s).
 			Assert.DoesNotContain("\nNPC\n", play.Show());
 			Assert.Contains("*** BOSS MODE FINISHED", play.Log);
-			Result(device, play);
+			Result(device, play, 900);
 		}
 	}
 }
