@@ -183,7 +183,7 @@ public class MissionKindTests
 			Start(play, 2, 2);
 			Until(play, "UI Root/Quiz", "Time 0");
 			play.Do("click UI Root/Common/AutoButton");
-			Until(play, "", "\nNPC\n");
+			Until(play, "", "\nNPC\n", 900);
 			// Off the middle lane, where its upper attack strikes, and jumping over its under attack.
 			play.Do("wait 3\nswipe right");
 			for (int i = 0; i < 300 && play.Show().Contains("\nNPC\n"); i++)

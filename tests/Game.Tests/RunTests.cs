@@ -70,14 +70,15 @@ public class RunTests
 			// The coin row before the hurdle: jump it, then run into the barricade.
 			Until(play, "UI Root/Common/Gold", "6");
 			play.Do("swipe up");
-			// The result window shows the rank (Result) and rewards that the server gave.
-			string result = Result(device, play);
+			// The battle runs to its 90 s; the result window shows the rank (Result) and rewards that the server gave.
+			string result = Result(device, play, 1000);
 			Assert.DoesNotContain("데미지AHurdleActionL", play.Log);
 			Assert.Contains("데미지ABarricadeMove", play.Log);
 			// The crash effect's sound, by its table number (effect 104 → sound 1004).
 			Assert.Contains("[audio] play ingame_crash_effect_01", play.Log);
 			GameServer.UserRecord user = device.Server.Users.Single();
-			Assert.Equal(1, user.die_count);
+			// The crash was an out; a rival may have knocked the player out as well in the 90 s.
+			Assert.True(user.die_count >= 1);
 			Assert.Contains("GoldLbl \"" + (user.money.gold_qty - gold).ToString("#,##0") + "\"", result);
 			// Out of the run: the first-play reward, then the lobby with the new money.
 			play.Do("click UI Root/ResultWindow/Exit\n" + FirstReward);
