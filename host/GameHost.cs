@@ -24,6 +24,7 @@ public class GameHost
 		GameHost host = new GameHost();
 		host.Start();
 		host.Run(Console.In);
+		Runtime.ApplicationQuit();
 		if (server != null)
 			server.Stop();
 		return Runtime.Exceptions.Count == 0 ? 0 : 1;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GALBENO.PACKET;
 
 /// <summary>
@@ -115,6 +116,25 @@ public class CharacterUtil
 			info.ActiveSkill.ValueZ = (float)row.skill_stat_2;
 		}
 		return info;
+	}
+
+	/// <summary>
+	/// The deck of a run led by an owned costume: its slot as the server makes one (the costume's star
+	/// grade, its character's name-tag grade, the skills of both), then the rest of the player's deck,
+	/// which itself stays as it is.
+	/// </summary>
+	public static List<PacketDeck> GetRunDeck(int costumeIdx)
+	{
+		PacketCharacter character = GetCharacterInfo(costumeIdx);
+		PacketCostume costume = GetCostumeInfo(costumeIdx);
+		PacketDeck entry = new PacketDeck();
+		entry.costume_id = costumeIdx;
+		entry.star_grade = costume.star_grade;
+		entry.nametag_grade = character.nametag_grade;
+		entry.skill_list = character.skill_list.Concat(costume.skill_list).Where(s => s.skill_id >= 0).ToList();
+		List<PacketDeck> deck = UserData.instance.UserInfo.user.user_deck_list.FindAll(p => p.costume_id != costumeIdx);
+		deck.Insert(0, entry);
+		return deck;
 	}
 
 	/// <summary>

@@ -144,6 +144,7 @@ public class InfinityMgr : SceneBase
 		GameConnector.Instance.GameInfo.UseItemList = items;
 		GameConnector.Instance.mStageInfo.MethdType = eGAME_METHOD.INFINITY;
 		GameConnector.Instance.MissionRunUserInfo.User = MainMgr.GetRunUser();
+		GameConnector.Instance.MissionRunUserInfo.User.deck_list = CharacterUtil.GetRunDeck(costume);
 		GameConnector.Instance.mCharacterInfo = CharacterUtil.GetRunCharacterInfo(costume);
 		UserData.instance.RunUseItemList = new List<int>(items);
 

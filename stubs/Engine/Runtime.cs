@@ -507,10 +507,15 @@ namespace UnityEngine
 				Messages.Call(b, "OnApplicationPause", paused);
 		}
 
+		// Sends the engine's OnApplicationQuit to every active script as the game stops; what they
+		// destroy goes at once.
 		public static void ApplicationQuit()
 		{
 			foreach (MonoBehaviour b in Live())
 				Messages.Call(b, "OnApplicationQuit");
+			foreach (KeyValuePair<Object, float> d in s_Destroy.ToArray())
+				DestroyNow(d.Key);
+			s_Destroy.Clear();
 		}
 	}
 

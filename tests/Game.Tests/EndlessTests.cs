@@ -170,4 +170,20 @@ wait 1
 			Assert.Equal(0, play.Exceptions);
 		}
 	}
+
+	[Fact]
+	public void RunnerPickedInTheLobbyRunsWithItsNameTagStepsAndTheDeckKeepsItsLeader()
+	{
+		using (Device device = new Device())
+		using (Play play = TitleTests.Again(device, u => { u.user_reward.run_tutorial = true; u.user_reward.battle_tutorial = true; u.character_list.Find(c => c.character_id == 1).nametag_grade = 3; }))
+		{
+			// The deck is led by You Classic (costume 0); the lobby's next runner is Kim Classic (1).
+			Run(play, "click Infinity3D/NextCharacter\n");
+			dynamic runner = ((dynamic)play.Call("Assembly-CSharp", "InGameManager", "get_instance")).Player;
+			Assert.Equal(1, (int)runner.GetCharacterType());
+			Assert.Equal(3, (int)runner.PlateStep);
+			Assert.Equal(0, (int)((dynamic)play.Call("Assembly-CSharp", "UserData", "get_instance")).UserInfo.user.user_deck_list[0].costume_id);
+			Assert.Equal(0, play.Exceptions);
+		}
+	}
 }
