@@ -495,9 +495,9 @@ public class AI_Character : AutoCotrol
             }
             else
             {
-                if (range1 < min_range_back)
+                if (-range1 < min_range_back)
                 {
-                    min_range_back = range1;
+                    min_range_back = -range1;
                     find_back = player;
                 }
             }
