@@ -33,6 +33,9 @@ public class AutoControl_Chaser : AutoCotrol {
 	void OnEnable(){
 		_ai_follow = new RMConstTimer (2f);
 		_disappear_timer = new RMConstTimer (7f);
+		_follow_dist = 2.5f;
+		_target_dist = 1.5f;
+		_follow_speed = 1f;
 		
 		PC = this.GetComponent<NPCController> ();
 		if (PC == null) {
