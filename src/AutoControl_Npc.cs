@@ -313,8 +313,7 @@ public class AutoControl_Npc : AutoCotrol
 				_j_act = new Job( fireAct( _urgency, 4, () => { State = EState.Run; } ), true );
 				break;
 
-			// Only Attack and the movement states kill _j_act on exit; SHOULDERATTACK has no exit
-			// case.
+			// Attack, SHOULDERATTACK and the movement states kill _j_act on exit.
 			case EState.SHOULDERATTACK:
 				_j_act = new Job( fireAct( _urgency, 5, () => { State = EState.Run; } ), true );
 				break;
@@ -330,7 +329,7 @@ public class AutoControl_Npc : AutoCotrol
 			case EState.FindTarget:
 				if( _j_see != null )
 				{
-					_j_act.kill();
+					_j_see.kill();
 				}
 				if( _j_see_back != null )
 				{
@@ -360,6 +359,7 @@ public class AutoControl_Npc : AutoCotrol
 			case EState.TargetedAndLocked:
 				break;
 
+			case EState.SHOULDERATTACK:
 			case EState.Attack:
 				if( _j_act != null )
 				{
