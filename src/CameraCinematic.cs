@@ -151,6 +151,7 @@ public class CameraCinematic : MonoBehaviour
 			    {
 					InGameManager.instance.bGameStart = true;
                     _isCanceled = true;
+                    iTween.Stop(_currCinematic.targetObj);
 				    oncomplete_transition();
 			    }
 		    }

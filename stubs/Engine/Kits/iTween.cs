@@ -76,6 +76,13 @@ public class iTween : MonoBehaviour
 			t.Halt();
 	}
 
+	// Stops the tweens that the object runs.
+	public static void Stop(GameObject target)
+	{
+		foreach (iTween t in target.GetComponents<iTween>())
+			t.Halt();
+	}
+
 	static void Launch(GameObject target, Hashtable args, Vector3[] path, bool local)
 	{
 		// A new move replaces the one the object is running.
