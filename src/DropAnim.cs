@@ -16,6 +16,7 @@ public class DropAnim : MonoBehaviour {
 		BoxCollider col = GetComponent<BoxCollider>();
 		Vector3 ols = col.size;
 		ols.Set(col.size.x, col.size.y, checkDistance * 2.0f);
+		col.size = ols;
 		anim.speed = 0.0f;
 	}
 	
