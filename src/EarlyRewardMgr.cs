@@ -110,6 +110,12 @@ public class EarlyRewardMgr : MonoBehaviour
         SkillReward.SetActive(false);
         RefundReward.SetActive(false);
 
+        // Grid entries from an earlier popup are removed before new ones are built.
+        foreach (Transform child in MultipleItemGrid.transform)
+        {
+            Destroy(child.gameObject);
+        }
+
         // The character-based cases all read the same character from UserData rather than from the
         // detail row, so the row only selects the layout.
         int index = -1;
@@ -286,8 +292,8 @@ public class EarlyRewardMgr : MonoBehaviour
                         else
                         {
                             // One grid entry is created per ITEM row. gridIndex is never advanced,
-                            // so every entry starts at x = 0, and entries from earlier calls are
-                            // never destroyed.
+                            // so every entry starts at x = 0. Entries from earlier calls are
+                            // removed at the start of SetEarlyReward.
                             GameObject Item = Instantiate(EarlyRewardItem);
                             Item.transform.parent = MultipleItemGrid.transform;
                             Item.transform.localScale = new Vector3(1, 1, 1);
@@ -364,6 +370,7 @@ public class EarlyRewardMgr : MonoBehaviour
         {
             case eEARLY_REWARD_TYPE.STAR:
                 StarGradeReward.SetActive(true);
+                StarGradeReward.transform.Find("Model").gameObject.SetActive(true);
                 if (UserData.instance.isRefund)
                 {
                     StarGradeReward.transform.Find("Model").gameObject.SetActive(false);
@@ -376,6 +383,7 @@ public class EarlyRewardMgr : MonoBehaviour
                 break;
             case eEARLY_REWARD_TYPE.NAMETAG:
                 NameTagReward.SetActive(true);
+                NameTagReward.transform.Find("Model").gameObject.SetActive(true);
                 if (UserData.instance.isRefund)
                 {
                     NameTagReward.transform.Find("Model").gameObject.SetActive(false);
@@ -388,6 +396,7 @@ public class EarlyRewardMgr : MonoBehaviour
                 break;
             case eEARLY_REWARD_TYPE.SKILL:
                 SkillReward.SetActive(true);
+                SkillReward.transform.Find("Model").gameObject.SetActive(true);
                 if (UserData.instance.isRefund)
                 {
                     SkillReward.transform.Find("Model").gameObject.SetActive(false);
@@ -407,6 +416,7 @@ public class EarlyRewardMgr : MonoBehaviour
                 }
 
                 CharacterReward.SetActive(true);
+                CharacterReward.transform.Find("Model").gameObject.SetActive(true);
 
 
                 // The grade-up branch is checked before the refund branch, so a character reward
@@ -416,6 +426,7 @@ public class EarlyRewardMgr : MonoBehaviour
                     CharacterReward.transform.Find("Model").gameObject.SetActive(false);
                     CharacterReward.SetActive(false);
                     StarGradeReward.SetActive(true);
+                    StarGradeReward.transform.Find("Model").gameObject.SetActive(true);
                     StartCoroutine(StartStarEffect());
                 }
                 else if (UserData.instance.isRefund)
