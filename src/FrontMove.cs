@@ -29,6 +29,7 @@ public class FrontMove : MonoBehaviour {
 		{
 			Vector3 ols = col.size;
 			ols.Set(col.size.x, col.size.y, checkDistance * 2.0f);
+			col.size = ols;
 			col.isTrigger = true;
 		}else{
 			RMDebug.Log ("*Error : no box collide on "+gameObject.name);
