@@ -85,7 +85,7 @@ public class GoodsMgr : MonoBehaviour {
 
 	/// <summary>
 	/// Refills one point per interval while below RShoesMaxRecovery, rather than max_cnt, and moves
-	/// mark_time to now so at most one point is added per frame.
+	/// mark_time forward by one interval so at most one point is added per frame.
 	/// </summary>
 	void Update() {
 		if(UserData.instance.UserInfo.user.money.rshoes.cnt < RShoesMaxRecovery) {
@@ -96,7 +96,9 @@ public class GoodsMgr : MonoBehaviour {
 			// add a point.
 			if((UserData.instance.GetNowTime() - UserData.instance.UserInfo.user.money.rshoes.mark_time).TotalSeconds > RShoesRecharageTime) {
 				UserData.instance.UserInfo.user.money.rshoes.cnt += 1;
-				UserData.instance.UserInfo.user.money.rshoes.mark_time = UserData.instance.GetNowTime();
+				UserData.instance.UserInfo.user.money.rshoes.mark_time = UserData.instance.UserInfo.user.money.rshoes.mark_time.AddSeconds(RShoesRecharageTime);
+				if(UserData.instance.UserInfo.user.money.rshoes.cnt >= RShoesMaxRecovery)
+					UserData.instance.UserInfo.user.money.rshoes.mark_time = UserData.instance.GetNowTime();
 
 				SetGoodsInfo ();
 			}
