@@ -180,7 +180,9 @@ public class LeagueMgr : SceneBase{
 
         //잠겨있는 리그가 존재할 경우에 대해서.
         int _count = MetaData.instance.mMetaContentsData.meta_league_list.Count;
-        // OpenTopLeague ends up as the league_idx of the entry just before the last locked entry.
+        OpenTopLeague = _count > 0 ? MetaData.instance.mMetaContentsData.meta_league_list[_count - 1].league_idx : 0;
+        // OpenTopLeague is the last entry's league_idx or, where an entry is locked, that of the
+        // entry just before the last locked one.
         // If index 0 is locked, the i - 1 lookup throws.
         for (int i = 0; i < _count; i++)
         {
