@@ -129,6 +129,13 @@ public class MainBGMgr : MonoBehaviour
         switch (dir)
         {
             case CenterState.Left:
+                // A missing model is reported to the server and the current model is kept.
+                if (SingleObject<SceneMgr>.instance.Models[idx] == null)
+                {
+                    NetManager.Instance.netproto.LoadingBugReq();
+                    return;
+                }
+
                 if (LeftAreaCharacter.transform.Find("LeftCharacter") != null) 
 				{
                     if (LeftAreaCharacter.GetComponent<MakeCharacter>().CurChracterIdx.Equals(idx) == true)
@@ -142,11 +149,6 @@ public class MainBGMgr : MonoBehaviour
                     Destroy(LeftAreaCharacter.transform.Find("LeftCharacter").gameObject);
 				}
                 
-                // A missing model triggers a report request, but Instantiate below still runs on
-                // the null entry.
-                if (SingleObject<SceneMgr>.instance.Models[idx] == null)
-                    NetManager.Instance.netproto.LoadingBugReq();
-
                 GameObject _leftObj = null;
                 _leftObj = Instantiate(SingleObject<SceneMgr>.instance.Models[idx]) as GameObject;
                 _leftObj.transform.parent = LeftAreaCharacter.transform;
@@ -164,6 +166,13 @@ public class MainBGMgr : MonoBehaviour
                 InfinityMgr.ChangeLayersRecursively(LeftAreaCharacter.transform, "Default");
                 break;
             case CenterState.Center:
+                // A missing model is reported to the server and the current model is kept.
+                if (SingleObject<SceneMgr>.instance.Models[idx] == null)
+                {
+                    NetManager.Instance.netproto.LoadingBugReq();
+                    return;
+                }
+
                 if (CenterAreaCharacter.transform.Find("CenterCharacter") != null)
                 {
                     if (CenterAreaCharacter.GetComponent<MakeCharacter>().CurChracterIdx.Equals(idx) == true)
@@ -174,9 +183,6 @@ public class MainBGMgr : MonoBehaviour
 
                     Destroy(CenterAreaCharacter.transform.Find("CenterCharacter").gameObject);
 				}
-
-                if (SingleObject<SceneMgr>.instance.Models[idx] == null)
-                    NetManager.Instance.netproto.LoadingBugReq();
 
                 GameObject _centerObj = null;
                 _centerObj = Instantiate(SingleObject<SceneMgr>.instance.Models[idx]) as GameObject;
@@ -193,6 +199,13 @@ public class MainBGMgr : MonoBehaviour
                 InfinityMgr.ChangeLayersRecursively(CenterAreaCharacter.transform, "Default");
                 break;
             case CenterState.Right:
+                // A missing model is reported to the server and the current model is kept.
+                if (SingleObject<SceneMgr>.instance.Models[idx] == null)
+                {
+                    NetManager.Instance.netproto.LoadingBugReq();
+                    return;
+                }
+
                 if (RightAreaCharacter.transform.Find("RightCharacter") != null)
                 {
                     if (RightAreaCharacter.GetComponent<MakeCharacter>().CurChracterIdx.Equals(idx) == true)
@@ -203,9 +216,6 @@ public class MainBGMgr : MonoBehaviour
 
                     Destroy(RightAreaCharacter.transform.Find("RightCharacter").gameObject);
 				}
-
-                if (SingleObject<SceneMgr>.instance.Models[idx] == null)
-                    NetManager.Instance.netproto.LoadingBugReq();
 
                 GameObject _rightObj = null;
                 _rightObj = Instantiate(SingleObject<SceneMgr>.instance.Models[idx]) as GameObject;

@@ -13,6 +13,14 @@ public class MakeCharacter : MonoBehaviour {
             return;
         }
 
+        // A missing model is reported to the server and the current model is kept.
+        if(SceneMgr.instance.Models[idx] == null)
+        {
+            //로딩버그레포트
+            NetManager.Instance.netproto.LoadingBugReq();
+            return;
+        }
+
         CurChracterIdx = idx;
 
         // Every child except "Shadow" is removed at once with DestroyImmediate, so the new model
@@ -23,13 +31,6 @@ public class MakeCharacter : MonoBehaviour {
             {
                 DestroyImmediate(gameObject.transform.GetChild(i).gameObject);
             }
-        }
-
-        // A missing model is reported to the server, but the Instantiate below still runs.
-        if(SceneMgr.instance.Models[idx] == null)
-        {
-            //로딩버그레포트
-            NetManager.Instance.netproto.LoadingBugReq();
         }
 
         GameObject obj = (GameObject)Instantiate(SceneMgr.instance.Models[idx]);
