@@ -55,7 +55,8 @@ public class MapDefaultTrigger : MonoBehaviour {
 				NPCController npc = other.gameObject.transform.root.GetComponent<NPCController>();
 				TriggerMessage triType = new TriggerMessage{
 					triType = _triType,
-					mesType = TriggerMessageType.Out
+					mesType = TriggerMessageType.Out,
+					_id = npc.id
 				};
 				ObstacleEvent.Instance.TriggerEventFireNPC("NPCTrigger", triType);
 			}
