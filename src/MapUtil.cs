@@ -501,7 +501,7 @@ public static class MapUtil
             {
                 return null;
             }
-            RoadNode node = MapFileUtil.LoadFromFile<RoadNode>(mapRoad.Name);
+            RoadNode node = MapFileUtil.LoadFromFile<RoadNode>(MapFileUtil.path + Path.GetFileName(mapRoad.Name));
             if (node == null)
             {
                 return null;
