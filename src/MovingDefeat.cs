@@ -35,9 +35,10 @@ public class MovingDefeat : MonoBehaviour {
 	}
 	void FixedUpdate()
 	{
-		// Once defeat is set it never clears, so the impulse and spin are applied again on every
-		// physics step.
+		// Once defeat is set, the impulse and spin are applied on the next physics step and the
+		// flag is cleared.
 		if (defeat) {
+			defeat = false;
 			rbody.mass = 1.0f;
 			Vector3 go = new Vector3 (player.CharactorRot.up.x * 2.0f, 13.0f, player.CharactorRot.up.z * 2.0f);
 			rbody.AddForce (player.CharactorRot.forward * 15.5f, ForceMode.Impulse);
