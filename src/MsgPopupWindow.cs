@@ -68,11 +68,11 @@ public class MsgPopupWindow : MonoBehaviour
         TypeInit(Type);
     }
     /// <summary>
-    /// Skips the sound, the position reset and TypeInit, so the button layout and position stay as
-    /// the last open left them.
+    /// Skips the sound and TypeInit, so the button layout stays as the last open left it.
     /// </summary>
     public void Open2(Action ConfirmAction, Action CancelAction, string MSG = null, int Type = 0)
     {
+        gameObject.transform.localPosition = new Vector3(0, 0, -1000);
         gameObject.SetActive(true);
         isOpen = true;
         MSGStringSet = MSG;
