@@ -102,7 +102,7 @@ public class NPCController : RunPlayer
         _char.star_lv = GameConnector.Instance.mStageInfo.NPCStarLevel;
 
         dashSpeed = Prop.DashSpeed;
-        normalSpeed = GameConnector.Instance.mParameters.Speed_normal_npc;
+        normalSpeed = GameConnector.Instance.mParameters.Speed_normal_npc * System.Convert.ToSingle(statusFactor) * 0.01f;
         SetSpeed(normalSpeed);
     }
 
