@@ -424,8 +424,7 @@ public class NetProtoGame : MonoBehaviour
                 });
                 break;
 
-            // MailList has no retry action here, so a retry of a failed mail list request does
-            // nothing.
+            // MailList's error popup resends its own request, so nothing is done here.
             case NetWorkRequest.MailList:
                 break;
 
@@ -2574,7 +2573,7 @@ public class NetProtoGame : MonoBehaviour
              {
                  Debug.Log("* NetError : " + e.ErrorInfo);
                  ServerError("Packet=SendMailListReq&Info=" + e.ErrorInfo,
-                        new System.Action(ReTryRequest),
+                        new System.Action(() => SendMailListReq(req)),
                         new System.Action<string>(ReportError));
              }
          );
@@ -2583,8 +2582,7 @@ public class NetProtoGame : MonoBehaviour
 
     #region TsetMailWrite Network
     /// <summary>
-    /// Asks the server to send a test mail to this user. It does not set CurNetworkRequest, so a
-    /// retry replays whatever request came before it.
+    /// Asks the server to send a test mail to this user. Its error popup resends it.
     /// </summary>
     public void TsetMailWriteReq()
     {
@@ -2617,7 +2615,7 @@ public class NetProtoGame : MonoBehaviour
              {
                  Debug.Log("* NetError : " + e.ErrorInfo);
                  ServerError("Packet=SendTsetMailWriteReq&Info=" + e.ErrorInfo,
-                        new System.Action(ReTryRequest),
+                        new System.Action(() => SendTsetMailWriteReq(req)),
                         new System.Action<string>(ReportError));
              }
          );
@@ -3245,7 +3243,7 @@ public class NetProtoGame : MonoBehaviour
              {
                  Debug.Log("* NetError : " + e.ErrorInfo);
                  ServerError("Packet=MetaSystemReq&Info=" + e.ErrorInfo,
-                        new System.Action(ReTryRequest),
+                        new System.Action(MetaSystemReq),
                         new System.Action<string>(ReportError));
              }
          );
@@ -3275,7 +3273,7 @@ public class NetProtoGame : MonoBehaviour
              {
                  Debug.Log("* NetError : " + e.ErrorInfo);
                  ServerError("Packet=MetaCharacterReq&Info=" + e.ErrorInfo,
-                        new System.Action(ReTryRequest),
+                        new System.Action(MetaCharacterReq),
                         new System.Action<string>(ReportError));
              }
          );
@@ -3398,7 +3396,7 @@ public class NetProtoGame : MonoBehaviour
              {
                  Debug.Log("* NetError : " + e.ErrorInfo);
                  ServerError("Packet=MetaStoreReq&Info=" + e.ErrorInfo,
-                        new System.Action(ReTryRequest),
+                        new System.Action(MetaStoreReq),
                         new System.Action<string>(ReportError));
              }
          );
@@ -3438,7 +3436,7 @@ public class NetProtoGame : MonoBehaviour
              {
                  Debug.Log("*( NetError : " + e.ErrorInfo);
                  ServerError("Packet=MetaUnlimitReq&Info=" + e.ErrorInfo,
-                        new System.Action(ReTryRequest),
+                        new System.Action(() => MetaUnlimitReq(onComplete)),
                         new System.Action<string>(ReportError));
              }
          );
@@ -3467,7 +3465,7 @@ public class NetProtoGame : MonoBehaviour
              {
                  Debug.Log("* NetError : " + e.ErrorInfo);
                  ServerError("Packet=MetaMissionReq&Info=" + e.ErrorInfo,
-                        new System.Action(ReTryRequest),
+                        new System.Action(MetaMissionReq),
                         new System.Action<string>(ReportError));
              }
          );
@@ -3496,7 +3494,7 @@ public class NetProtoGame : MonoBehaviour
              {
                  Debug.Log("* NetError : " + e.ErrorInfo);
                  ServerError("Packet=MetaSkillReq&Info=" + e.ErrorInfo,
-                        new System.Action(ReTryRequest),
+                        new System.Action(MetaSkillReq),
                         new System.Action<string>(ReportError));
              }
          );
@@ -3526,7 +3524,7 @@ public class NetProtoGame : MonoBehaviour
              {
                  Debug.Log("* NetError : " + e.ErrorInfo);
                  ServerError("Packet=MetaContentsReq&Info=" + e.ErrorInfo,
-                        new System.Action(ReTryRequest),
+                        new System.Action(MetaContentsReq),
                         new System.Action<string>(ReportError));
              }
          );
@@ -3670,7 +3668,7 @@ public class NetProtoGame : MonoBehaviour
             (NetError e) => {
                 RMDebug.LogError("* NetError : " + e.ErrorInfo);
                 ServerError("Packet=" + req.GetType().ToString() + "&Info=" + e.ErrorInfo,
-                        new System.Action(ReTryRequest),
+                        new System.Action(() => SendAdsReward(req, subURL, onComplete)),
                         new System.Action<string>(ReportError));
                 // Closed again after the error popup. ServerError has already closed it once, so
                 // the second close repeats the first.
@@ -3682,7 +3680,7 @@ public class NetProtoGame : MonoBehaviour
 
     #region ErrorProcess
     /// <summary>
-    /// Shared transport error popup. Retry replays the last request through ReTryRequest, and the
+    /// Shared transport error popup. Retry runs onRetry, usually ReTryRequest, and the
     /// report button passes the error text to obReport. The text is also written to the error log
     /// file first.
     /// </summary>

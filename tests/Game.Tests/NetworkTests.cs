@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -63,6 +65,24 @@ public class NetworkTests
 			device.Server.Start(port, Path.Combine(device.Folder, "server"));
 			play.Do("click SceneMgr/MsgPopupWindow/ConfirmBtn\nwait 3");
 			Assert.Contains("[GameServer] /VersionCheck 0", play.Log);
+			Assert.Contains("RegisterWindow", play.Show("Title3D"));
+		}
+	}
+
+	[Fact]
+	public void AFailedTableDownloadIsFetchedOnRetry()
+	{
+		using (Device device = new Device())
+		using (Play play = device.Start())
+		{
+			IDictionary handlers = (IDictionary)typeof(GameServer.Server).GetField("m_Handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(device.Server);
+			object metaSystem = handlers["/MetaSystem"];
+			handlers.Remove("/MetaSystem");
+			play.Do("wait 1\nclick Downloader/UI_Patch/LangSelectPopUp/en\nclick SceneMgr/MsgPopupWindow1/ConfirmBtn\nwait 1");
+			Assert.Contains("[GameServer] /MetaSystem 404", play.Log);
+			handlers["/MetaSystem"] = metaSystem;
+			play.Do("click SceneMgr/MsgPopupWindow/ConfirmBtn\nwait 3");
+			Assert.Contains("[GameServer] /MetaSystem 0", play.Log);
 			Assert.Contains("RegisterWindow", play.Show("Title3D"));
 		}
 	}
