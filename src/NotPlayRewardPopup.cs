@@ -36,8 +36,10 @@ public class NotPlayRewardPopup : MonoBehaviour {
         else if(UserData.instance.UserLeagueRanking.npc_reward.play_first < 0)
         {
             // A negative change is drawn inline with NGUI colour tags: the total, then the change
-            // after a down arrow. The add label and up arrow keep whatever state they had.
+            // after a down arrow. The add label is cleared and the up arrow hidden.
             Rank1Lbl.text = string.Format("[0071B5FF]{0:#,###0}[-][6F0606FF] ( ▼{1} )[-]", UserData.instance.UserLeagueRanking.npc_reward.total_first, UserData.instance.UserLeagueRanking.npc_reward.play_first);
+            Rank1AddLbl.text = string.Empty;
+            Rank1Up.SetActive(false);
         }
         else
         {
@@ -56,6 +58,8 @@ public class NotPlayRewardPopup : MonoBehaviour {
         else if (UserData.instance.UserLeagueRanking.npc_reward.play_second < 0)
         {
             Rank2Lbl.text = string.Format("[0071B5FF]{0:#,###0}[-][6F0606FF] ( ▼{1} )[-]", UserData.instance.UserLeagueRanking.npc_reward.total_second, UserData.instance.UserLeagueRanking.npc_reward.play_second);
+            Rank2AddLbl.text = string.Empty;
+            Rank2Up.SetActive(false);
         }
         else
         {
@@ -73,6 +77,8 @@ public class NotPlayRewardPopup : MonoBehaviour {
         else if (UserData.instance.UserLeagueRanking.npc_reward.play_third < 0)
         {
             Rank3Lbl.text = string.Format("[0071B5FF]{0:#,###0}[-][6F0606FF] ( ▼{1} )[-]", UserData.instance.UserLeagueRanking.npc_reward.total_third, UserData.instance.UserLeagueRanking.npc_reward.play_third);
+            Rank3AddLbl.text = string.Empty;
+            Rank3Up.SetActive(false);
         }
         else
         {
