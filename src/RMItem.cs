@@ -44,10 +44,10 @@ public class RMItem : MonoBehaviour {
 	/// </summary>
 	public int getRailNum(){
 		Vector3 pos = this.gameObject.transform.localPosition;
-		if(pos.x > -2.5f && pos.x < 1.5f){
-			return -1;
-		} else if(pos.x > -0.5f &&pos.x < 0.5f){
+		if(pos.x > -0.5f &&pos.x < 0.5f){
 			return 0;
+		} else if(pos.x > -2.5f && pos.x < 1.5f){
+			return -1;
 		} else {
 			return 1;
 		}
