@@ -12,6 +12,7 @@ public class RMItem_Gourd : MonoBehaviour {
 	private float _hp = 30.0f;
 
 	private void OnCollisionEnter(Collision collision){
+		if(_hp <= 0) return;
 		hpDecrease(30.0f, _hp, 10.0f);
 		_hp -= 10;
 		StartCoroutine(Util.IEffectSpawner("EFX_Power", transform.position, Quaternion.identity, 1.0f));
