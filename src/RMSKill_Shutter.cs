@@ -75,9 +75,12 @@ public class RMSKill_Shutter : MonoBehaviour {
 		
         if(m_AniState == -1)		// Start 전 이동
 		{
-            Vector3 pos = FowardMove();
-            // The 0.1 lift keeps the barrier just above the road surface.
-            CharactorPos.localPosition = pos + new Vector3(0.0f, 0.1f, 0.0f);
+            Vector3 pos;
+            if (wayPoint != null) {
+                pos = FowardMove();
+                // The 0.1 lift keeps the barrier just above the road surface.
+                CharactorPos.localPosition = pos + new Vector3(0.0f, 0.1f, 0.0f);
+            }
 
             m_MoveTime -= Time.fixedDeltaTime;
 			if (m_MoveTime < 0.0f) {
@@ -108,8 +111,10 @@ public class RMSKill_Shutter : MonoBehaviour {
                     wayPoint = w;
                     moveTM = tm;
                 }
-                pos = FowardMove();
-                m_Animation.transform.localPosition = pos + new Vector3(0.0f, 0.1f, 0.0f);
+                if (wayPoint != null) {
+                    pos = FowardMove();
+                    m_Animation.transform.localPosition = pos + new Vector3(0.0f, 0.1f, 0.0f);
+                }
 
                 // The life is truncated to whole seconds for the UI countdown. For example, 2.7
                 // shows as 2.
@@ -140,8 +145,8 @@ public class RMSKill_Shutter : MonoBehaviour {
 
                 float tm = 0;
                 RoadUnit w;
-                // If no road is found here, wayPoint stays null, and FowardMove in state -1 would
-                // dereference it.
+                // If no road is found here, wayPoint stays null, and the slide in state -1 is
+                // skipped.
                 if (GetCurrentPos(out w, out tm))
                 {                
                     wayPoint = w;
