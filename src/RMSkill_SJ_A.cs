@@ -29,11 +29,11 @@ public class RMSkill_SJ_A : RMSkill {
 	
 	protected override void onExit() {
 		NPCController npc = null;
-		// Restores run animation speed for every NPC on exit; their movement speed is only
-		// restored by onUpdate's out-of-range branch.
+		// Restores run animation speed and normal movement speed for every NPC on exit.
 		for (int i = 0; i < InGameManager.instance._NPCPlayers.Count; ++i) {
 			npc = InGameManager.instance._NPCPlayers[i];
 			npc.animator.setSpeed (GameConnector.Instance.mParameters.AniSpeed_Run);
+			npc.SetSpeed( GameConnector.Instance.mParameters.Speed_normal );
 		}
 
         foreach ( GameObject effect in _dic_effect.Values ) {
