@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Trigger on an NPC-type body that fires a contact event when another runner's FrontCollider
@@ -10,6 +11,7 @@ public class ReactCollider : MonoBehaviour
 	public ObstaclesType obsType;
 	public RunPlayer _owner;
 	private RunPlayer find;
+	private HashSet<RunPlayer> recent = new HashSet<RunPlayer>();
 	void OnTriggerEnter(Collider other)
 	{
 		if(!InGameManager.instance.bGameStart || InGameManager.instance.IsGamePaused())
@@ -35,6 +37,8 @@ public class ReactCollider : MonoBehaviour
 					// Remembered so OnTriggerStay does not fire a second event for the same runner
 					// right after entry.
 					find = otherPlayer;
+					if( recent.Add( otherPlayer ) )
+						StartCoroutine( ForgetCharacter( otherPlayer ) );
 					_msg._id = otherPlayer.id;
 	
 					if( other.CompareTag( "Player" ) )
@@ -63,9 +67,9 @@ public class ReactCollider : MonoBehaviour
 				RunPlayer otherPlayer = otherCol.Player.GetComponent<RunPlayer>();
 				// Stay fires every physics step; this guard plus the one-second reset below limits
 				// events to about one per runner per second.
-				if( find == otherPlayer ) return;
+				if( !recent.Add( otherPlayer ) ) return;
 				find = otherPlayer;
-				StartCoroutine(FindCharacter());
+				StartCoroutine( ForgetCharacter( otherPlayer ) );
 				
 				if( otherPlayer != null && otherPlayer.id != _owner.id && !otherPlayer.bStun)
 				{
@@ -100,6 +104,13 @@ public class ReactCollider : MonoBehaviour
 	{
 		yield return new WaitForSeconds( 1.0f );
 		find = null;
+	}
+
+	private IEnumerator ForgetCharacter( RunPlayer player )
+	{
+		yield return new WaitForSeconds( 1.0f );
+		recent.Remove( player );
+		if( find == player ) find = null;
 	}
 
 }
