@@ -166,7 +166,7 @@ public class RecogCollider : MonoBehaviour {
 		for (int i = 0; i < _interests.Count; i++) 
 		{
 			var _tempUser = _interests[i];
-			RunPlayer _user =  _tempUser._gameObject.GetComponent<RunPlayer>();
+			RunPlayer _user = _tempUser._gameObject != null ? _tempUser._gameObject.GetComponent<RunPlayer>() : null;
 
 			if (_user != null) {
 				_user.CharacterStatus &= ~RunPlayer.EStatus.TARGETED;
@@ -213,6 +213,12 @@ public class RecogCollider : MonoBehaviour {
 		for( int i = 0; i < _interests.Count; ++i )
 		{
 			var iter = _interests[i];
+			if(iter._gameObject == null || !iter._gameObject.activeInHierarchy)
+			{
+				_interests.RemoveAt(i);
+				--i;
+				continue;
+			}
 
 			// Sign encodes direction: distance stays positive for targets in front and is negated
 			// for those behind, so later checks use the sign.
@@ -305,12 +311,13 @@ public class RecogCollider : MonoBehaviour {
 
 				
 				
-				if(_updater_agro.checkFireTime() && _find != null && _aggro > 0)
-				{
-				_owner.AttackTarget = _find._gameObject.GetComponent<RunPlayer>( );
-				_actor.update_sensor_hightst_aggro_user(_find);
-				}
 			}
+		}
+
+		if(_updater_agro.checkFireTime() && _find != null && _aggro > 0)
+		{
+		_owner.AttackTarget = _find._gameObject.GetComponent<RunPlayer>( );
+		_actor.update_sensor_hightst_aggro_user(_find);
 		}
 	}
 }
