@@ -347,7 +347,7 @@ public class RoadMap : MonoBehaviour
 	{
 		// Only exact 0, 90, 180 and 270 degree headings are rotated; other angles use the
 		// unrotated exit point.
-		int Angle = (int)EndRoad.transform.localEulerAngles.y;
+		int Angle = Mathf.RoundToInt( EndRoad.transform.localEulerAngles.y );
 		Vector3 EndPoint = Vector3.zero;
 		float EndRotation = 0;
 
@@ -438,7 +438,7 @@ public class RoadMap : MonoBehaviour
 	/// </summary>
 	public void SetMapAttach( RoadMap attach_map, Road road )
 	{
-		int Angle = (int)EndRoad.transform.localEulerAngles.y;
+		int Angle = Mathf.RoundToInt( EndRoad.transform.localEulerAngles.y );
 		Vector3 EndPoint = Vector3.zero;
 		float EndRotation = 0;
 		
