@@ -483,9 +483,9 @@ public class RunPlayer : MonoBehaviour
 
 	protected void onDoingDash(float dashTime, bool isItem)
 	{
-		if (InGameManager.instance.IsGamePaused() || !InGameManager.instance.bGameStart)
+		if (!InGameManager.instance.IsGamePaused() && InGameManager.instance.bGameStart)
 		{
-			// The press time only builds up while the game is paused or not started.
+			// The press time only builds up while the game is running.
 			_pressTime += Time.deltaTime;
 		}
 
@@ -892,11 +892,11 @@ public class RunPlayer : MonoBehaviour
 		{
 			m_StarGrade.Add(missionUser.deck_list[i].star_grade);
 			m_NamePlateGrade.Add(missionUser.deck_list[i].nametag_grade);
-			// A deck entry with no skill list still adds its grades but no passive list. That
-			// makes the passive list shorter than the grade lists, and the shared index 0 no
-			// longer lines up.
+			// A deck entry with no skill list still adds its grades and an empty passive list, so
+			// the passive list stays in step with the grade lists.
 			if(missionUser.deck_list[i].skill_list == null)
 			{
+			    m_lstPassiveSkillInfo.Add(new List<PassiveSkillInfo>());
 			    continue;
 			}
 			List<PassiveSkillInfo> lstPassiveSkillInfo = new List<PassiveSkillInfo>();
@@ -2515,7 +2515,7 @@ public class RunPlayer : MonoBehaviour
 
         cc.angle_offset_x = GParameters.Cam_default_angle_offset_x;
         cc.angle_offset_y = GParameters.Cam_default_angle_offset_y;
-        cc.angle_offset_y = GParameters.Cam_default_angle_offset_z;
+        cc.angle_offset_z = GParameters.Cam_default_angle_offset_z;
 
 
 	}
