@@ -61,6 +61,8 @@ public class RunPlayerAnimation : MonoBehaviour
     /// </summary>
     private int m_JumpRandomIndex = 0;
 
+    private Coroutine m_SlideTimer;
+
     public virtual void Init(Animator animator)
     {
         anim = animator;
@@ -203,6 +205,8 @@ public class RunPlayerAnimation : MonoBehaviour
     public virtual void Sliding()
     {
         IdleMotionReset();
+        if (m_SlideTimer != null)
+            StopCoroutine(m_SlideTimer);
 
         // Sliding halves the collider height on y so overhead obstacles pass. AnimTimeEnd restores
         // it.
@@ -222,11 +226,11 @@ public class RunPlayerAnimation : MonoBehaviour
         // 0.5 s.
         if (GameConnector.Instance.mParameters.Speed_Hammer_Slow >= playerController.Speed && GameConnector.Instance.mStageInfo.MethdType != GALBENO.PACKET.eGAME_METHOD.INFINITY)
         {
-            StartCoroutine(AnimTimeEnd(slidingState, 0.5f * ((GameConnector.Instance.mParameters.Game_Sliding_Dist + 12f) / GameConnector.Instance.mParameters.Speed_normal)));
+            m_SlideTimer = StartCoroutine(AnimTimeEnd(slidingState, 0.5f * ((GameConnector.Instance.mParameters.Game_Sliding_Dist + 12f) / GameConnector.Instance.mParameters.Speed_normal)));
         }
         else
         {
-            StartCoroutine(AnimTimeEnd(slidingState, 0.5f * ((GameConnector.Instance.mParameters.Game_Sliding_Dist + 12f) / playerController.Speed)));
+            m_SlideTimer = StartCoroutine(AnimTimeEnd(slidingState, 0.5f * ((GameConnector.Instance.mParameters.Game_Sliding_Dist + 12f) / playerController.Speed)));
         }
 
 
@@ -425,8 +429,10 @@ public class RunPlayerAnimation : MonoBehaviour
         if (isState(slidingState))
         {
             // StopCoroutine by string does not stop AnimTimeEnd, because it was started with
-            // StartCoroutine(IEnumerator). Its later collider reset still runs.
+            // StartCoroutine(IEnumerator). The stored handle is used to stop it instead.
             StopCoroutine("AnimTimeEnd");
+            if (m_SlideTimer != null)
+                StopCoroutine(m_SlideTimer);
             anim.SetBool(slidingState, false);
             playerController.bInSliding = false;
             playerController.FrontCollider.localScale = playerController.FcDefaultScale;
@@ -451,17 +457,18 @@ public class RunPlayerAnimation : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes to/duration to SkillParam every frame until the duration ends, then writes to itself.
+    /// Blends SkillParam from its current value toward to every frame until the duration ends, then writes to itself.
     /// </summary>
     IEnumerator I_Skill_progress(float to, float duration)
     {
         float _tm = 0f;
+        float from = anim.GetFloat(paramSkill);
 
         while (_tm <= duration)
         {
             _tm += Time.deltaTime;
 
-            anim.SetFloat(paramSkill, to / duration);
+            anim.SetFloat(paramSkill, Mathf.Lerp(from, to, _tm / duration));
             yield return null;
         }
 

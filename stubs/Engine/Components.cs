@@ -543,6 +543,8 @@ namespace UnityEngine
 
 		public void SetFloat(int id, float value) { m_Params[id.ToString()] = value; }
 
+		public float GetFloat(int id) { object v; return m_Params.TryGetValue(id.ToString(), out v) && v is float f ? f : 0f; }
+
 		public void SetInteger(int id, int value) { m_Params[id.ToString()] = value; }
 
 		public bool GetBool(int id) { return GetBool(id.ToString()); }
