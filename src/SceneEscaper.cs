@@ -51,7 +51,7 @@ public class SceneEscaper : MonoBehaviour {
 	//Pause 관련
 	void OnApplicationPause (bool paused) {
 		if (paused) {
-			_bGamePaused = true;
+			PauseApp ();
 		}
 	}
 	
