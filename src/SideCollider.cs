@@ -26,11 +26,13 @@ public class SideCollider : MonoBehaviour {
 				{
 					Debug.Log("right side");
 					ObstacleEvent.Instance.ObstacleEventFire("SIDE", playerRot.right);
+					break;
 				}
 				else if(-collistion.contacts[i].normal == -playerRot.right)
 				{
 					Debug.Log("left side");
 					ObstacleEvent.Instance.ObstacleEventFire("SIDE", -playerRot.right);
+					break;
 				}
 			}
 		}
