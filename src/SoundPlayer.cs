@@ -37,8 +37,8 @@ public class SoundPlayer : MonoBehaviour {
 	public static SoundPlayer Instance {
 		get {
 			if (_instance == null) {		//최초 생성될 때 한번만 실행됨
-				// Reuses a scene instance before creating one; Init runs only on first access
-				// through this getter.
+				// Reuses a scene instance before creating one; Init also runs in Awake when the
+				// music source is not yet set.
 				_instance = FindObjectOfType(typeof(SoundPlayer)) as SoundPlayer;
 				if (_instance == null) {	//그래도 없으면, 만들어 달라
 					var go = new GameObject();
@@ -94,6 +94,7 @@ public class SoundPlayer : MonoBehaviour {
 			
 		MusicVolume = PlayerPrefs.GetFloat("rm_set_volume_bgm",1);
 		SfxVolume = PlayerPrefs.GetFloat("rm_set_volume_sfx",1);
+		if (_musicSource == null) Init ();
 		DontDestroyOnLoad (this);
 		useGUILayout = false;
 	}
@@ -156,7 +157,10 @@ public class SoundPlayer : MonoBehaviour {
 					_fadeTimer = 0.0f;
 					_fadeMusicOut = false;
 
-					AudioClip clip = Resources.Load(_fadingMusicToo) as AudioClip;
+					AudioClip clip = Resources.Load(_defaultDir + _fadingMusicToo) as AudioClip;
+					if(clip == null) {
+						clip = RMMgrResources.Instance.GetSound<AudioClip>(_fadingMusicToo, _fadingMusicToo);
+					}
 					if(clip == null) {
 						Debug.LogError("Audioclip is null : " + _fadingMusicToo);
 					}
@@ -230,23 +234,23 @@ public class SoundPlayer : MonoBehaviour {
 			
 			Configure_Sound snd = (goConfig!=null) ? goConfig.GetComponent<Configure_Sound>() : null;
 			if(snd != null) {
-				// Unlike the direct path, this target is not scaled by MusicVolume and is looked
+				// Like the direct path, this target is scaled by MusicVolume; it is looked
 				// up only in Resources.
-				_initialFadeVolume = snd.Volume;
+				_initialFadeVolume = (float)snd.Volume * MusicVolume;
 			}
 			else {
 				_initialFadeVolume = _musicSource.volume;
 			}
 
-			// Stored without the Sound/ prefix, so the fade-out reload in Update loads from the
-			// Resources root.
+			// Stored without the Sound/ prefix; the fade-out reload in Update adds the
+			// prefix.
 			_fadingMusicToo = source;
 		}
 		
 		_fadeTimer = 0.0f;
 		_fadingMusic = true;
-		// fadin true skips fade-out and goes straight to fade-in toward _initialFadeVolume.
-		_fadeMusicOut = !fadin;
+		// fadeout false skips fade-out and goes straight to fade-in toward _initialFadeVolume.
+		_fadeMusicOut = fadeout;
 		_musicFadeTime = fadeTime;
 	}
 	
