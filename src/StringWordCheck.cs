@@ -26,7 +26,7 @@ public class StringWordCheck : MonoBehaviour
 			string src = textAsset.text;
 			// Entries are separated by commas or newlines; empty entries are skipped so they never
 			// match everything.
-			string[] words = src.Split(new char[] { ',', '\n' });
+			string[] words = src.Split(new char[] { ',', '\n', '\r' });
 
 			int ret_i = Array.FindIndex(words, (obj) =>
 			{
