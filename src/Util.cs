@@ -304,15 +304,17 @@ public class Util
 	/// </summary>
 	static public IEnumerator ITimeScale(float scale, float duration)
 	{		
+		float originalFixedDeltaTime = Time.fixedDeltaTime;
+		float originalMaximumDeltaTime = Time.maximumDeltaTime;
 		Time.timeScale = scale;
-		Time.fixedDeltaTime = scale;
-		Time.maximumDeltaTime = scale;
+		Time.fixedDeltaTime = originalFixedDeltaTime * scale;
+		Time.maximumDeltaTime = originalMaximumDeltaTime * scale;
 		
 		yield return new WaitForSeconds(duration);
 		
 		Time.timeScale = 1f;
-		Time.fixedDeltaTime = ( Time.fixedDeltaTime * 1 / scale);
-		Time.maximumDeltaTime = ( Time.maximumDeltaTime * 1 / scale);
+		Time.fixedDeltaTime = originalFixedDeltaTime;
+		Time.maximumDeltaTime = originalMaximumDeltaTime;
 	}
 	
 	/// <summary>
@@ -1135,7 +1137,7 @@ public class Util
 	/// <summary>
 	/// No platform check here, unlike the other overloads; it works only on Android.
 	/// </summary>
-	static public T JavaCall<T>(string method, string param) where T : UnityEngine.Object 
+	static public T JavaCall<T>(string method, string param) 
 	{
 		using( AndroidJavaClass pluginClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
