@@ -18,10 +18,8 @@ public class inShadowStateSender : MonoBehaviour {
 	
 	void OnTriggerEnter (Collider inShadowTrigger) {
 		if(inShadowTrigger.gameObject.tag=="InShadowTrigger"){
-			// The product is stored back, so entries compound: base 2 with 1.2 gives 2.4, then
-			// 2.88.
-			destLightIntensity= curLightIntensity*destLightIntensity;
-			myCharacterLight.GetComponent<Light>().intensity=destLightIntensity;
+			// The product is applied to the light only, so every entry gives the same boost: base 2 with 1.2 gives 2.4.
+			myCharacterLight.GetComponent<Light>().intensity=curLightIntensity*destLightIntensity;
 			Debug.Log("TriggerEntered state Current light intensity"+myCharacterLight.GetComponent<Light>().intensity);
 		
 		}
