@@ -622,19 +622,19 @@ public class AchievementMgr : SceneBase
 
         if (reward.reward_gold > 0)
         {
-            AddItem(0, 0, reward.reward_gold);
+            AddItem((int)eITEM_MAIN_CATE.GOLD, 0, reward.reward_gold);
         }
         if (reward.reward_rcash > 0)
         {
-            AddItem(1, 0, reward.reward_rcash);
+            AddItem((int)eITEM_MAIN_CATE.RCASH, 0, reward.reward_rcash);
         }
         if (reward.reward_rshoes > 0)
         {
-            AddItem(2, 0, reward.reward_rshoes);
+            AddItem((int)eITEM_MAIN_CATE.RSHOES, 0, reward.reward_rshoes);
         }
         if (reward.reward_lpoint > 0)
         {
-            AddItem(3, 0, reward.reward_lpoint);
+            AddItem((int)eITEM_MAIN_CATE.LPOINT, 0, reward.reward_lpoint);
         }
         if (reward.reward_item != null)
         {

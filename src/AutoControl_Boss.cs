@@ -227,7 +227,7 @@ public class AutoControl_Boss : AutoCotrol {
         _ready_to_control = false;
 
         // Lane 0 is the only lane hit by the upper attack.
-        if ((int)_target.curLane == 0) {
+        if (_target.curLane == RunPlayer.CurLane.Center) {
             attackPlayer(Mathf.Round(_target.Prop.MaxHP / 3.0f + 1.0f));
         } else {
             float maxHit = System.Convert.ToSingle(GameConnector.Instance.mStageInfo.boss_cnt);

@@ -98,7 +98,7 @@ public class NetProtoGame : MonoBehaviour
     public static BugReportReq m_BugReportReq = null;
 
     GameObject SkillItemObj;
-    public ShopItemType ShopItem = 0;
+    public ShopItemType ShopItem = ShopItemType.None;
     GameObject ShopItemObj;
     GameObject InstanceItemObj;
 
@@ -687,7 +687,7 @@ public class NetProtoGame : MonoBehaviour
                      // or for the GlobalData Complete flags.
                      onComplete();
                  }
-                 else if (res.response_code.Equals("99998"))
+                 else if (res.response_code.Equals(ResponseCode.GUMSU_CLIENT_VERSION))
                  {
                      Debug.Log("Change Server");
                      NetManager.Instance.ServerCahnge(res.app_data.dev_server);
@@ -763,7 +763,7 @@ public class NetProtoGame : MonoBehaviour
                      Network.Disconnect();
                      onComplete();
                  }
-                 else if (res.response_code.Equals("101"))
+                 else if (res.response_code.Equals(ResponseCode.DUPLICATE_NICKNAME))
                  {
                      TitleMgr.instance.ErrorTextLbl.text = StringUtil.GetString(10);
                  }
@@ -2074,11 +2074,11 @@ public class NetProtoGame : MonoBehaviour
 
                      onComplete();
                  }
-                 else if (res.response_code.Equals("-904"))
+                 else if (res.response_code.Equals(ResponseCode.PLATFORM_NOT_FOUND_USER))
                  {
                      onComplete();
                  }
-                 else if (res.response_code.Equals("2011"))
+                 else if (res.response_code.Equals(ResponseCode.SAME_USER))
                  {
                      onComplete();
                  }
@@ -2377,7 +2377,7 @@ public class NetProtoGame : MonoBehaviour
                          // Maps the reward type onto a trainer level by its enum value minus 3.
                          // For example, an underlying value of 5 gives level 2. NONE_TYPE and
                          // anything below it leave the level unchanged.
-                         UserData.instance.SignTrainerLevel = (int)req.reward_type - 3;
+                         UserData.instance.SignTrainerLevel = (int)req.reward_type - (int)eEARLY_REWARD.NONE_TYPE;
                      }
 
                      UserData.instance.UserInfo.user.money.gold_qty += res.app_data.reward_gold;

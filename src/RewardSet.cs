@@ -10,10 +10,10 @@ public class RewardSet : MonoBehaviour
 		// perMoney is computed but not read in this method.
 		int perMoney = InGameManager.instance.GetAddictiveGoldRateByInstanceItem();
 
-		// Type 2 and any type other than 0, 1 or 3 leave the icon and count unchanged.
-		switch((int)Reward.try_reward_type)
+		// RSHOES and any type other than GOLD, RCASH or LPOINT leave the icon and count unchanged.
+		switch(Reward.try_reward_type)
 		{
-		case 0:
+		case GALBENO.PACKET.eITEM_MAIN_CATE.GOLD:
 			RewardIconSp.spriteName = "CommonIconGold";
 			if(UserData.isInfinityHellMode == true)
 			{
@@ -26,7 +26,7 @@ public class RewardSet : MonoBehaviour
 				Count.text = Reward.try_reward_amount.ToString();
 			}
 			break;
-		case 1:
+		case GALBENO.PACKET.eITEM_MAIN_CATE.RCASH:
 			RewardIconSp.spriteName = "CommonIconR";
 			if(UserData.isInfinityHellMode == true)
 			{
@@ -37,7 +37,7 @@ public class RewardSet : MonoBehaviour
 				Count.text = Reward.try_reward_amount.ToString();
 			}
 			break;
-		case 3:
+		case GALBENO.PACKET.eITEM_MAIN_CATE.LPOINT:
 			RewardIconSp.spriteName = "CommonIconLgp";
 			if(UserData.isInfinityHellMode == true)
 			{

@@ -274,7 +274,7 @@ public class ShopMgr : SceneBase
 	public void SetRShoesItem()
 	{
 		// product_kind 2 selects the shoe products.
-		RShoesProductList = MetaData.instance.mMetaStoreData.meta_product_list.FindAll(p => p.product_kind.Equals(2));
+		RShoesProductList = MetaData.instance.mMetaStoreData.meta_product_list.FindAll(p => p.product_kind.Equals((int)ShopTypeLBL.Item));
 		for(int i=0;i<RShoesProductList.Count;i++)
 		{
 			GameObject go = GameObject.Instantiate(ShopItem) as GameObject;
@@ -290,7 +290,7 @@ public class ShopMgr : SceneBase
 	public void SetCostumeItem()
 	{
 		// product_kind 3 selects the costume products.
-		CostumeProductList = MetaData.instance.mMetaStoreData.meta_product_list.FindAll(p => p.product_kind.Equals(3));
+		CostumeProductList = MetaData.instance.mMetaStoreData.meta_product_list.FindAll(p => p.product_kind.Equals((int)ShopTypeLBL.Costome));
 		for(int i=0;i<CostumeProductList.Count;i++)
 		{
 			GameObject go = GameObject.Instantiate(ShopCostumeItem) as GameObject;

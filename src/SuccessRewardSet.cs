@@ -13,9 +13,9 @@ public class SuccessRewardSet : MonoBehaviour
 	{
 		int perMoney = InGameManager.instance.GetAddictiveGoldRateByInstanceItem();
 
-		switch((int)Reward.try_reward_type)
+		switch(Reward.try_reward_type)
 		{
-		case 0:
+		case GALBENO.PACKET.eITEM_MAIN_CATE.GOLD:
 			RewardIconSp.spriteName = "ShopGold01";
 			if(UserData.isInfinityHellMode == true)
 			{
@@ -26,7 +26,7 @@ public class SuccessRewardSet : MonoBehaviour
 				Count.text = Reward.try_reward_amount.ToString();
 			}
 			break;
-		case 1:
+		case GALBENO.PACKET.eITEM_MAIN_CATE.RCASH:
 			RewardIconSp.spriteName = "ShopCash01";
 			if(UserData.isInfinityHellMode == true)
 			{
@@ -37,7 +37,7 @@ public class SuccessRewardSet : MonoBehaviour
 				Count.text = Reward.try_reward_amount.ToString();
 			}
 			break;
-		case 3:
+		case GALBENO.PACKET.eITEM_MAIN_CATE.LPOINT:
 			RewardIconSp.spriteName = "IngameIconLgp";
 			if(UserData.isInfinityHellMode == true)
 			{

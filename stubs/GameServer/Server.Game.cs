@@ -9,7 +9,6 @@ namespace GameServer
 	public partial class Server
 	{
 		const int NametagKind = 4;	// product_kind of the name-tag product (nametag_001)
-		const int CashBuyType = 2;	// product_buy_type paid with real money through the store
 
 		#region Characters
 		private MTB_COSTUME_MST Costume(int costumeIdx)
@@ -708,7 +707,7 @@ namespace GameServer
 			{
 				return Fail("-707");
 			}
-			if (product.product_buy_type != CashBuyType || nametag != (product.product_kind == NametagKind))
+			if (product.product_buy_type != (int)BH.ConstDefine.PRODUCT_BUYTYPE.INAPP || nametag != (product.product_kind == NametagKind))
 			{
 				return Fail("-708");
 			}
@@ -762,7 +761,7 @@ namespace GameServer
 					return Fail("903");
 				}
 			}
-			string code = product.product_buy_type == CashBuyType
+			string code = product.product_buy_type == (int)BH.ConstDefine.PRODUCT_BUYTYPE.INAPP
 				? TakeReservation(u, req.reserve_code, product.product_idx, req.google_signature_key, req.purchase_key)
 				: Pay(u, (eMONEY_TYPE)product.product_buy_type, product.product_buy_amount);
 			if (code != null)
