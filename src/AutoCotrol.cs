@@ -82,7 +82,7 @@ public class AutoCotrol : MonoBehaviour
         AutoCotrol pAutoCotrol = owner.GetComponent<AutoCotrol>();
         if (pAutoCotrol == null)
         {
-            pAutoCotrol = owner.AddComponent<AutoCotrol>() as AutoCotrol;
+            pAutoCotrol = owner.AddComponent<AutoCotrol>();
         }
 
         return pAutoCotrol;

@@ -1923,8 +1923,7 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
             {
                 if ((randomValue >= chanceList[i].x) && (randomValue < chanceList[i].y))
                 {
-                    GALBENO.PACKET.MTB_QUIZ_MST data = candidateList[i];
-                    return data;
+                    return candidateList[i];
                 }
             }
         }

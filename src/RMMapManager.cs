@@ -494,8 +494,7 @@ public class RMMapManager : MonoBehaviour
             
             int themeIndex = (int)GameConnector.Instance.GameInfo.ThemeType;
             //테마에 대해 사전 리스트에서 필터링
-            List<MTB_UNLIMIT_MAP_MST> listMapInfo_Theme_Fever = listMapInfo_Theme.FindAll(p => p.umap_theme.Equals(themeIndex));
-            return listMapInfo_Theme_Fever;
+            return listMapInfo_Theme.FindAll(p => p.umap_theme.Equals(themeIndex));
         }
 
         return null;
@@ -506,8 +505,7 @@ public class RMMapManager : MonoBehaviour
         if (ClientMetaData.Instance.MTB_MAP_LOADING_DATA.bsonList != null)
         {
             // Theme 에 따른 데이터 셋 확보 
-            List<InfinityMapLoading> listMapInfo_Theme = ClientMetaData.Instance.MTB_MAP_LOADING_DATA.bsonList.FindAll(p => p.theme.Equals((int)mapType));
-            return listMapInfo_Theme;
+            return ClientMetaData.Instance.MTB_MAP_LOADING_DATA.bsonList.FindAll(p => p.theme.Equals((int)mapType));
         }
         return null;
     }

@@ -57,12 +57,12 @@ public class RMMode_Relay : RMMode
 
         // Reuses an existing component on the owner; in that case Awake does not run again and no
         // new spawn starts.
-        var owner_hostage = owner.GetComponent<RMMode_Relay>() as RMMode_Relay;
-        if( owner_hostage == null )
+        var component = owner.GetComponent<RMMode_Relay>();
+        if( component == null )
         {
-            owner_hostage = owner.AddComponent<RMMode_Relay>();
+            component = owner.AddComponent<RMMode_Relay>();
         }
-        return owner_hostage;
+        return component;
     }
 
     protected override void Awake()

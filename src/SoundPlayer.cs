@@ -211,7 +211,7 @@ public class SoundPlayer : MonoBehaviour {
 			if(snd != null) {
 				// The configured volume is scaled by the menu music volume; e.g. 0.8 at music
 				// volume 0.5 fades in to 0.4.
-				_initialFadeVolume = (float)snd.Volume * MusicVolume;		//MusicVolume 는 매뉴셋팅 가능 하므로 이 값 적용
+				_initialFadeVolume = snd.Volume * MusicVolume;		//MusicVolume 는 매뉴셋팅 가능 하므로 이 값 적용
 			}
 			else {
 				_initialFadeVolume = _musicSource.volume;
@@ -236,7 +236,7 @@ public class SoundPlayer : MonoBehaviour {
 			if(snd != null) {
 				// Like the direct path, this target is scaled by MusicVolume; it is looked
 				// up only in Resources.
-				_initialFadeVolume = (float)snd.Volume * MusicVolume;
+				_initialFadeVolume = snd.Volume * MusicVolume;
 			}
 			else {
 				_initialFadeVolume = _musicSource.volume;
@@ -328,7 +328,7 @@ public class SoundPlayer : MonoBehaviour {
 		Configure_Sound snd = (goConfig!=null) ? goConfig.GetComponent<Configure_Sound>() : null;
 		if(snd != null) {
 			// Config volume overrides the caller's volume; both are scaled by the effects volume.
-			source.volume = (float)snd.Volume * SfxVolume;					//change volume
+			source.volume = snd.Volume * SfxVolume;					//change volume
 		}
 		else {
 			source.volume = volume * SfxVolume;								//set volume
@@ -396,8 +396,8 @@ public class SoundPlayer : MonoBehaviour {
 
 		Configure_Sound snd = (goConfig!=null) ? goConfig.GetComponent<Configure_Sound>() : null;
 		if(snd != null) {
-			configVol = (float)snd.Volume;
-			source.volume = (float)snd.Volume * SfxVolume;					//change volume
+			configVol = snd.Volume;
+			source.volume = snd.Volume * SfxVolume;					//change volume
 		}
 		else {
 			source.volume = volume * SfxVolume;								//set volume

@@ -16,8 +16,7 @@ public class StringUtil
         {
 			if(ClientMetaData.Instance.MTB_LOCAL_STRING_DIC[key] != null)
             {
-                var retStr = ClientMetaData.Instance.MTB_LOCAL_STRING_DIC[key].string_value;
-                return retStr;
+                return ClientMetaData.Instance.MTB_LOCAL_STRING_DIC[key].string_value;
 			}
             else
             {
