@@ -21,7 +21,7 @@ public static partial class Scenes
 	}
 
 	// The claim-all button, its blind shown while there is nothing to claim.
-	static void GetAll(Transform menu, MonoBehaviour target)
+	static void GetAllButton(Transform menu, MonoBehaviour target)
 	{
 		GameObject all = New("GetAllButton", menu);
 		all.AddComponent<BoxCollider>();
@@ -45,7 +45,7 @@ public static partial class Scenes
 		Button(r, "Back", mgr, "OnClickBack");
 		Transform menu = New("MenuPanel", r).transform;
 		Label(menu, "NoMailText", "You have no mail.");
-		GetAll(menu, mgr);
+		GetAllButton(menu, mgr);
 		// The row template: a tap opens the mail.
 		MaillboxData mail = Child<MaillboxData>(List(New("ContentGroup", r).transform), "Mail", m =>
 		{
@@ -110,7 +110,7 @@ public static partial class Scenes
 		Label(New("Count", t).transform, "Text");
 		Button(t, "PlusBtn", row, "OnClickReceive");
 		Transform menu = New("MenuPanel", r).transform;
-		GetAll(menu, mgr);
+		GetAllButton(menu, mgr);
 		Button(menu, "Google", mgr, "OnClickShowAchievementUI");
 		AllRewardPanel(r, mgr);
 		root.SetActive(true);

@@ -196,29 +196,29 @@ public class AutoControl_Npc : AutoCotrol
 			}
 			else
 			{				
-				NPCController attackermon = _targetingInterest._gameObject.GetComponent<NPCController>();
+				NPCController targetNpc = _targetingInterest._gameObject.GetComponent<NPCController>();
 
 				// For an NPC ahead, the timer is armed only inside lock range, in the same lane,
 				// and only when no timer is already pending.
-				if (attackermon != null && _targetingInterest._val > 0 &&attackermon._isDie == false)
+				if (targetNpc != null && _targetingInterest._val > 0 &&targetNpc._isDie == false)
 				{
-					if (_targetingInterest._val < GameConnector.Instance.mParameters.Combat_LockRange && attackermon.curLane == PC.curLane && _actor_attack == null )
+					if (_targetingInterest._val < GameConnector.Instance.mParameters.Combat_LockRange && targetNpc.curLane == PC.curLane && _actor_attack == null )
 					{
 						_actor_attack = new RMConstTimer(GameConnector.Instance.mParameters.Combat_Attack_After_Lockon);
 					}
 
 					if (_actor_attack != null && _actor_attack.checkFireTime())
 					{
-						if ( (attackermon.CharacterStatus & RunPlayer.EStatus.STUNNED) != RunPlayer.EStatus.STUNNED &&
-						    !attackermon.animator.isState (RunPlayerAnimation.jumpState) && 
-							!attackermon.animator.isState (RunPlayerAnimation.slidingState) && 
-							!attackermon.animator.isState (RunPlayerAnimation.damage2State) &&
-							!attackermon.animator.isState (RunPlayerAnimation.damageState) && 
-							!attackermon.animator.isState (RunPlayerAnimation.itemDamageState) && 
-							!attackermon.animator.isState (RunPlayerAnimation.backjumpState) && 
-							!attackermon.animator.isState (RunPlayerAnimation.dashState ))
+						if ( (targetNpc.CharacterStatus & RunPlayer.EStatus.STUNNED) != RunPlayer.EStatus.STUNNED &&
+						    !targetNpc.animator.isState (RunPlayerAnimation.jumpState) && 
+							!targetNpc.animator.isState (RunPlayerAnimation.slidingState) && 
+							!targetNpc.animator.isState (RunPlayerAnimation.damage2State) &&
+							!targetNpc.animator.isState (RunPlayerAnimation.damageState) && 
+							!targetNpc.animator.isState (RunPlayerAnimation.itemDamageState) && 
+							!targetNpc.animator.isState (RunPlayerAnimation.backjumpState) && 
+							!targetNpc.animator.isState (RunPlayerAnimation.dashState ))
 						{
-							PC.AttackTarget = attackermon;
+							PC.AttackTarget = targetNpc;
 							moveState( 1f, EState.Attack );
 						}
 

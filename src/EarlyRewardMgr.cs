@@ -201,19 +201,18 @@ public class EarlyRewardMgr : MonoBehaviour
 
                         SkillLevelLbl.text = string.Format("Lv. {0}", Skill.lv - 1);
 
-                        // Despite its name, this row holds the new level. It drives the
-                        // description text and the right-hand value, while SkillData holds the
-                        // previous level.
-                        MTB_SKILL_LVDATA Pre_SkillData = MetaData.instance.mMetaSkillData.meta_skill_lvdata_list.Find(p => p.skill_idx.Equals(Skill.skill_id) && p.skill_level.Equals(Skill.lv));
+                        // The new level's row drives the description text and the right-hand
+                        // value, while PrevSkillData holds the previous level.
+                        MTB_SKILL_LVDATA NewSkillData = MetaData.instance.mMetaSkillData.meta_skill_lvdata_list.Find(p => p.skill_idx.Equals(Skill.skill_id) && p.skill_level.Equals(Skill.lv));
 
-                        int iiii = MetaData.instance.mMetaSkillData.meta_skill_list.Find(p => p.skill_idx.Equals(Skill.skill_id)).skill_explain_pack_v;
+                        int explainStringIdx = MetaData.instance.mMetaSkillData.meta_skill_list.Find(p => p.skill_idx.Equals(Skill.skill_id)).skill_explain_pack_v;
                         // The localized text is a format string, and skill_stat_0 of the new level
                         // fills {0}. The dictionary indexer throws if the key is missing.
-                        SkillDeslLbl.text = string.Format(ClientMetaData.Instance.MTB_LOCAL_STRING_DIC[iiii].string_value, Pre_SkillData.skill_stat_0);
+                        SkillDeslLbl.text = string.Format(ClientMetaData.Instance.MTB_LOCAL_STRING_DIC[explainStringIdx].string_value, NewSkillData.skill_stat_0);
 
-                        MTB_SKILL_LVDATA SkillData = MetaData.instance.mMetaSkillData.meta_skill_lvdata_list.Find(p => p.skill_idx.Equals(Skill.skill_id) && p.skill_level.Equals(Skill.lv - 1));
-                        SkillPreVallLbl.text = SkillData.skill_stat_0.ToString();
-                        SkillAfterVallLbl.text = Pre_SkillData.skill_stat_0.ToString();
+                        MTB_SKILL_LVDATA PrevSkillData = MetaData.instance.mMetaSkillData.meta_skill_lvdata_list.Find(p => p.skill_idx.Equals(Skill.skill_id) && p.skill_level.Equals(Skill.lv - 1));
+                        SkillPreVallLbl.text = PrevSkillData.skill_stat_0.ToString();
+                        SkillAfterVallLbl.text = NewSkillData.skill_stat_0.ToString();
                     }
                     break;
                 case eEARLY_REWARD_TYPE.CHARACTER:

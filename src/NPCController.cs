@@ -735,7 +735,7 @@ public class NPCController : RunPlayer
                     _onfast_effect = new GameObject("onfast_");
                 _onfast_effect.transform.parent = this.gameObject.transform;
 
-                Transform animNPC = Util.IEffectSpawner2(307, this.transform.position, Quaternion.identity);
+                Transform animNPC = Util.EffectSpawn(307, this.transform.position, Quaternion.identity);
                 if (animNPC != null)
                     animNPC.parent = _onfast_effect.transform;
                 break;

@@ -1442,7 +1442,7 @@ public class PlayerController : RunPlayer
                 }
                 _onfast_effect.transform.parent = base.gameObject.transform;
 
-                UnityEngine.Transform effect_trans = Util.IEffectSpawner2(307, base.transform.position,  UnityEngine.Quaternion.identity, true);
+                UnityEngine.Transform effect_trans = Util.EffectSpawn(307, base.transform.position,  UnityEngine.Quaternion.identity, true);
                 if (effect_trans != null)
                 {
                     effect_trans.parent = _onfast_effect.transform;

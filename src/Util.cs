@@ -819,10 +819,10 @@ public class Util
 	}
 
 	/// <summary>
-	/// Despite the name, this is not a coroutine and nothing is despawned or destroyed here. The
-	/// caller owns the returned instance and gets null for an unknown effID or a failed load.
+	/// Nothing is despawned or destroyed here. The caller owns the returned instance and gets null
+	/// for an unknown effID or a failed load.
 	/// </summary>
-	static public Transform IEffectSpawner2(int effID, Vector3 pos, Quaternion rot, bool playSound = true)
+	static public Transform EffectSpawn(int effID, Vector3 pos, Quaternion rot, bool playSound = true)
 	{
 		if (ClientMetaData.Instance.MTB_LOCAL_EFFECT_DIC.ContainsKey(effID))
 		{
