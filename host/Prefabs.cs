@@ -1,4 +1,4 @@
-// The prefabs, as the host gives them to Resources.Load: for each path that a job needs, a placeholder
+// The prefabs, as the host gives them to Resources.Load: for each path that the game loads, a placeholder
 // object with the project's components that the path's prefab holds. Each area's list is a static
 // method named Prefab_<Area>(path, type) in host/Prefabs.*.cs; the first that knows the path answers.
 using System;

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// The rules under every job: the event dispatcher, the timers and jobs that the run polls, the road's
+// The rules under the whole game: the event dispatcher, the timers and jobs that the run polls, the road's
 // geometry.
 public class CoreTests
 {

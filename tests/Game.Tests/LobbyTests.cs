@@ -4,7 +4,7 @@ using System.Linq;
 using GameServer;
 using Xunit;
 
-// The lobby (Main3D) and the endless-mode lobby (Infinity3D), each job from a new player's first start.
+// The lobby (Main3D) and the endless-mode lobby (Infinity3D), each screen from a new player's first start.
 public class LobbyTests
 {
 	// The new player's lobby with the daily reward window (opened at login) closed.

@@ -6,7 +6,7 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
-// The network and data layers under every job: requests to the server stand-in and their answers,
+// The network and data layers under the whole game: requests to the server stand-in and their answers,
 // the server's error codes, transport failures and their retry, the meta tables' cache, the saved login.
 public class NetworkTests
 {
