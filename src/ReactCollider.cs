@@ -10,7 +10,6 @@ public class ReactCollider : MonoBehaviour
 {
 	public ObstaclesType obsType;
 	public RunPlayer _owner;
-	private RunPlayer find;
 	private HashSet<RunPlayer> recent = new HashSet<RunPlayer>();
 	void OnTriggerEnter(Collider other)
 	{
@@ -36,7 +35,6 @@ public class ReactCollider : MonoBehaviour
 						
 					// Remembered so OnTriggerStay does not fire a second event for the same runner
 					// right after entry.
-					find = otherPlayer;
 					if( recent.Add( otherPlayer ) )
 						StartCoroutine( ForgetCharacter( otherPlayer ) );
 					_msg._id = otherPlayer.id;
@@ -68,7 +66,6 @@ public class ReactCollider : MonoBehaviour
 				// Stay fires every physics step; this guard plus the one-second reset below limits
 				// events to about one per runner per second.
 				if( !recent.Add( otherPlayer ) ) return;
-				find = otherPlayer;
 				StartCoroutine( ForgetCharacter( otherPlayer ) );
 				
 				if( otherPlayer != null && otherPlayer.id != _owner.id && !otherPlayer.bStun)
@@ -97,20 +94,12 @@ public class ReactCollider : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears the remembered runner after one second so a runner still in contact can trigger
-	/// again.
+	/// Forgets the runner after one second so a runner still in contact can trigger again.
 	/// </summary>
-	private IEnumerator FindCharacter()
-	{
-		yield return new WaitForSeconds( 1.0f );
-		find = null;
-	}
-
 	private IEnumerator ForgetCharacter( RunPlayer player )
 	{
 		yield return new WaitForSeconds( 1.0f );
 		recent.Remove( player );
-		if( find == player ) find = null;
 	}
 
 }
