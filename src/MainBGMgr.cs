@@ -126,16 +126,16 @@ public class MainBGMgr : MonoBehaviour
     /// </summary>
     public void ChangeMainCharacter(CenterState dir, int idx)
     {
+        // A missing model is reported to the server and the current model is kept.
+        if (SingleObject<SceneMgr>.instance.Models[idx] == null)
+        {
+            NetManager.Instance.netproto.LoadingBugReq();
+            return;
+        }
+
         switch (dir)
         {
             case CenterState.Left:
-                // A missing model is reported to the server and the current model is kept.
-                if (SingleObject<SceneMgr>.instance.Models[idx] == null)
-                {
-                    NetManager.Instance.netproto.LoadingBugReq();
-                    return;
-                }
-
                 if (LeftAreaCharacter.transform.Find("LeftCharacter") != null) 
 				{
                     if (LeftAreaCharacter.GetComponent<MakeCharacter>().CurChracterIdx.Equals(idx) == true)
@@ -166,13 +166,6 @@ public class MainBGMgr : MonoBehaviour
                 InfinityMgr.ChangeLayersRecursively(LeftAreaCharacter.transform, "Default");
                 break;
             case CenterState.Center:
-                // A missing model is reported to the server and the current model is kept.
-                if (SingleObject<SceneMgr>.instance.Models[idx] == null)
-                {
-                    NetManager.Instance.netproto.LoadingBugReq();
-                    return;
-                }
-
                 if (CenterAreaCharacter.transform.Find("CenterCharacter") != null)
                 {
                     if (CenterAreaCharacter.GetComponent<MakeCharacter>().CurChracterIdx.Equals(idx) == true)
@@ -199,13 +192,6 @@ public class MainBGMgr : MonoBehaviour
                 InfinityMgr.ChangeLayersRecursively(CenterAreaCharacter.transform, "Default");
                 break;
             case CenterState.Right:
-                // A missing model is reported to the server and the current model is kept.
-                if (SingleObject<SceneMgr>.instance.Models[idx] == null)
-                {
-                    NetManager.Instance.netproto.LoadingBugReq();
-                    return;
-                }
-
                 if (RightAreaCharacter.transform.Find("RightCharacter") != null)
                 {
                     if (RightAreaCharacter.GetComponent<MakeCharacter>().CurChracterIdx.Equals(idx) == true)
