@@ -92,8 +92,9 @@ public class AutoControl_Boss : AutoCotrol {
                 aiInput = ControlDirection.Right;
             }
 
-            raneInterval = (int)PC.curLane - (int)_target.curLane;
+            // The gap is taken again once the move has had time to apply.
             yield return new WaitForSeconds(2f);
+            raneInterval = (int)PC.curLane - (int)_target.curLane;
         }
         yield return 0;
         int default_attack_prop = 50;

@@ -2181,9 +2181,8 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
             DestroyImmediate(npc.gameObject);
         }
 		Record = new RMGameRecord();
-        // Start is called as an ordinary method, so as an iterator only the part before its first
-        // yield runs. The caller must drive the enumerator itself.
-        Start();
+        // Start is an iterator: it runs again as a coroutine.
+        StartCoroutine(Start());
     }
 
     #endregion

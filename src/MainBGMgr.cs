@@ -100,6 +100,9 @@ public class MainBGMgr : MonoBehaviour
     }
     void OnEnable()
     {
+        // A copy whose Awake skipped setup has no characters to show and is not the stage.
+        if (LeftAreaCharacter == null)
+            return;
         // The stage on screen is the one the lobby and the member screen change.
         instance = this;
 			// Rebuilds the models on every enable; ChangeMainCharacter only refreshes the labels

@@ -292,7 +292,7 @@ public class NPCController : RunPlayer
 
                     if (RandValue >= 0 && RandValue < ShutterRate)
                     {
-                        ItemIndex = 9804;
+                        ItemIndex = 9801;
 #if UNITY_EDITOR
                         RMDebug.Log("<color=red>** Shutter First</color>");
 #endif

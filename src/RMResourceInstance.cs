@@ -229,7 +229,7 @@ public class RMResourceInstance
 				{
 					if(o.name == name)
 					{
-						_dicObject.Add(name, assetBundle.mainAsset as T);
+						_dicObject.Add(name, o as T);
 						break;
 					}
 				}
@@ -242,6 +242,9 @@ public class RMResourceInstance
 		if(_request._bundle != null)
 		{
 			_request._bundle.Unload(true);
+			_request._bundle = null;
 		}
+		// The unloaded assets go with the bundle, so the next LoadBundle fetches it again.
+		_dicObject.Clear();
 	}
 }

@@ -1316,6 +1316,8 @@ public class Util
 
 	// The log server is a setting (GAME_FTP), this machine without it.
 	static readonly string FtpHost = Environment.GetEnvironmentVariable("GAME_FTP") ?? "127.0.0.1";
+	// Its account is a setting as well (GAME_FTP_USER, GAME_FTP_PASSWORD).
+	static readonly NetworkCredential FtpCredential = new NetworkCredential(Environment.GetEnvironmentVariable("GAME_FTP_USER") ?? "FTP_USER", Environment.GetEnvironmentVariable("GAME_FTP_PASSWORD") ?? "FTP_PASSWORD");
 
 	/// <summary>
 	/// Both FTP helpers return true even when the request fails; WebException is only logged. Files
@@ -1329,7 +1331,7 @@ public class Util
 			// ftp://ip:port/%uploadpath%/%deviceid%/%filepath%
 			FtpWebRequest request = (FtpWebRequest)FtpWebRequest.Create(new System.Uri(string.Format("ftp://{0}:20000/{1}/{2}", FtpHost, "log" , SystemInfo.deviceUniqueIdentifier)));
 			request.Method = WebRequestMethods.Ftp.MakeDirectory;
-			request.Credentials = new NetworkCredential("FTP_USER", "FTP_PASSWORD");
+			request.Credentials = FtpCredential;
 			RMDebug.Log(" ** FTP auth");
 			
 			FtpWebResponse response = (FtpWebResponse)request.GetResponse();
@@ -1351,7 +1353,7 @@ public class Util
 			// ftp://ip:port/%uploadpath%/%deviceid%/%filepath%
 			FtpWebRequest request = (FtpWebRequest)FtpWebRequest.Create(new System.Uri(string.Format("ftp://{0}:20000/{1}/{2}/{3}", FtpHost, "log", SystemInfo.deviceUniqueIdentifier, tar)));
 			request.Method = WebRequestMethods.Ftp.UploadFile;
-			request.Credentials = new NetworkCredential("FTP_USER", "FTP_PASSWORD");
+			request.Credentials = FtpCredential;
 			
 			// The whole file is read into memory before upload. File errors other than
 			// WebException are not caught here.

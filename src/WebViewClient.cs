@@ -78,6 +78,11 @@ public class WebViewClient : MonoBehaviour
 			m_webViewObject.SetMargins( marginInfo.m_left, marginInfo.m_top, marginInfo.m_right, marginInfo.m_bottom );
 		}
 
+		if ( positionInfo != null )
+		{
+			m_webViewObject.SetCenterPositionWithScale( positionInfo.m_center, positionInfo.m_scale );
+		}
+
 		// URL 로딩
 		m_webViewObject.LoadURL( strUrl );
 

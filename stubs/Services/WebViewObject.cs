@@ -23,6 +23,14 @@ public class WebViewObject : MonoBehaviour
 		Debug.Log("[webview] margins " + left + " " + top + " " + right + " " + bottom);
 	}
 
+	// A view scale.x by scale.y pixels whose centre stands center pixels off the screen's centre.
+	public void SetCenterPositionWithScale(Vector2 center, Vector2 scale)
+	{
+		float left = (Screen.width - scale.x) / 2f + center.x;
+		float bottom = (Screen.height - scale.y) / 2f + center.y;
+		SetMargins((int)left, (int)(Screen.height - bottom - scale.y), (int)(Screen.width - left - scale.x), (int)bottom);
+	}
+
 	public void LoadURL(string url)
 	{
 		m_History.Add(url);
