@@ -567,10 +567,17 @@ public class RunPlayer : MonoBehaviour
 
 	protected IEnumerator Skill_DashBoots(float added_speed, float duration, System.Action OnComplete)
 	{
-		// Boots only run while an action charge is left. The charge is spent after the dash ends,
-		// and the count is clamped at 0.
+		// Boots only run while an action charge is left. The charge is spent as the dash starts, so
+		// a dash that a new one cuts short has spent it too, and the count is clamped at 0.
 		if (Prop.ActionCount > 0)
 		{
+			--Prop.ActionCount;
+
+			if (Prop.ActionCount < 0)
+			{
+				Prop.ActionCount = 0;
+			}
+
 			animator.setSpeed(GameConnector.Instance.mParameters.AniSpeed_DashBoots);
 			animator.DashStart();
 			speedAdded = added_speed;
@@ -604,15 +611,6 @@ public class RunPlayer : MonoBehaviour
 			_isUseSkillBoots = false;
 			animator.DashStop();
 			animator.setSpeed(GameConnector.Instance.mParameters.AniSpeed_Run);
-
-			// The charge is taken at the end, so it is not spent if the job is killed before the
-			// wait finishes.
-			--Prop.ActionCount;
-
-			if (Prop.ActionCount < 0)
-			{
-				Prop.ActionCount = 0;
-			}
 
 			yield return null;
 		}

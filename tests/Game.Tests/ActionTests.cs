@@ -132,14 +132,27 @@ public class ActionTests
 			play.Do("click " + Common + "/BackJumpButton");
 			Assert.Equal(speed, Run(play, Runner, 0.5f), 1);
 			Assert.Contains("\"0\"", play.Show(count));
-			// The gauge gives one back; a dash spends it when it ends, and runs faster meanwhile (in a
-			// lane with no rival ahead to run into).
+			// The gauge gives one back; a dash spends it as it starts, and runs faster (in a lane with
+			// no rival ahead to run into).
 			Until(play, count, "\"1\"");
 			FreeLane(play);
 			play.Do("click " + Common + "/DashButton");
+			Assert.Contains("\"0\"", play.Show(count));
 			Assert.True(Run(play, Runner, 0.5f) > 2 * speed);
-			Assert.Contains("\"1\"", play.Show(count));
-			Until(play, count, "\"0\"");
+			Assert.Equal(0, play.Exceptions);
+		}
+	}
+
+	[Fact]
+	public void ADashThatASlideCutsShortHasSpentItsCharge()
+	{
+		using (Device device = new Device())
+		using (Play play = Racing(device))
+		{
+			string count = Common + "/ACCountLbl";
+			FreeLane(play);
+			play.Do("click " + Common + "/DashButton\nwait 0.3\nkey DownArrow\nwait 0.1\nclick " + Common + "/DashButton\nwait 0.3");
+			Assert.Contains("\"2\"", play.Show(count));
 			Assert.Equal(0, play.Exceptions);
 		}
 	}
