@@ -175,6 +175,10 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
     private int spawnCount = 0;
     private int spawn = 1;
     /// <summary>
+    /// Set while Freeze has the time slowed, so a pause that stops it can restore the time.
+    /// </summary>
+    private bool m_isFreezing = false;
+    /// <summary>
     /// float.MaxValue means no chaser HP has been recorded. onHPChange compares the chaser's HP
     /// against this value, so the sentinel never triggers a disappearance.
     /// </summary>
@@ -1427,12 +1431,12 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
 
 	/// <summary>
 	/// Loads the NPC prefab asynchronously and waits one fixed step before placing it. The spawn
-	/// counter is incremented even when the limit blocks the spawn, and each call starts its own
-	/// reset 0.5 s later.
+	/// counter is incremented before the load, even when the limit blocks the spawn, so triggers
+	/// during the load are counted; each call starts its own reset 0.5 s later.
 	/// </summary>
 	IEnumerator NPCSpawn(eCharacterType charType, Vector3 pos, AutoCotrol.AIType aiType = AutoCotrol.AIType.New, TriggersType type = TriggersType.Null)
 	{
-        if (spawnCount < spawn)       //NPC 소환 최대 수 지정
+        if (spawnCount++ < spawn)       //NPC 소환 최대 수 지정
         {
 			ResourceRequest request = Resources.LoadAsync<GameObject>("ETC/NPC");
 			yield return request;
@@ -1456,7 +1460,6 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
 			ctrl_npc.id = npcIndex;
 			npcIndex ++;
         }
-        spawnCount++;
         StartCoroutine(CountingZero());
     }
 
@@ -2566,9 +2569,19 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
     public void PauseGame(bool isPaused = true)
     {
         // Stops every coroutine on this component, including map, spawn and freeze coroutines,
-        // then restarts only the garbage pass.
+        // then restarts only the garbage pass; a stopped freeze's time and the spawn window are
+        // ended here.
         StopAllCoroutines();
         StartCoroutine(disposeGarbage());
+        if (m_isFreezing)
+        {
+            m_isFreezing = false;
+            Time.timeScale = 1f;
+            Time.fixedDeltaTime *= 3f;
+            Time.maximumDeltaTime *= 3f;
+            setSpeeds(1f);
+        }
+        spawnCount = 0;
         if (isPaused)
         {
             if (Player != null)
@@ -2684,6 +2697,7 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
         Time.timeScale = 0.3f;
         Time.fixedDeltaTime /= 3f;
         Time.maximumDeltaTime /= 3f;
+        m_isFreezing = true;
         
         instance.setSpeeds(0.3f);
 
@@ -2693,6 +2707,7 @@ MODE_5 : 의자에 앉았다 일어섰다를 한다거나 블록을 밀어버린
         Time.timeScale = 1f;
         Time.fixedDeltaTime *= 3f;
         Time.maximumDeltaTime *= 3f;
+        m_isFreezing = false;
 
         instance.setSpeeds(1f);
     }
