@@ -568,15 +568,10 @@ public class RunPlayer : MonoBehaviour
 	protected IEnumerator Skill_DashBoots(float added_speed, float duration, System.Action OnComplete)
 	{
 		// Boots only run while an action charge is left. The charge is spent as the dash starts, so
-		// a dash that a new one cuts short has spent it too, and the count is clamped at 0.
+		// a dash that a new one cuts short has spent it too.
 		if (Prop.ActionCount > 0)
 		{
 			--Prop.ActionCount;
-
-			if (Prop.ActionCount < 0)
-			{
-				Prop.ActionCount = 0;
-			}
 
 			animator.setSpeed(GameConnector.Instance.mParameters.AniSpeed_DashBoots);
 			animator.DashStart();
